@@ -149,6 +149,16 @@ namespace ErrorLogging
         }
 
         /// <summary>
+        /// Write an eventlog entry with informations about assembly and exception as an error
+        /// </summary>
+        public static void WriteEventLog(String param_str_EventLogCaption,
+                                         System.Reflection.Assembly param_Assembly,
+                                         Exception param_exc)
+        {
+            WriteEventLog(param_str_EventLogCaption, param_Assembly, param_exc, EventLogEntryType.Error);
+        }
+
+        /// <summary>
         /// Write an eventlog entry with informations about assembly, exception and eventlog type
         /// </summary>
         /// <param name="param_str_EventLogCaption"></param>
