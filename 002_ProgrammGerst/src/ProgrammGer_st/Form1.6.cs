@@ -18,8 +18,6 @@ namespace ProgrammGerüst
 {
     public partial class Form1 : Form
     {
-        public string XMLPath { get; set; }
-
         /*Methods*/
 
 
@@ -242,6 +240,68 @@ namespace ProgrammGerüst
             // and no exception.
             return false;
         } /*bool SetMDIModulAnischtWindowPreferences (...)*/
+
+
+        private bool GetMDIModulAnischtWindowPreferences(out Point param_Location, out Size param_Size, out FormWindowState param_WindowState,
+                                                            long param_i64_ModuleIndexInDataBase,
+                                                            out EBS20MGlobals.Globals.Pages param_ActiveTabPage,
+                                                            out double dblYAchsenSkalierungMin,
+                                                            out double dblYAchsenSkalierungMax)
+        {/*Rückgabewerte*/
+            /*True - Einstellungen gefunden
+             *False - Keine Einstellungen oder Fehler
+             */
+            param_Location = new Point();
+            param_Size = new Size();
+            param_WindowState = FormWindowState.Normal;
+            param_ActiveTabPage = EBS20MGlobals.Globals.Pages.GrossAnzeige;
+            dblYAchsenSkalierungMin = -1999;
+            dblYAchsenSkalierungMax = 9999;
+
+            try
+            {/*Variablen*/
+                string str_PathAndFile = NeedfulThings.SystemInfo.DirectoryPath.LocalApplicationData + "\\" +
+                                            EBS20MGlobals.Globals.GUID + "\\" + "ModuleWindows.lst";
+                XmlDocument Document = new XmlDocument();
+                int ModuleWindow;
+
+                if (!File.Exists(str_PathAndFile))
+                    return false;
+
+                // The window index is matched the same way as SetMDIModulAnischtWindowPreferences stores it.
+                GetMDIModulAnsichtIndex(param_i64_ModuleIndexInDataBase, out ModuleWindow);
+
+                Document.Load(str_PathAndFile);
+
+                foreach (XmlNode Node in Document.SelectSingleNode("ModuleWindows").SelectNodes("Module"))
+                {
+                    if ((param_i64_ModuleIndexInDataBase == Convert.ToInt64(Node.Attributes["ModuleIndexInDataBase"].InnerText)) &&
+                        (ModuleWindow == Convert.ToInt32(Node.Attributes["ModuleIndexInMDIChildForms"].InnerText)))
+                    {
+                        param_Location = new Point(Convert.ToInt32(Node.ChildNodes[0].InnerXml), Convert.ToInt32(Node.ChildNodes[1].InnerXml));
+                        param_Size = new Size(Convert.ToInt32(Node.ChildNodes[2].InnerXml), Convert.ToInt32(Node.ChildNodes[3].InnerXml));
+                        param_WindowState = (FormWindowState)Convert.ToInt32(Node.ChildNodes[4].InnerXml);
+                        param_ActiveTabPage = (EBS20MGlobals.Globals.Pages)Convert.ToInt32(Node.ChildNodes[5].InnerXml);
+
+                        // Entries written without the Y-axis limits keep the default scaling.
+                        if (Node.ChildNodes.Count > 7)
+                        {
+                            dblYAchsenSkalierungMin = Convert.ToDouble(Node.ChildNodes[6].InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                            dblYAchsenSkalierungMax = Convert.ToDouble(Node.ChildNodes[7].InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                        }
+                        return true;
+                    }
+                }
+            }
+            catch (Exception Exe)
+            {
+                StackTrace stackTrace = new StackTrace(true);
+                string strFunctionName = "Function: " + stackTrace.GetFrame(0).GetMethod().ToString() + "in File: " + stackTrace.GetFrame(0).GetFileName() + " in Line: " + stackTrace.GetFrame(0).GetFileLineNumber().ToString();
+
+                ErrorLogging.EventLogging.WriteEventLog(strFunctionName + " failed...\n", Assembly.GetExecutingAssembly(), Exe, System.Diagnostics.EventLogEntryType.Error);
+            }
+            return false;
+        } /*bool GetMDIModulAnischtWindowPreferences (...)*/
 
 
         /*EVENTs*/
