@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using NeedfulThings;
-using ErrorReport;
+using static EASYBUSFunctions.ErrorReport;
 using EASYBUSCommands;
 
 namespace EASYBUSFunctions

@@ -461,6 +461,23 @@ namespace EASYBUSFunctions
         }
 
         /// <summary>
+        /// Text zum Fehlercode in der Sprache; bei -36 (Sonderwert statt Messwert) der Text des Werts.
+        /// </summary>
+        public static unsafe string GetErrorMessage(Int16 _error, Double _value, Int16 LanguageCode)
+        {
+            if (_error != -36)
+            {
+                return GetErrorMessage(_error, LanguageCode);
+            }
+            byte[] _str_MessageString = new byte[1024];
+            fixed (byte* _uint8ptr_MessageString = &_str_MessageString[0])
+            {
+                char _ch_MessageStringLength = GetErrorMessageFL(_value + LanguageCode, _uint8ptr_MessageString);
+                return new UTF7Encoding().GetString(_str_MessageString, 0, (int)_ch_MessageStringLength);
+            }
+        }
+
+        /// <summary>
         /// The driver fills a 1024-entry buffer and reports the count. Only that many entries are
         /// copied out. The return value is always -1.
         /// </summary>

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.IO.Ports;
 using NeedfulThings;
-using NeedfulThings.MethodenTools;
 using EASYBUSCommands;
 
 namespace RF1Kommunikation
