@@ -9,11 +9,12 @@ using XML_Helper;
 using NeedfulThings;
 using ErrorLogging;
 using EASYBUSFunctions;
+using Conversions = EASYBUSFunctions.Conversions;
 using EASYBUSCommands;
 using System.Reflection;
 using UniversalDataBaseConnection;
 using EBS20MGlobals;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 
 namespace MIDModulChild
 {
@@ -138,7 +139,7 @@ namespace MIDModulChild
                                         // keeps only the indexes set above.
                                         DataBase =
                                             new DataCollector.DataBase(
-                                            DataBaseType.JET,
+                                            DataBaseType.SQLite,
                                                 DataBasePathAndFileName);
 
                                         DataBase.GetModuleTagFromDatabase(
@@ -672,7 +673,7 @@ namespace MIDModulChild
                                                       , EventLogEntryType.Information);
 
                 // A failure to open is logged and the field keeps its previous value.
-                DataBase = new DataBase(DataBaseType.JET, DataBasePathAndFileName);
+                DataBase = new DataBase(DataBaseType.SQLite, DataBasePathAndFileName);
 
                 EventLogging.WriteEventLog(
                                         string.Format("Opened Database {0} successfully"

@@ -11,7 +11,7 @@ using ErrorLogging;
 using NeedfulThings;
 using XML_Helper;
 using EBS20MGlobals;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 
 namespace MIDModulChild
 {

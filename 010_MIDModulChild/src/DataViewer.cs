@@ -2,7 +2,7 @@ using DataCollector;
 using EASYBUSCommands;
 using EASYBUSFunctions;
 using EBS20MGlobals;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 using ErrorLogging;
 using ManagedEASYBus.Properties;
 using NeedfulThings;

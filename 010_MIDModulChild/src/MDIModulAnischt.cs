@@ -13,8 +13,8 @@ using NeedfulThings;
 using C1.Win.C1Chart;
 using EASYBUSFunctions;
 using EBS20MGlobals;
-using EBS20MGlobals.EASYBUSNavigationPanel;
-using EBS20MGlobals.Globals;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.Globals;
 using EASYBUSCommands;
 using cl_ModulAnsicht;
 

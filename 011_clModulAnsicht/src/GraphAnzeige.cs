@@ -427,7 +427,15 @@ namespace cl_ModulAnsicht
             // Asks the runtime for 15 MB of headroom before points are added. The constructor
             // throws InsufficientMemoryException if that much memory is not likely to be
             // available.
-            MemoryFailPoint mfp_Memory = new MemoryFailPoint(15);
+            MemoryFailPoint mfp_Memory = null;
+            try
+            {
+                mfp_Memory = new MemoryFailPoint(15);
+            }
+            catch (NotImplementedException)
+            {
+                // Mono kennt MemoryFailPoint nicht; dort entfällt die Prüfung.
+            }
             try
             {
                 try
@@ -664,7 +672,10 @@ namespace cl_ModulAnsicht
                 // method.
                 this.AllowUpdating = false;
             }
-            mfp_Memory.Dispose();
+            if (mfp_Memory != null)
+            {
+                mfp_Memory.Dispose();
+            }
             // Layout and drawing are resumed only after the memory reservation is released.
             this.c1c_Graph.ResumeLayout();
             this.c1c_Graph.EndUpdate();

@@ -9,6 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 
 using EASYBUSFunctions;
+using Conversions = EASYBUSFunctions.Conversions;
+using Functions = EASYBUSFunctions.Functions;
 using ErrorLogging;
 using NeedfulThings;
 using XML_Helper;
@@ -263,7 +265,14 @@ namespace cl_ModulAnsicht
                 // MemoryFailPoint takes its size in megabytes and throws
                 // InsufficientMemoryException when 15 MB are not expected to be available.
                 const int InsufficientMemoryExceptionMemorySize = 15;         // Security-Parameter
-                new System.Runtime.MemoryFailPoint(InsufficientMemoryExceptionMemorySize);
+                try
+                {
+                    new System.Runtime.MemoryFailPoint(InsufficientMemoryExceptionMemorySize);
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono kennt MemoryFailPoint nicht; dort entfällt die Prüfung.
+                }
                 try
                 {
                     if ((null != priv_Tag) && (null != priv_Tag.ModuleProperties))
@@ -582,7 +591,7 @@ namespace cl_ModulAnsicht
             tmr_ValueUpdate.Interval = 500;
             tmr_ValueUpdate.Tick += new System.EventHandler(this.tmr_TableUpdate_Tick);
             tmr_ValueUpdate.Start();
-            FillValueDataGridView(DataTable);
+            UpdateValueDataGridView(DataTable);
         }
 
         public void UpdateElements(DataSet _ds)

@@ -8,7 +8,7 @@ using System.Threading;
 
 using EASYBUSCommands;
 using EBS20MGlobals;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 using NeedfulThings;
 
 using ModulAnsicht;
@@ -837,6 +837,22 @@ using ModulAnsicht;
 
             try
             {
+                // Wert, Fehler und Status zuerst, die Zeit zuletzt: ihr Setzen löst
+                // evh_LastMeasuringChanged aus, auf das Grafik, Tabelle und Tacho warten.
+                ModuleTag.ModuleProperties.Last_dbl_MeasuringValue = Value.FloatValue;
+                ModuleTag.ModuleProperties.Last_i32_ErrorCode = Value.ErrorCode;
+                ModuleTag.ModuleProperties.Last_i32_SystemStatus = Value.SystemStatus;
+                ModuleTag.ModuleProperties.Last_dt_TimeOfValue = Value.Time;
+
+                Error = (Value.ErrorCode != 0);
+                if (Value.ErrorCode == 0)
+                {
+                    SetActualValue(EASYBUSFunctions.Conversions.GetMeasuringValueAsString(Value.FloatValue, ModuleTag.ModuleProperties.AnzeigeDecimalPointPosition));
+                }
+                else
+                {
+                    SetActualValue(ManagedEASYBus.EASYBusFehlerMeldungen.SprachAusgabe.Texte((ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen)Value.ErrorCode, Value.FloatValue));
+                }
             }
             finally
             {

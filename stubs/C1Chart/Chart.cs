@@ -431,7 +431,7 @@ namespace C1.Win.C1Chart
                     sng_Width = Math.Max(sng_Width, g.MeasureString(vl.Text, this.Font).Width);
                 }
             }
-            int i32_Title = (param_Axis.Text == "") ? 0 : (int)Math.Ceiling(this.Font.GetHeight(g)) + 4;
+            int i32_Title = (param_Axis.Text == "") ? 0 : (int)Math.Ceiling(g.MeasureString("Ag", this.Font).Height) + 4;
             return ((int)Math.Ceiling(sng_Width) + 8 + i32_Title);
         }
 
@@ -439,7 +439,7 @@ namespace C1.Win.C1Chart
         {
             ChartLayout layout = new ChartLayout();
             Font fnt = this.Font;
-            int i32_Line = (int)Math.Ceiling(fnt.GetHeight(g));
+            int i32_Line = (int)Math.Ceiling(g.MeasureString("Ag", fnt).Height);
             int i32_Top = 5, i32_Left = 5, i32_Right = param_sz_Size.Width - 5, i32_Bottom = param_sz_Size.Height - 5;
             if (this.Header.Visible && (this.Header.Text != ""))
             {
@@ -646,7 +646,7 @@ namespace C1.Win.C1Chart
             if (ax.Text != "")
             {
                 SizeF sz = g.MeasureString(ax.Text, this.Font);
-                g.DrawString(ax.Text, this.Font, Brushes.Black, plot.Left + ((plot.Width - sz.Width) / 2), plot.Bottom + 8 + (this.AxisXLines() * this.Font.GetHeight(g)));
+                g.DrawString(ax.Text, this.Font, Brushes.Black, plot.Left + ((plot.Width - sz.Width) / 2), plot.Bottom + 8 + (this.AxisXLines() * g.MeasureString("Ag", this.Font).Height));
             }
         }
 
