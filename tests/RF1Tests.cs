@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using RF1Kommunikation;
+using EASYBUSCommands;
 using Xunit;
 
 namespace ProgrammGeruest.Tests
@@ -24,6 +27,67 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(2345, l_Frame[13] + (l_Frame[14] << 8));
             Assert.Equal(RF1Message.PrüfsummeBerechnen(l_Frame), l_Frame[l_Frame.Length - 1]);
             Assert.Equal(0, l_Frame.Sum(b => b) % 256);
+        }
+        private const string c_SensorFile =
+            "<WELVETOR_RF1_MODULE>" +
+            "<RF1_MODUL SerienNummer=\"305419896\" Kanahlzahl=\"2\">" +
+            "<KANAL Nummer=\"0\"><MEASURE Min=\"-40\" Max=\"125\" Einheit=\"1\" Messart=\"1\"></MEASURE>" +
+            "<DISPLAY Min=\"-40\" Max=\"125\" Einheit=\"1\" Messart=\"1\"></DISPLAY><ALARM Min=\"5\" Max=\"30\"></ALARM></KANAL>" +
+            "<KANAL Nummer=\"1\"><MEASURE Min=\"0\" Max=\"100\" Einheit=\"10\" Messart=\"10\"></MEASURE>" +
+            "<DISPLAY Min=\"0\" Max=\"100\" Einheit=\"10\" Messart=\"10\"></DISPLAY><ALARM Min=\"20\" Max=\"70\"></ALARM></KANAL>" +
+            "</RF1_MODUL>" +
+            "<RF1_MODUL SerienNummer=\"305419897\" Kanahlzahl=\"1\">" +
+            "<KANAL Nummer=\"0\"><MEASURE Min=\"-40\" Max=\"125\" Einheit=\"1\" Messart=\"1\"></MEASURE>" +
+            "<DISPLAY Min=\"-40\" Max=\"125\" Einheit=\"1\" Messart=\"1\"></DISPLAY><ALARM Min=\"-10\" Max=\"60\"></ALARM></KANAL>" +
+            "</RF1_MODUL>" +
+            "</WELVETOR_RF1_MODULE>";
+
+        /// <summary>
+        /// As Form1.3.cs does for a port flagged RF1: open, close, then Sysinit reports each sensor
+        /// channel from the sensor file; the receiver is not here, so EBTransmit gives -22 and the
+        /// translation behind it answers the limits from the file.
+        /// </summary>
+        [Fact]
+        public void SensorsOfTheFileAreFoundAndTheirAlarmLimitsAnswered()
+        {
+            string l_Path = Path.Combine(Path.GetTempPath(), "RF1Tests_" + Guid.NewGuid().ToString("N") + ".XML");
+            File.WriteAllText(l_Path, c_SensorFile);
+            try
+            {
+                List<object[]> l_Reports = new List<object[]>();
+                RF1 l_Driver = new RF1(l_Path);
+                Assert.Equal(0, l_Driver.EBOpenCom(3, 4800, 8));
+                Assert.Equal(0, l_Driver.EBCloseCom());
+                l_Driver.evh_FoundModule += (sender, e) => l_Reports.Add((object[])sender);
+                Assert.Equal(2, l_Driver.Sysinit());
+                l_Driver.Dispose();
+
+                Assert.Equal(new[] { 1, 2, 11 }, l_Reports.Select(r => Convert.ToInt32(r[1])));
+                Assert.Equal(new object[] { (short)3, 2, 305419896, "Welvetor RF1", -2, false, (short)10, (short)10, 2, 70.0, 20.0, 0, 0, 0 }, l_Reports[1]);
+
+                short l_Priority = 0;
+                double l_Float = 0;
+                int l_Integer = 0;
+                l_Driver = new RF1(l_Path);
+                l_Driver.EBOpenCom(3, 4800, 8);
+                l_Driver.Sysinit();
+                Assert.Equal(-22, l_Driver.EBTransmit(11, EBTransmitFunktion.AlarmMinimum, ref l_Priority, ref l_Float, ref l_Integer));
+                l_Driver.EBCloseCom();
+                l_Driver.Dispose();
+
+                EASYBusTranslation l_Translation = new EASYBusTranslation();
+                l_Translation.VerzeichnisPfadUndDateiName = l_Path;
+                l_Translation.EBSysinit(255);
+                Assert.Equal(0, l_Translation.EBTransmit(11, EBTransmitFunktion.AlarmMinimum, ref l_Priority, ref l_Float, ref l_Integer));
+                Assert.Equal(-10.0, l_Float);
+                Assert.Equal(0, l_Translation.EBTransmit(2, EBTransmitFunktion.AlarmMaximum, ref l_Priority, ref l_Float, ref l_Integer));
+                Assert.Equal(70.0, l_Float);
+                Assert.Equal(-23, l_Translation.EBTransmit(22, EBTransmitFunktion.AlarmMinimum, ref l_Priority, ref l_Float, ref l_Integer));
+            }
+            finally
+            {
+                File.Delete(l_Path);
+            }
         }
     }
 }
