@@ -59,28 +59,32 @@ namespace ProgrammGeruest.Tests
             }
         }
         /// <summary>
-        /// Runs a background job of 004 as the program does, on a thread with the Windows Forms
-        /// context, until it reports that it is done.
+        /// Runs a background job of 004 as the program does, from a thread that owns a window,
+        /// pumping its messages until the job reports that it is done.
         /// </summary>
         private static void RunOnUIContext(Action<Action> param_Start)
         {
             SynchronizationContext l_Old = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            try
+            using (Form l_Window = new Form())
             {
-                bool l_b_Done = false;
-                param_Start(() => l_b_Done = true);
-                DateTime l_End = DateTime.Now.AddSeconds(20);
-                while (!l_b_Done && DateTime.Now < l_End)
+                IntPtr l_Handle = l_Window.Handle;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                try
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(5);
+                    bool l_b_Done = false;
+                    param_Start(() => l_b_Done = true);
+                    DateTime l_End = DateTime.Now.AddSeconds(20);
+                    while (!l_b_Done && DateTime.Now < l_End)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(5);
+                    }
+                    Assert.True(l_b_Done);
                 }
-                Assert.True(l_b_Done);
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(l_Old);
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(l_Old);
+                }
             }
         }
 
