@@ -33,7 +33,15 @@ namespace EBS20MGlobals
       GrossAnzeige = 0,
       GraphAnzeige = 1,
       TabellenAnzeige = 2,
-      TachometerAnzeige = 3
+      TachometerAnzeige = 3,
+
+      // Namen, unter denen die Aufrufer dieselben Seiten ansprechen
+      Main = GrossAnzeige,
+      Display = GrossAnzeige,
+      Diagramm = GraphAnzeige,
+      Table = TabellenAnzeige,
+      Chart = TachometerAnzeige,
+      TachoAnzeige = TachometerAnzeige
     };
 
     #endregion

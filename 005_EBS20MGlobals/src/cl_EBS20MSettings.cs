@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Diagnostics;
 using System.Reflection;
-using NeedfulThings.SystemInfo;
+using static NeedfulThings.SystemInfo;
 
 using System.Collections;
 

@@ -2341,7 +2341,7 @@ namespace SideNavigationPanel
 
                                     // Loads the check image from disk on every draw of a recorded
                                     // module while no record runs.
-                                    Image CheckMarkImg = Image.FromFile(SystemInfo.CurrentDirectory + "\\" + this.ImagePath + "\\checked.png");
+                                    Image CheckMarkImg = ImageFromFile(SystemInfo.CurrentDirectory + "\\" + this.ImagePath + "\\checked.png");
                                     e.Graphics.DrawImage(CheckMarkImg, new Rectangle(e.Bounds.Left - 30, e.Bounds.Top, 30, 30));
                                 }
                             }
@@ -3335,6 +3335,12 @@ namespace SideNavigationPanel
 
         #region ----- Image List -----
 
+        // Image.FromFile takes the "\\" separators of these paths literally under Mono; File.OpenRead maps them (MONO_IOMAP)
+        private static Image ImageFromFile(string param_str_PathAndFileName)
+        {
+            return (Image.FromStream(File.OpenRead(param_str_PathAndFileName)));
+        }
+
         // This function add a image to the image list
         private void AddImagesToImageList(int param_int_ImageWidth, int param_int_ImageHeight)
         {
@@ -3354,39 +3360,39 @@ namespace SideNavigationPanel
                     this.StrukturImageList.ImageSize = mysize;
 
                     //Add the images to the image list
-                    this.StrukturImageList.Images.Add("?", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Unknown.PNG"));
-                    this.StrukturImageList.Images.Add("T", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "T.png"));
-                    this.StrukturImageList.Images.Add("F", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "F.png"));
-                    this.StrukturImageList.Images.Add("D", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "D.png"));
-                    this.StrukturImageList.Images.Add("TF", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "TF.png"));
-                    this.StrukturImageList.Images.Add("TFD", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "TFD.png"));
-                    this.StrukturImageList.Images.Add("NORMSIGNAL", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Normsignal.png")); //Normsignal.png
-                    this.StrukturImageList.Images.Add("REDOX", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Leitfähigkeit.png")); //Leitfähigkeit.png
-                    this.StrukturImageList.Images.Add("COMPUTER", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Computer.png"));
-                    this.StrukturImageList.Images.Add("EB2000", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "EB2000.png")); //EB2000.png
-                    this.StrukturImageList.Images.Add("COMPORT", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "ComPort.png"));
-                    this.StrukturImageList.Images.Add("CONVERTER", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "PegelWandler.png"));
-                    this.StrukturImageList.Images.Add("SWITCH", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "SchaltModul.png"));
-                    this.StrukturImageList.Images.Add("REGLER", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Regler.png"));
-                    this.StrukturImageList.Images.Add("EB3000", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "EB3000.png"));
-                    this.StrukturImageList.Images.Add("EBUW", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "EBUW.png"));
+                    this.StrukturImageList.Images.Add("?", ImageFromFile(this.ImagePath + "\\" + "Unknown.PNG"));
+                    this.StrukturImageList.Images.Add("T", ImageFromFile(this.ImagePath + "\\" + "T.png"));
+                    this.StrukturImageList.Images.Add("F", ImageFromFile(this.ImagePath + "\\" + "F.png"));
+                    this.StrukturImageList.Images.Add("D", ImageFromFile(this.ImagePath + "\\" + "D.png"));
+                    this.StrukturImageList.Images.Add("TF", ImageFromFile(this.ImagePath + "\\" + "TF.png"));
+                    this.StrukturImageList.Images.Add("TFD", ImageFromFile(this.ImagePath + "\\" + "TFD.png"));
+                    this.StrukturImageList.Images.Add("NORMSIGNAL", ImageFromFile(this.ImagePath + "\\" + "Normsignal.png")); //Normsignal.png
+                    this.StrukturImageList.Images.Add("REDOX", ImageFromFile(this.ImagePath + "\\" + "Leitfähigkeit.png")); //Leitfähigkeit.png
+                    this.StrukturImageList.Images.Add("COMPUTER", ImageFromFile(this.ImagePath + "\\" + "Computer.png"));
+                    this.StrukturImageList.Images.Add("EB2000", ImageFromFile(this.ImagePath + "\\" + "EB2000.png")); //EB2000.png
+                    this.StrukturImageList.Images.Add("COMPORT", ImageFromFile(this.ImagePath + "\\" + "ComPort.png"));
+                    this.StrukturImageList.Images.Add("CONVERTER", ImageFromFile(this.ImagePath + "\\" + "PegelWandler.png"));
+                    this.StrukturImageList.Images.Add("SWITCH", ImageFromFile(this.ImagePath + "\\" + "SchaltModul.png"));
+                    this.StrukturImageList.Images.Add("REGLER", ImageFromFile(this.ImagePath + "\\" + "Regler.png"));
+                    this.StrukturImageList.Images.Add("EB3000", ImageFromFile(this.ImagePath + "\\" + "EB3000.png"));
+                    this.StrukturImageList.Images.Add("EBUW", ImageFromFile(this.ImagePath + "\\" + "EBUW.png"));
 
-                    this.StrukturImageList.Images.Add("Selected?", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Unknown.PNG"));
-                    this.StrukturImageList.Images.Add("SelectedT", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "T.png"));
-                    this.StrukturImageList.Images.Add("SelectedF", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "F.png"));
-                    this.StrukturImageList.Images.Add("SelectedD", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "D.png"));
-                    this.StrukturImageList.Images.Add("SelectedTF", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "TF.png"));
-                    this.StrukturImageList.Images.Add("SelectedTFD", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "TFD.png"));
-                    this.StrukturImageList.Images.Add("SelectedNORMSIGNAL", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Normsignal.png")); //Normsignal.png
-                    this.StrukturImageList.Images.Add("SelectedREDOX", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Leitfähigkeit.png")); //Leitfähigkeit.png
-                    this.StrukturImageList.Images.Add("SelectedEB2000", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "EB2000.png")); //EB2000.png
-                    this.StrukturImageList.Images.Add("SelectedCOMPORT", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "ComPort.png"));
-                    this.StrukturImageList.Images.Add("SelectedCONVERTER", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "PegelWandler.png"));
-                    this.StrukturImageList.Images.Add("SelectedSWITCH", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "SchaltModul.png"));
-                    this.StrukturImageList.Images.Add("SelectedREGLER", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "Regler.png"));
-                    this.StrukturImageList.Images.Add("SelectedEB3000", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "EB3000.png"));
-                    this.StrukturImageList.Images.Add("SelectedEBUW", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "EBUW.png"));
-                    this.StrukturImageList.Images.Add("CheckedItem", System.Drawing.Image.FromFile(this.ImagePath + "\\" + "checked.png"));
+                    this.StrukturImageList.Images.Add("Selected?", ImageFromFile(this.ImagePath + "\\" + "Unknown.PNG"));
+                    this.StrukturImageList.Images.Add("SelectedT", ImageFromFile(this.ImagePath + "\\" + "T.png"));
+                    this.StrukturImageList.Images.Add("SelectedF", ImageFromFile(this.ImagePath + "\\" + "F.png"));
+                    this.StrukturImageList.Images.Add("SelectedD", ImageFromFile(this.ImagePath + "\\" + "D.png"));
+                    this.StrukturImageList.Images.Add("SelectedTF", ImageFromFile(this.ImagePath + "\\" + "TF.png"));
+                    this.StrukturImageList.Images.Add("SelectedTFD", ImageFromFile(this.ImagePath + "\\" + "TFD.png"));
+                    this.StrukturImageList.Images.Add("SelectedNORMSIGNAL", ImageFromFile(this.ImagePath + "\\" + "Normsignal.png")); //Normsignal.png
+                    this.StrukturImageList.Images.Add("SelectedREDOX", ImageFromFile(this.ImagePath + "\\" + "Leitfähigkeit.png")); //Leitfähigkeit.png
+                    this.StrukturImageList.Images.Add("SelectedEB2000", ImageFromFile(this.ImagePath + "\\" + "EB2000.png")); //EB2000.png
+                    this.StrukturImageList.Images.Add("SelectedCOMPORT", ImageFromFile(this.ImagePath + "\\" + "ComPort.png"));
+                    this.StrukturImageList.Images.Add("SelectedCONVERTER", ImageFromFile(this.ImagePath + "\\" + "PegelWandler.png"));
+                    this.StrukturImageList.Images.Add("SelectedSWITCH", ImageFromFile(this.ImagePath + "\\" + "SchaltModul.png"));
+                    this.StrukturImageList.Images.Add("SelectedREGLER", ImageFromFile(this.ImagePath + "\\" + "Regler.png"));
+                    this.StrukturImageList.Images.Add("SelectedEB3000", ImageFromFile(this.ImagePath + "\\" + "EB3000.png"));
+                    this.StrukturImageList.Images.Add("SelectedEBUW", ImageFromFile(this.ImagePath + "\\" + "EBUW.png"));
+                    this.StrukturImageList.Images.Add("CheckedItem", ImageFromFile(this.ImagePath + "\\" + "checked.png"));
                     this.ImageList = this.StrukturImageList;
                 }
                 catch (Exception ex)

@@ -14,6 +14,8 @@ using XML_Helper;
 
 using ErrorLogging;
 using NeedfulThings;
+using Functions = NeedfulThings.Functions;
+using Conversions = EASYBUSFunctions.Conversions;
 
 namespace SideNavigationPanel
 {
@@ -764,12 +766,12 @@ namespace SideNavigationPanel
         }
 
         #region ############################ public EASYBUS20MNavigationPanel.ComPortContextMenuSettings GetComPortSettings() ############################
-        public EASYBUSNavigationPanel.ComPortContextMenuSettings[] GetUsedComPortSettings()
+        public EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings[] GetUsedComPortSettings()
         {
             return (easybusNavigationPanel1.GetUsedComPortSettings());
         }
 
-        public EASYBUSNavigationPanel.ComPortContextMenuSettings GetUsedComPortSettings(Int16 param_i16_ComPortNumber)
+        public EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings GetUsedComPortSettings(Int16 param_i16_ComPortNumber)
         {
             return (easybusNavigationPanel1.GetUsedComPortSettings(param_i16_ComPortNumber));
         }
@@ -782,7 +784,7 @@ namespace SideNavigationPanel
             TreeNode[] searchRes = easybusNavigationPanel1.Nodes.Find(param_str_ComPortNameAndNumber, true);
             if (searchRes.Length == 1)
             {
-                EASYBUSNavigationPanel.cl_Tag tag = (EASYBUSNavigationPanel.cl_Tag)searchRes[0].Tag;
+                EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag tag = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)searchRes[0].Tag;
                 // Port tags keep their settings object at index 0 of MenuSettings.Content. The tag
                 // cast and the MenuSettings access are outside the try, so a node whose tag is
                 // null or not a cl_Tag throws to the caller.
@@ -790,7 +792,7 @@ namespace SideNavigationPanel
                 {
                     try
                     {
-                        EASYBUSNavigationPanel.ComPortContextMenuSettings csett = (EASYBUSNavigationPanel.ComPortContextMenuSettings)((object[])tag.MenuSettings.Content)[0];
+                        EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings csett = (EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings)((object[])tag.MenuSettings.Content)[0];
                         // The flags are tested in this order, so when several are set the first
                         // one decides: TLogg, then GMH, then RF1. None set means EASYBUS.
                         if (csett.TLogg)
@@ -962,22 +964,22 @@ namespace SideNavigationPanel
         /// further down), so the array holds the tree's own tag objects and changes to them show in
         /// the tree.
         /// </summary>
-        private void AddModulTag(ref EASYBUSNavigationPanel.cl_Tag[] ref_ModuleTags, object param_ModuleTagAdd, bool param_b_UsedModulesOnly)
+        private void AddModulTag(ref EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] ref_ModuleTags, object param_ModuleTagAdd, bool param_b_UsedModulesOnly)
         {
-            if (param_ModuleTagAdd != null && param_ModuleTagAdd is EASYBUSNavigationPanel.cl_Tag)
+            if (param_ModuleTagAdd != null && param_ModuleTagAdd is EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)
             {
                 bool okToAdd = true;
                 if (param_b_UsedModulesOnly)
                 {
-                    okToAdd = ((EASYBUSNavigationPanel.cl_Tag)param_ModuleTagAdd).ModuleProperties.UseModuleInRecording;
+                    okToAdd = ((EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)param_ModuleTagAdd).ModuleProperties.UseModuleInRecording;
                 }
                 if (okToAdd == true)
                 {
                     // The array grows by one element per tag and is copied each time, so n tags
                     // cost about n²/2 element copies; e.g. 20 tags cost 0 + 1 + … + 19 = 190.
                     Array.Resize(ref ref_ModuleTags, ref_ModuleTags.Length + 1);
-                    ref_ModuleTags[ref_ModuleTags.Length - 1] = new EASYBUSNavigationPanel.cl_Tag();
-                    ref_ModuleTags[ref_ModuleTags.Length - 1] = (EASYBUSNavigationPanel.cl_Tag)param_ModuleTagAdd;
+                    ref_ModuleTags[ref_ModuleTags.Length - 1] = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag();
+                    ref_ModuleTags[ref_ModuleTags.Length - 1] = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)param_ModuleTagAdd;
                 }
             }
         }
@@ -990,12 +992,12 @@ namespace SideNavigationPanel
         /// </summary>
         /// <param name="param_b_UsedModulesOnly">Returns only the tags of used modules if set true, otherwise it will return all tags</param>
         /// <returns>returns cl_Tag[]</returns>
-        private EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(bool param_b_UsedModulesOnly)
+        private EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(bool param_b_UsedModulesOnly)
         {
             // Only the first root node is walked, and exactly three levels below it: port, module,
             // sub-module. A module with children contributes its children's tags, not its own.
             // Deeper levels are not visited.
-            EASYBUSNavigationPanel.cl_Tag[] ModuleTags = new EASYBUSNavigationPanel.cl_Tag[0];
+            EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] ModuleTags = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[0];
             try
             {
                 if (easybusNavigationPanel1.Nodes.Count > 0)
@@ -1038,14 +1040,14 @@ namespace SideNavigationPanel
         #endregion ############################# private EASYBUS20MNavigationPanel.cl_Properties[] GetModuleTags(bool) #############################
 
         #region ########################## public EASYBUS20MExpressGlobals.EASYBUSNavigationPanel.cl_Tag[] GetUsedModuleTags() #################################
-        public EASYBUSNavigationPanel.cl_Tag[] GetUsedModuleTags()
+        public EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] GetUsedModuleTags()
         {
             return (GetModuleTags(true));
         }
         #endregion ########################## public EASYBUS20MExpressGlobals.EASYBUSNavigationPanel.cl_Tag[] GetUsedModuleTags() #################################
 
         #region ########################## public EASYBUS20MExpressGlobals.EASYBUSNavigationPanel.cl_Tag[] GetModuleTags() #################################
-        public EASYBUSNavigationPanel.cl_Tag[] GetModuleTags()
+        public EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] GetModuleTags()
         {
             return (GetModuleTags(false));
         }
@@ -1053,9 +1055,9 @@ namespace SideNavigationPanel
 
 
         #region ########################## public EASYBUS20MExpressGlobals.EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(string) #################################
-        public EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(string param_str_PortNameAndNumber)
+        public EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(string param_str_PortNameAndNumber)
         {
-            EASYBUSNavigationPanel.cl_Tag[] TheModuleTags = new EASYBUSNavigationPanel.cl_Tag[0];
+            EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] TheModuleTags = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[0];
             // Find searches every level. No match, or more than one, returns null, while a port
             // without modules returns an empty array, so callers must tell the two apart.
             TreeNode[] prt = easybusNavigationPanel1.Nodes.Find(param_str_PortNameAndNumber, true);
@@ -1065,7 +1067,7 @@ namespace SideNavigationPanel
                 {
                     // Each module under the port contributes the leaf tags below it, appended in
                     // tree order.
-                    EASYBUSNavigationPanel.cl_Tag[] ModuleTags = GetModuleTags(node);
+                    EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] ModuleTags = GetModuleTags(node);
                     int iOldLenght = TheModuleTags.Length;
                     Array.Resize(ref TheModuleTags, TheModuleTags.Length + ModuleTags.Length);
                     Array.Copy(ModuleTags, 0, TheModuleTags, iOldLenght, ModuleTags.Length);
@@ -1084,15 +1086,15 @@ namespace SideNavigationPanel
         /// leaf yields its own tag only when ModuleProperties.Name is "Modul". Leaf tags are cast
         /// without a type check.
         /// </summary>
-        private EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(TreeNode param_TreeNode)
+        private EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] GetModuleTags(TreeNode param_TreeNode)
         {
-            EASYBUSNavigationPanel.cl_Tag[] TheTags = new EASYBUSNavigationPanel.cl_Tag[0];
+            EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] TheTags = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[0];
             if (param_TreeNode.Nodes.Count > 0)
             {
 
                 foreach (TreeNode subNode in param_TreeNode.Nodes)
                 {
-                    EASYBUSNavigationPanel.cl_Tag[] ModuleTags = GetModuleTags(subNode);
+                    EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[] ModuleTags = GetModuleTags(subNode);
                     if (ModuleTags != null && ModuleTags.Length > 0)
                     {
                         int iOldLenght = TheTags.Length;
@@ -1106,11 +1108,11 @@ namespace SideNavigationPanel
             {
                 if (param_TreeNode.Tag != null)
                 {
-                    EASYBUSNavigationPanel.cl_Tag cltag = (EASYBUSNavigationPanel.cl_Tag)param_TreeNode.Tag;
+                    EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag cltag = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)param_TreeNode.Tag;
                     if (cltag.ModuleProperties != null && cltag.ModuleProperties.Name == "Modul")
                     {
-                        TheTags = new EASYBUSNavigationPanel.cl_Tag[1];
-                        TheTags[0] = (EASYBUSNavigationPanel.cl_Tag)param_TreeNode.Tag;
+                        TheTags = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[1];
+                        TheTags[0] = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)param_TreeNode.Tag;
                     }
                 }
             }
@@ -1227,7 +1229,7 @@ namespace SideNavigationPanel
                         #region ##################### We found a Module Tag -> Initialise module without black messages #####################
                         // The reader acts only on elements whose names start with "MODUL_";
                         // cl_Tag.FromXMLText parses their content.
-                        EASYBUSNavigationPanel.cl_Tag cltg = EASYBUSNavigationPanel.cl_Tag.FromXMLText(nd);
+                        EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag cltg = EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag.FromXMLText(nd);
                         // Handlers read this payload by position, so its 14-element order is a
                         // contract: port, address, ID, name, channel count, rising IDs, then
                         // AnzeigeMessEinheit before AnzeigeMessArt (the reverse of AddModule's
@@ -1345,11 +1347,11 @@ namespace SideNavigationPanel
                         TreeNode node = easybusNavigationPanel1.Nodes[0].Nodes["COM" + i16PortNummer];
                         if (node.Tag != null)
                         {
-                            EASYBUSNavigationPanel.cl_Tag cltg = (EASYBUSNavigationPanel.cl_Tag)node.Tag;
+                            EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag cltg = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)node.Tag;
                             // A port's cl_Tag keeps its ComPortContextMenuSettings as element 0 of
                             // MenuSettings.Content, which must be an object[]. GetBusType reads
                             // the same slot.
-                            EASYBUSNavigationPanel.ComPortContextMenuSettings cpms = (EASYBUSNavigationPanel.ComPortContextMenuSettings)((object[])cltg.MenuSettings.Content)[0];
+                            EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings cpms = (EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings)((object[])cltg.MenuSettings.Content)[0];
                             XmlNode Communication;
                             cpms.TextForSaveFile(out Communication, sPortName);
                             if (Communication != null)
@@ -1362,9 +1364,9 @@ namespace SideNavigationPanel
                         {
                             // A port node without a tag is saved with default settings:
                             // AdditionalDelay 0, converter AutomatskCOnverter, EASYBus on.
-                            EASYBUSNavigationPanel.cl_Tag tagHelp = new EASYBUSNavigationPanel.cl_Tag();
+                            EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag tagHelp = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag();
 
-                            EASYBUSNavigationPanel.ComPortContextMenuSettings cpms = new EASYBUSNavigationPanel.ComPortContextMenuSettings();
+                            EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings cpms = new EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings();
                             cpms.AdditionalDelay = 0;
                             cpms.ConverterType = Pegelwandler.AutomatskCOnverter;
                             cpms.EASYBus = true;
@@ -1383,7 +1385,7 @@ namespace SideNavigationPanel
                     xnd_TreeView.SelectSingleNode(sPortName).AppendChild(xmldoc.CreateElement("AttachedModules"));
                     // Dropping the underscore gives the tree key, e.g. "COM_3" becomes "COM3". The
                     // reader picks up only children whose names start with "MODUL_".
-                    foreach (EASYBUSNavigationPanel.cl_Tag cl in GetModuleTags(sPortName.Replace("_", "")))
+                    foreach (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag cl in GetModuleTags(sPortName.Replace("_", "")))
                     {
                         XmlNode xnd;
                         cl.ModuleProperties.TextForSaveFile(out xnd);
@@ -1449,7 +1451,7 @@ namespace SideNavigationPanel
 
                 // With "as", a tag of another type gives null, and the next line throws into the
                 // catch.
-                EASYBUSNavigationPanel.cl_Tag cltg = easybusNavigationPanel1.Nodes[0].Nodes[0].Nodes[7].Tag as EASYBUSNavigationPanel.cl_Tag;
+                EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag cltg = easybusNavigationPanel1.Nodes[0].Nodes[0].Nodes[7].Tag as EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag;
                 // EASYBUS prints the formatted ID and the module name on two lines, NTLogg prints
                 // the formatted ID and the address, and any other bus type prints only the raw
                 // IDNumber.
@@ -1538,7 +1540,7 @@ namespace SideNavigationPanel
                                         // With ChannelCount 0 or 1, the module's own flag decides.
                                         // With more channels only the sub-nodes' flags count, and
                                         // the module's own flag is ignored.
-                                        var cltag = (EASYBUSNavigationPanel.cl_Tag)tn.Tag;
+                                        var cltag = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)tn.Tag;
 
                                         // check if module was selected
                                         if (cltag.ModuleProperties.ChannelCount == 0)
@@ -1554,7 +1556,7 @@ namespace SideNavigationPanel
                                             {
                                                 if (subNode.Tag is EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)
                                                 {
-                                                    var cltagSub = (EASYBUSNavigationPanel.cl_Tag)subNode.Tag;
+                                                    var cltagSub = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)subNode.Tag;
                                                     if (cltagSub.ModuleProperties.UseModuleInRecording)
                                                     {
                                                         return true;
