@@ -11,6 +11,7 @@ using NeedfulThings;
 using EASYBUSFunctions;
 using ErrorReport = EASYBUSFunctions.ErrorReport;
 using ProgrammErrors = EASYBUSFunctions.ErrorReport.ProgrammErrors;
+using Functions = NeedfulThings.Functions;
 using UniversalDataBaseConnection;
 
 namespace DataCollector
@@ -205,7 +206,7 @@ namespace DataCollector
         private void InitializeDatabase()
         {
             // The parameterless constructor opens SQLite at the fixed path C:\TEST.
-            InitializeDatabase(DataBaseType.SQLiteTDB);
+            InitializeDatabase(DataBaseType.SQLite);
         }
 
         private void InitializeDatabase(DataBaseType DataBaseType)
@@ -220,19 +221,19 @@ namespace DataCollector
             //TDB
             switch (DataBaseType)
             {
-                case DataBaseType.SQLiteTDB:
+                case DataBaseType.SQLite:
                     {
                         priv_str_DatenBankName = DataBaseName;
-                        DataBaseConnection.InitializeDataBase(DataBaseType.SQLiteTDB, priv_str_DatenBankName);
+                        DataBaseConnection.InitializeDataBase(DataBaseType.SQLite, priv_str_DatenBankName);
                         break;
                     }
 
                 // Any type not listed, PostgreSQL included, goes to the PostgreSQL branch with a
                 // fixed user, host and port.
-                case DataBaseType.PostgreSQLTDB:
+                case DataBaseType.PostgreSQL:
                 default:
                     {
-                        DataBaseConnection.InitializeDataBase(DataBaseType.PostgreSQLTDB, DataBaseName,
+                        DataBaseConnection.InitializeDataBase(DataBaseType.PostgreSQL, DataBaseName,
                                                                 "pgsql", "DB_PASSWORD_PLACEHOLDER", "192.168.66.101", 5432);
                         break;
                     }
@@ -240,9 +241,9 @@ namespace DataCollector
 								// This branch follows the default label, but the explicit case
 								// still matches MySQLTDB. Case order does not affect which one is
 								// chosen.
-								case DataBaseType.MySQLTDB:
+								case DataBaseType.MySQL:
 									{
-										DataBaseConnection.InitializeDataBase(DataBaseType.MySQLTDB, DataBaseName);
+										DataBaseConnection.InitializeDataBase(DataBaseType.MySQL, DataBaseName);
 										break;
 									}
 
@@ -367,18 +368,18 @@ namespace DataCollector
             System.DateTime TZ_DateTime = param_MeasuringValues.QueryTime;
             switch (DataBaseConnection.DataBaseType)
             {
-                case DataBaseType.MySQLTDB:
+                case DataBaseType.MySQL:
                     // MySQL and PostgreSQL get a space between date and time. SQLite gets a 'T'
                     // instead, giving ISO 8601 text such as 2009-01-15T13:05:07.1234. For a type
                     // not listed, the string stays empty and '' is inserted.
                     DateTimeString = TZ_DateTime.ToString("yyyy-MM-dd HH:mm:ss.ffff");
                     break;
 
-								case DataBaseType.PostgreSQLTDB:
+								case DataBaseType.PostgreSQL:
 									DateTimeString = TZ_DateTime.ToString("yyyy-MM-dd HH:mm:ss.ffff");
 									break;
 
-								case DataBaseType.SQLiteTDB:
+								case DataBaseType.SQLite:
 									DateTimeString = TZ_DateTime.ToString("yyyy-MM-ddTHH:mm:ss.ffff");
                     break;
             }
@@ -408,15 +409,15 @@ namespace DataCollector
             System.DateTime TZ_DateTime = param_dt_StartZeit;
             switch (DataBaseConnection.DataBaseType)
             {
-                case DataBaseType.MySQLTDB:
+                case DataBaseType.MySQL:
                     DateTimeString = TZ_DateTime.ToString("yyyy-MM-dd HH:mm:ss.ffff");
                     break;
 
-								case DataBaseType.PostgreSQLTDB:
+								case DataBaseType.PostgreSQL:
 									DateTimeString = TZ_DateTime.ToString("yyyy-MM-dd HH:mm:ss.ffff");
 									break;
 
-								case DataBaseType.SQLiteTDB:
+								case DataBaseType.SQLite:
 									DateTimeString = TZ_DateTime.ToString("yyyy-MM-ddTHH:mm:ss.ffff");
                     break;
             }
@@ -497,6 +498,19 @@ namespace DataCollector
                 StoreValuesAsBackgroundTask.StartProcessInBackground(priv_str_CommandTexts);
                 // Same handover rule as for recordings: the batch now belongs to the worker, and
                 // later statements collect in a fresh array.
+                priv_str_CommandTexts = new string[0];
+            }
+        }
+
+        /// <summary>
+        /// Hands the statements still queued to the database in the calling thread, e.g. at the
+        /// end of a recording, when no further store call would send them. The worker must be idle.
+        /// </summary>
+        public void StoreQueuedCommandsInDataBase()
+        {
+            if (priv_str_CommandTexts.Length > 0)
+            {
+                DataBaseConnection.ExecuteNonQuery(priv_str_CommandTexts);
                 priv_str_CommandTexts = new string[0];
             }
         }

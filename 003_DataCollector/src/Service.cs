@@ -11,6 +11,8 @@ using EASYBUSCommands;
 using NeedfulThings;
 using EBS20MGlobals;
 using EASYBUSFunctions;
+using Functions = EASYBUSFunctions.Functions;
+using Conversions = NeedfulThings.Conversions;
 
 namespace DataCollector
 {
@@ -233,6 +235,7 @@ namespace DataCollector
             #region preassigning of variables
 
             Int16 i16_ErrorCode = 0;
+            Int16 i16_OpenComResult = 0;
             double dbl_TheFloatesValue = 0;
             int i32_TheSystemStatus = 0;
 
@@ -243,20 +246,20 @@ namespace DataCollector
             {
                 // If opening fails, the negative code remains in i16_ErrorCode. Every module in
                 // this tick then skips the transmit and stores the -999999.999999 placeholder.
-                i16_ErrorCode = OpenCom();
+                i16_ErrorCode = i16_OpenComResult = OpenCom();
             }
 
             try
             {
-                DateTime dtmTimeMarker = DateTime.UtcNow;
+                DateTime dtmTimeMarker = Conversions.Make500MilliSecondsInterval(DateTime.UtcNow);
 
                 //run trough all modules defined in navigation panel, which is an array
                 //the order will be kept in log file!!
                 foreach (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag ModuleSettingsTag in priv_ModuleSettings)
                 {
 
-                    // The overflow is the time from the start of this tick to the current time
-                    // rounded to a 500 ms interval. It is added to the timer interval, so modules
+                    // The overflow is the time from the start of this tick to the current time,
+                    // both cut to the same tenth-of-a-second grid. It is added to the timer interval, so modules
                     // later in the loop count down by more than 10 ms.
                     TimeSpan tsOverFlow = Conversions.Make500MilliSecondsInterval(DateTime.UtcNow) -
                         dtmTimeMarker;
@@ -276,6 +279,8 @@ namespace DataCollector
                         dbl_TheFloatesValue = 0;
                         int i32_FuncState = 0;
                         i32_TheSystemStatus = 0;
+                        // each module starts from the port's result, not from the error of the module before
+                        i16_ErrorCode = i16_OpenComResult;
 
                         //creating the measurement, preparing data
                         cl_Measurment clm_Measurment = new cl_Measurment(ModuleSettingsTag.ModuleProperties.IDNumber,

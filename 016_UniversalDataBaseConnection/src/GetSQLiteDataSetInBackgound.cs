@@ -461,7 +461,7 @@ namespace UniversalDataBaseConnection
                             cl_ModuleTagTemp.ModuleProperties = ref_ModuleTag[i].ModuleProperties;
 
                             // Info an confiuration schicken
-                            NeedfulThings.Functions.RaiseEvent(h, new object[] { cl_ModuleTagTemp });
+                            NeedfulThings.Functions.RaiseEvent(priv_evh_ProcessChanged, new object[] { cl_ModuleTagTemp });
 
                             // hole messdaten
                             SQLiteDataAdapter = new SQLiteDataAdapter("SELECT * FROM DummyMesswerte", SQLiteConnection);

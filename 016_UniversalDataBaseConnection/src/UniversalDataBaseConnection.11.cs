@@ -9,7 +9,7 @@ using System.Data.SQLite;
 
 using ManagedEASYBus;
 using ErrorLogging;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 
 namespace UniversalDataBaseConnection
 {

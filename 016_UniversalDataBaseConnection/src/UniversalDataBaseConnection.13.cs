@@ -17,6 +17,7 @@ using XML_Helper;
 using System.IO;
 
 using ProgrammErrors = EASYBUSFunctions.ErrorReport.ProgrammErrors;
+using Functions = NeedfulThings.Functions;
 
 namespace UniversalDataBaseConnection
 {

@@ -15,7 +15,6 @@ using System.Data.SQLite;     // <-- need System.Data.SQLite.dll
 using System.IO;
 using System.ComponentModel;
 using XML_Helper;
-using NeedfulThings.BasisFenster;
 
 namespace UniversalDataBaseConnection
 {

@@ -421,7 +421,7 @@ try
 		tag.ModuleProperties = ref_ModuleTag[ui16].ModuleProperties;
 		// The new tag shares the ModuleProperties object of the module, so subscribers see the
 		// values just loaded.
-		NeedfulThings.Functions.RaiseEvent(h, tag);
+		NeedfulThings.Functions.RaiseEvent(priv_evh_ProcessChanged, tag);
 
 
 
@@ -468,31 +468,31 @@ catch(Exception f)
 #region Event
         /// <summary>
         /// The compare-exchange loop adds or removes the handler without a lock. It retries when
-        /// another thread changed g between the read and the swap.
+        /// another thread changed priv_evh_ProcessFinished between the read and the swap.
         /// </summary>
         public event EventHandler evh_ProcessFinished
         {
             add
             {
-                EventHandler handler = g;
+                EventHandler handler = priv_evh_ProcessFinished;
                 EventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     EventHandler value2 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref g, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref priv_evh_ProcessFinished, value2, handler2);
                 }
                 while (handler != handler2);
             }
             remove
             {
-                EventHandler handler = g;
+                EventHandler handler = priv_evh_ProcessFinished;
                 EventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     EventHandler value2 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref g, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref priv_evh_ProcessFinished, value2, handler2);
                 }
                 while (handler != handler2);
             }
@@ -501,31 +501,31 @@ catch(Exception f)
        
 		/// <summary>
 		/// This uses the same lock-free pattern as evh_ProcessFinished, applied to the delegate
-		/// field h.
+		/// field priv_evh_ProcessChanged.
 		/// </summary>
 		public event EventHandler evh_UpdateModuleTag
         {
             add
             {
-                EventHandler EVHandler = h;
+                EventHandler EVHandler = priv_evh_ProcessChanged;
                 EventHandler oldEVHandler;
                 do
                 {
                     oldEVHandler = EVHandler;
                     EventHandler compByte = (EventHandler)Delegate.Combine(oldEVHandler, value);
-                    EVHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref h, compByte, oldEVHandler);
+                    EVHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref priv_evh_ProcessChanged, compByte, oldEVHandler);
                 }
                 while (EVHandler != oldEVHandler);
             }
             remove
             {
-                EventHandler EVHandler = h;
+                EventHandler EVHandler = priv_evh_ProcessChanged;
                 EventHandler oldEVHandler;
                 do
                 {
                     oldEVHandler = EVHandler;
                     EventHandler compByte = (EventHandler)Delegate.Remove(oldEVHandler, value);
-                    EVHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref h, compByte, oldEVHandler);
+                    EVHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref priv_evh_ProcessChanged, compByte, oldEVHandler);
                 }
                 while (EVHandler != oldEVHandler);
             }

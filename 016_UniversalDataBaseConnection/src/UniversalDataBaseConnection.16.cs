@@ -327,14 +327,14 @@ namespace UniversalDataBaseConnection
 
             public event EventHandler evh_ProcessFinished
             {
-                add { j += value; }
-                remove { j -= value; }
+                add { evh_GetSQLiteCSVExportDataSetInBackgoundFinished += value; }
+                remove { evh_GetSQLiteCSVExportDataSetInBackgoundFinished -= value; }
             }
 
             public event EventHandler evh_ProcessPercentageChanged
             {
-                add { k += value; }
-                remove { k -= value; }
+                add { evh_UpdateModuleTag += value; }
+                remove { evh_UpdateModuleTag -= value; }
             }
 
             #endregion //GetSQLiteCSVExportDataSet

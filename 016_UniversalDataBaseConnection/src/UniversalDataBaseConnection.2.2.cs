@@ -56,7 +56,7 @@ namespace UniversalDataBaseConnection
 			BackgroundWorker bgw;
 			Boolean _b_ProcessFinished;
 			Boolean _b_ProcessRunning;
-			private event EventHandler evh_ProcessFinished;
+			private event EventHandler evh_ProcessHadBeenFinished;
 			private event EventHandler evh_UpdateModuleTag;
 
 
@@ -75,7 +75,7 @@ namespace UniversalDataBaseConnection
 			{	InitializeComponents();
                 // The handler is subscribed to the class's own completion event, so finishing
                 // forwards the result to evh_GetSQLiteCSVExportDataSetInBackgoundFinished.
-                evh_ProcessFinished += ProcessHadBeenFinished;
+                evh_ProcessHadBeenFinished += ProcessHadBeenFinished;
 
 				ConnectionString = param_str_ConnectionString; 
 				SQLiteConnection = param_SQLiteConnection; 
@@ -172,7 +172,7 @@ namespace UniversalDataBaseConnection
 		_b_ProcessRunning = false;
 		_b_ProcessFinished = true;
 			    
-		NeedfulThings.Functions.RaiseEvent(evh_ProcessFinished, out_CSVExportDataSet);
+		NeedfulThings.Functions.RaiseEvent(evh_ProcessHadBeenFinished, out_CSVExportDataSet);
         }
         
         

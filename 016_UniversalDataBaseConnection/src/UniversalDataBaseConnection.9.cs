@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 using System.Data.SQLite;
 using ErrorLogging;
 using EASYBUSFunctions;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 using EBS20MGlobals;
 using EASYBUSCommands;
 using ManagedEASYBus.MessageChain;

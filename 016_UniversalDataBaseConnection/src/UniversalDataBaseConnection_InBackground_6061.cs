@@ -13,7 +13,6 @@ using ErrorLogging;
 using System.Data.SQLite;    // <-- need System.Data.SQLite.dll
 using System.ComponentModel;
 using XML_Helper;
-using NeedfulThings.BasisFenster;
 
 namespace UniversalDataBaseConnection
 {
