@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using RF1Kommunikation;
 using EASYBUSCommands;
+using SideNavigationPanel;
 using Xunit;
 
 namespace ProgrammGeruest.Tests
@@ -42,10 +44,25 @@ namespace ProgrammGeruest.Tests
             "</RF1_MODUL>" +
             "</WELVETOR_RF1_MODULE>";
 
+        // What Form1's found-module handler does with a 14-element report (Form1.3.cs, case 14)
+        private static void AddFoundModule(SidePanel param_Panel, object[] param_Report)
+        {
+            string l_Port = "COM" + Convert.ToInt16(param_Report[0]);
+            BusType l_Bus = param_Panel.GetBusType(l_Port);
+            short l_Channels = Convert.ToInt16(param_Report[4]);
+            if (l_Channels > 1)
+                param_Panel.AddContainerModule(l_Port, l_Bus, Convert.ToInt32(param_Report[2]), Convert.ToInt16(param_Report[1]), Convert.ToInt16(param_Report[11]),
+                                               l_Channels, Convert.ToBoolean(param_Report[5]), Convert.ToInt16(param_Report[7]), Convert.ToInt16(param_Report[6]));
+            else
+                param_Panel.AddModule(l_Port, l_Bus, Convert.ToInt32(param_Report[2]), Convert.ToInt16(param_Report[1]), Convert.ToInt16(param_Report[11]),
+                                      l_Channels, Convert.ToBoolean(param_Report[5]), Convert.ToInt16(param_Report[7]), Convert.ToInt16(param_Report[6]));
+        }
+
         /// <summary>
         /// As Form1.3.cs does for a port flagged RF1: open, close, then Sysinit reports each sensor
-        /// channel from the sensor file; the receiver is not here, so EBTransmit gives -22 and the
-        /// translation behind it answers the limits from the file.
+        /// channel from the sensor file, and the navigation panel adds them under the port; the
+        /// receiver is not here, so EBTransmit gives -22 and the translation behind it answers the
+        /// limits from the file.
         /// </summary>
         [Fact]
         public void SensorsOfTheFileAreFoundAndTheirAlarmLimitsAnswered()
@@ -64,6 +81,20 @@ namespace ProgrammGeruest.Tests
 
                 Assert.Equal(new[] { 1, 2, 11 }, l_Reports.Select(r => Convert.ToInt32(r[1])));
                 Assert.Equal(new object[] { (short)3, 2, 305419896, "Welvetor RF1", -2, false, (short)10, (short)10, 2, 70.0, 20.0, 0, 0, 0 }, l_Reports[1]);
+                using (Form l_Form = new Form())
+                {
+                    SidePanel l_Panel = new SidePanel();
+                    l_Form.Controls.Add(l_Panel);
+                    l_Form.Show();
+                    l_Panel.AddComputer("00-11-22-33-44-55", "Messrechner", "127.0.0.1", "Labor", "Prüfer");
+                    l_Panel.AddComPort("COM3");
+                    l_Panel.Controls.OfType<SideNavigationPanel.EASYBUSNavigationPanel>().First().SaveCOMPortContextMenuSettings(false, false, false, true, 0, (short)Pegelwandler.Welvetor_RF1, "COM3", 4800);
+                    foreach (object[] l_Report in l_Reports)
+                        AddFoundModule(l_Panel, l_Report);
+                    Assert.Equal(new[] { "305419896/1", "305419896/2", "305419897/11" },
+                                 l_Panel.GetModuleTags("COM3").Select(t => t.ModuleProperties.IDNumber + "/" + t.ModuleProperties.Address));
+                    Assert.True(l_Panel.GetModuleTags("COM3").All(t => t.ModuleProperties.BusType == BusType.RF1));
+                }
 
                 short l_Priority = 0;
                 double l_Float = 0;

@@ -1139,6 +1139,7 @@ namespace SideNavigationPanel
                         this.cms_chb_EASYBusGeräte.Checked = param_b_EASYBus;
                         this.cms_chb_GMHHandmessgeräte.Checked = param_b_GMH;
                         this.cms_chb_TLogg.Checked = param_b_TLogg;
+                        this.cms_chb_WelvetorRF1.Checked = param_b_RF1;
 
                         EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag nodetag = null;
                         if (t1[0].Tag != null)
