@@ -97,10 +97,10 @@ namespace ProgrammGeruest.Tests
 
             DataTable l_Values = Query(l_File, "SELECT Zeit, FloatValue, FehlerCode FROM Messwerten WHERE ModulIndex = 1 AND Aufzeichnung = 1 ORDER BY Zeit;");
             Assert.Equal(new object[] { 21.5, 22.0, 22.5 }, Array.ConvertAll(l_Values.Select(), r => r[1]));
-            Assert.Equal(s_Start.AddSeconds(2), ((DateTime)l_Values.Rows[2][0]).ToUniversalTime());
+            Assert.Equal(s_Start.AddSeconds(2), (DateTime)l_Values.Rows[2][0]);
             DataRow l_Set = Query(l_File, "SELECT StartZeit, StoppZeit, Bezeichner FROM Aufzeichnungen;").Rows[0];
-            Assert.Equal(s_Start, ((DateTime)l_Set[0]).ToUniversalTime());
-            Assert.Equal(s_Start.AddSeconds(3), ((DateTime)l_Set[1]).ToUniversalTime());
+            Assert.Equal(s_Start, (DateTime)l_Set[0]);
+            Assert.Equal(s_Start.AddSeconds(3), (DateTime)l_Set[1]);
             Assert.Equal("Modul 1", l_Set[2]);
 
             Assert.True(l_DataBase.AddNullValueInDatabase(new[] { l_Tag }));
