@@ -131,6 +131,24 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void PortThatIsNoLongerUsedLeavesTheTree()
+        {
+            using (Form l_Form = new Form())
+            {
+                SidePanel l_Panel = NewPanel(l_Form);
+                object[] l_Removed = null;
+                l_Panel.evh_ComPortRemoved += (sender, e) => l_Removed = (object[])sender;
+                TreeNode l_Port = Tree(l_Panel).Nodes.Find("COM1", true)[0];
+                Tree(l_Panel).SelectedNode = l_Port;
+                l_Port.ContextMenuStrip.Show(Tree(l_Panel), System.Drawing.Point.Empty);
+                ((ToolStripMenuItem)l_Port.ContextMenuStrip.Items["cms_SchnittstelleNichtVerwenden"]).PerformClick();
+
+                Assert.Same(l_Port, l_Removed[0]);
+                Assert.Empty(l_Panel.GetUsedComPorts());
+            }
+        }
+
+        [Fact]
         public void ModuleTreeIsSavedAndLoadedBack()
         {
             using (Form l_Form = new Form())

@@ -821,7 +821,8 @@ namespace SideNavigationPanel
         void cms_SchnittstelleNichtVerwenden_Click(object sender, EventArgs e)
         {
             TreeNode tn = (TreeNode)this.cms_COMEinstellungen.Tag;
-            this.Nodes.Remove(tn);
+            // the port hangs under the computer node; Mono's Nodes.Remove removes root nodes only
+            tn.Remove();
             EventHandler evf_ComPortRemoved = this.evh_ComPortRemoved;
             NeedfulThings.Functions.RaiseEvent(evf_ComPortRemoved, new object[] { tn });
         }
