@@ -31,7 +31,7 @@ namespace ProgrammGeruest.Tests
         }
 
         // Starts a recording of the modules as Form1 does, lets it run, stops it; returns the database file
-        private static string Record(cl_Tag[] param_Tags, List<object[]> param_Errors)
+        private static string Record(bool param_b_ExactTimeStamp, cl_Tag[] param_Tags, List<object[]> param_Errors)
         {
             string l_File = Path.Combine(Path.GetTempPath(), "aufzeichnung-" + Guid.NewGuid().ToString("N") + ".db3");
             new DataCollector.DataBase(UniversalDataBaseConnection.DataBaseType.SQLite, l_File).EstablishAllNeededTables();
@@ -41,7 +41,7 @@ namespace ProgrammGeruest.Tests
 
             using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK))
             {
-                ServiceTest.ServiceTest l_Recording = new ServiceTest.ServiceTest(true, new[] { l_Port }, new short[] { 1 }, new object[] { param_Tags }, l_File, true, null);
+                ServiceTest.ServiceTest l_Recording = new ServiceTest.ServiceTest(param_b_ExactTimeStamp, new[] { l_Port }, new short[] { 1 }, new object[] { param_Tags }, l_File, true, null);
                 l_Recording.evh_EASYBusErrorOccured += (sender, e) => param_Errors.Add((object[])sender);
                 DateTime l_End = DateTime.Now.AddSeconds(3);
                 while (DateTime.Now < l_End)
@@ -60,7 +60,7 @@ namespace ProgrammGeruest.Tests
         {
             DateTime l_Start = DateTime.UtcNow.AddSeconds(-1);
             cl_Tag[] l_Tags = { Modul(0x212345, 1), Modul(0x2012346, 2) };
-            string l_File = Record(l_Tags, new List<object[]>());
+            string l_File = Record(true, l_Tags, new List<object[]>());
 
             foreach (cl_Tag l_Tag in l_Tags)
             {
@@ -87,13 +87,17 @@ namespace ProgrammGeruest.Tests
         {
             List<object[]> l_Errors = new List<object[]>();
             cl_Tag[] l_Tags = { Modul(0x4112399, 9), Modul(0x212345, 1) };
-            string l_File = Record(l_Tags, l_Errors);
+            // without the exact time stamp the values get the main window's global time stamp
+            DateTime l_TimeStamp = new DateTime(2026, 12, 13, 12, 0, 0, 500);
+            ServiceTest.ServiceTest.GlobalTimeStamp = l_TimeStamp;
+            string l_File = Record(false, l_Tags, l_Errors);
 
             Assert.NotEmpty(l_Errors);
             Assert.Same(l_Tags[0], l_Errors[0][0]);
             Assert.Equal((short)-23, l_Errors[0][1]);
             Assert.True(l_Errors.TrueForAll(a => a[0] == l_Tags[0]));
             Assert.Equal(0L, DataBaseTests.Query(l_File, "SELECT COUNT(*) FROM Messwerten WHERE ModulIndex = 2 AND FehlerCode <> 0;").Rows[0][0]);
+            Assert.Equal(l_TimeStamp, (DateTime)DataBaseTests.Query(l_File, "SELECT Zeit FROM Messwerten WHERE ModulIndex = 2;").Rows[0][0]);
             Assert.InRange((long)DataBaseTests.Query(l_File, "SELECT COUNT(*) FROM Messwerten WHERE ModulIndex = 2;").Rows[0][0], 2, 10);
         }
     }
