@@ -116,7 +116,7 @@ namespace EBS20MPreRelease
         }
 
         // IconPath ends with a backslash, so the file name is appended directly.
-        this.pictureBox1.Image = Image.FromFile(this.IconPath.ToString() + "Animation.gif");
+        this.pictureBox1.Image = Image.FromStream(System.IO.File.OpenRead(this.IconPath.ToString() + "Animation.gif"));
 
         // The logo is chosen by assembly name. Any other name leaves pictureBox101 without an
         // image.

@@ -14,12 +14,14 @@ using DataCollector;
 using EASYBUSCommands;
 using EASYBUSFunctions;
 using EBS20MGlobals;
-using EBS20MGlobals.EASYBUSNavigationPanel;
+using static EBS20MGlobals.EASYBUSNavigationPanel;
 using ErrorLogging;
 using MIDModulChild;
 using NeedfulThings;
 using SideNavigationPanel;
 using XML_Helper;
+using Functions = EASYBUSFunctions.Functions;
+using Conversions = EASYBUSFunctions.Conversions;
 
 namespace ProgrammGerüst
 {

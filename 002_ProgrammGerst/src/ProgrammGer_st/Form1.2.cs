@@ -602,6 +602,11 @@ partial class Form1 : Form {
 
                 if( First ) {
                     bool Busy = this.GetLastMeasuringValueBackgroundWorker.IsBusy;
+
+                    // Reads the values stored since the last read of the recorded modules; its
+                    // evh_ProcessFinished hands them to MeasuredValues for the module views.
+                    if( !Busy )
+                        this.GetLastMeasuringValueBackgroundWorker.StartProcessInBackground( this.sp_NavigationPanel.GetUsedModuleTags( ), MesswertenTabellenIndex, this.DataBaseName, RowLimit );
                 }
             }
             catch( Exception ex ) {

@@ -18,6 +18,8 @@ using RF1Kommunikation;
 using MIDModulChild;
 
 using EBS20MGlobals;
+using EASYBUSNavigationPanel = EBS20MGlobals.EASYBUSNavigationPanel;
+using Functions = EASYBUSFunctions.Functions;
 
 namespace ProgrammGerüst
 {

@@ -2,7 +2,7 @@ namespace ProgrammGerüst
 {
     using EASYBUSFunctions;
     using EBS20MGlobals;
-    using EBS20MGlobals.EASYBUSNavigationPanel;
+    using static EBS20MGlobals.EASYBUSNavigationPanel;
     using ErrorLogging;
     using MIDModulChild;
     using System;

@@ -406,7 +406,7 @@ namespace ProgrammGerüst
                         DataBaseType = UniversalDataBaseConnection.DataBaseType.SQLite;
                         break;
                     case "PostGreSQL":
-                        DataBaseType = UniversalDataBaseConnection.DataBaseType.PostGreSQL;
+                        DataBaseType = UniversalDataBaseConnection.DataBaseType.PostgreSQL;
                         break;
                     // Any unrecognised entry falls back to SQLite.
                     default:

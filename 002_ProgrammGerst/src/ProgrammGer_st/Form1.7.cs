@@ -12,7 +12,6 @@ using System.Threading;
 using System.Data.SQLite;
 
 
-using EBSCommands;
 using EBS20MGlobals;
 using ErrorLogging;
 using NeedfulThings;
@@ -21,10 +20,9 @@ using SideNavigationPanel;
 using MIDModulChild;
 using EASYBUSFunctions;
 
-using dc_EASYBUS_2_0;
 
 using C1.Win.C1Chart;
-using RF1_Kommunikation;
+using RF1Kommunikation;
 
 
 namespace ProgrammGerüst

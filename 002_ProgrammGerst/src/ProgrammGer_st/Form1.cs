@@ -24,6 +24,8 @@ using DataCollector;
 using ServiceTest;
 using System.Data.SQLite;
 using Timer = System.Windows.Forms.Timer;
+using Functions = NeedfulThings.Functions;
+using Conversions = NeedfulThings.Conversions;
 
 
 namespace ProgrammGerüst
