@@ -15,7 +15,7 @@ namespace NeedfulThings
         /// </summary>
         public static string CurrentDirectory
         {
-            get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/'); }
+            get { return System.IO.Path.GetDirectoryName(typeof(SystemInfo).Assembly.Location); }
         }
 
         /// <summary>
