@@ -1403,6 +1403,7 @@ namespace MIDModulChild
                 if (OpenFile())
                 {
                     graphAnzeige1.RemoveGraph();
+                    graphAnzeige1.DataBaseName = DataBasePathAndFileName;
                     dataBaseTreeViewer1.SystemLanguage = SystemLanguage;
                     dataBaseTreeViewer1.XMLPathAndFileName = XMLPathAndFileName;
                     dataBaseTreeViewer1.DataBasePathAndFileName =

@@ -184,16 +184,16 @@ namespace MIDModulChild
         {
             get
             {
-                // Only a path containing ":\" counts as absolute; anything else is prefixed with
+                // Only a rooted path (C:\... on Windows, /... here) counts as absolute; anything else is prefixed with
                 // the application directory. The getter stores the result, so the prefix is added
                 // once and later reads return the stored absolute path.
-                if (!str_IconPath.Contains(@":\"))
+                if (!Path.IsPathRooted(str_IconPath))
                     str_IconPath = SystemInfo.CurrentDirectory + @"\" + str_IconPath;
                 return str_IconPath;
             }
             set
             {
-                if (!value.Contains(@":\"))
+                if (!Path.IsPathRooted(value))
                 {
                     str_IconPath = SystemInfo.CurrentDirectory + @"\" + value;
                 }
@@ -215,7 +215,7 @@ namespace MIDModulChild
             {
                 // Same rule as the icon path. The control only gets the path pushed here when it
                 // had to be resolved; an already absolute path is pushed by the setter.
-                if (!str_XMLPath.Contains(@":\"))
+                if (!Path.IsPathRooted(str_XMLPath))
                 {
                     str_XMLPath = SystemInfo.CurrentDirectory + @"\" + str_XMLPath;
                     ma_ModulAnsicht.XMLFile = str_XMLPath;
@@ -224,7 +224,7 @@ namespace MIDModulChild
             }
             set
             {
-                if (!value.Contains(@":\"))
+                if (!Path.IsPathRooted(value))
                 {
                     str_XMLPath = SystemInfo.CurrentDirectory + @"\" + value;
                 }

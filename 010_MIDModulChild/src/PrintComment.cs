@@ -89,12 +89,14 @@ namespace MIDModulChild
             {
                 // Setting IconPath is what loads the saved choices. A directory that does not
                 // exist is ignored without notice. GE_ICON.png must exist in the directory, or
-                // Image.FromFile throws out of this setter before the settings are read.
+                // the image load throws out of this setter before the settings are read. The images
+                // are read through File.OpenRead: Image.FromFile takes the "\\" separators
+                // literally under Mono, File.OpenRead maps them (MONO_IOMAP).
                 if (Directory.Exists(value))
                 {
                     _IconPath = value;
                     this.pb_UserLogo.BackgroundImageLayout = ImageLayout.Zoom;
-                    this.pb_UserLogo.BackgroundImage = Image.FromFile(value + "\\GE_ICON.png");
+                    this.pb_UserLogo.BackgroundImage = Image.FromStream(File.OpenRead(value + "\\GE_ICON.png"));
                     this.GetLastSettingsFromFile();
 
                 }
@@ -170,7 +172,7 @@ namespace MIDModulChild
                 // Loads the default icon lazily if no image has been assigned yet.
                 if (this.pb_UserLogo.BackgroundImage == null)
                 {
-                    this.pb_UserLogo.BackgroundImage = Image.FromFile(this.IconPath + "\\GE_ICON.png");
+                    this.pb_UserLogo.BackgroundImage = Image.FromStream(File.OpenRead(this.IconPath + "\\GE_ICON.png"));
                 }
                 return this.pb_UserLogo.BackgroundImage;
             }
@@ -259,7 +261,7 @@ namespace MIDModulChild
                                         if (File.Exists(strLogo))
                                         {
                                             this.UserLogoPath = strLogo;
-                                            Image tmpImg = Image.FromFile(strLogo);
+                                            Image tmpImg = Image.FromStream(File.OpenRead(strLogo));
                                             this.UserLogo = (Image)tmpImg.Clone();
                                             tmpImg.Dispose();
                                         }

@@ -107,11 +107,19 @@ namespace cl_ModulAnsicht
         }
         #endregion
 
-        private string DataBaseName
+        /// <summary>
+        /// Datenbank, in der die Kommentare der Messpunkte stehen; beim Setzen bekommt sie die Spalte DataLabel.
+        /// </summary>
+        public string DataBaseName
         {
             get
             {
                 return (this.privstrDataBaseName);
+            }
+            set
+            {
+                this.privstrDataBaseName = value;
+                this.AddCommentColumnToDatabase(value);
             }
         }
 
@@ -1830,14 +1838,8 @@ namespace cl_ModulAnsicht
         {
             String strSql = "UPDATE Messwerten SET DataLabel = @DataLabel WHERE Zeit = @Zeit AND ModulIndex = @ModulIndex;";
             // The WHERE clause compares Zeit as text, so the timestamp has to be formatted the way
-            // it is stored. This method uses one fractional digit, or none when the milliseconds
-            // are 0. Example: 12:00:05.300 becomes "12:00:05.3" and 12:00:05.000 becomes
-            // "12:00:05".
-            String strZeit = String.Format("{0:yyyy-MM-dd HH:mm:ss.f}", indtTimeValue);
-            if (indtTimeValue.Millisecond == 0)
-            {
-                strZeit = String.Format("{0:yyyy-MM-dd HH:mm:ss}", indtTimeValue);
-            }
+            // it is stored: DataCollector.DataBase writes SQLite times as "yyyy-MM-ddTHH:mm:ss.ffff".
+            String strZeit = String.Format("{0:yyyy-MM-ddTHH:mm:ss.ffff}", indtTimeValue);
             using (SQLiteConnection conn = new SQLiteConnection(@"Data Source=" + DataBaseName
                     + @"; Version=3; New=True; Compress=True;"))
             {
