@@ -22,11 +22,6 @@ namespace ProgrammGeruest.Tests
     /// </summary>
     public class ModuleViewTests
     {
-        public ModuleViewTests()
-        {
-            ProgramLoop.UseProgramDirectory();
-        }
-
         internal static T Field<T>(object param_o_Object, string param_str_Name)
         {
             return (T)param_o_Object.GetType().GetField(param_str_Name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(param_o_Object);
