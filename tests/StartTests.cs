@@ -41,7 +41,7 @@ namespace ProgrammGeruest.Tests
 
             using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK))
             {
-                Form1 l_Form = new Form1();
+                Form1 l_Form = MainWindow.New();
                 string[] l_Menu = null;
                 object l_DataBaseType = null;
                 string l_Computer = null;
@@ -67,13 +67,14 @@ namespace ProgrammGeruest.Tests
                 // The evaluation time ran out: its message, then the window closes
                 Assert.Equal(new[] { "Evaluation copy|The evaluation period has expired. The program closes." }, l_Answerer.Seen);
                 Assert.True(l_Form.IsDisposed);
+                MainWindow.Close(l_Form);
             }
         }
 
         [Fact]
         public void ModuleWindowLayoutIsWrittenAndReadBack()
         {
-            Form1 l_Form = new Form1();
+            Form1 l_Form = MainWindow.New();
             MainWindow.DetachIdle(l_Form);
             object[] l_Read = { null, null, null, 7L, null, null, null };
 
@@ -85,7 +86,7 @@ namespace ProgrammGeruest.Tests
 
             Assert.True((bool)MainWindow.Call(l_Form, "GetMDIModulAnischtWindowPreferences", l_Read));
             Assert.Equal(new object[] { new Point(10, 20), new Size(300, 200), FormWindowState.Normal, 7L, Globals.Pages.TabellenAnzeige, -5.5, 120.25 }, l_Read);
-            l_Form.Dispose();
+            MainWindow.Close(l_Form);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace NeedfulThings
         private const uint MF_GRAYED = 0x0001;
         private const int TVIF_STATE = 0x0008;
         private const int TVIS_STATEIMAGEMASK = 0xF000;
-        private const int TVM_SETITEM = 0x1100 + 63;
+        private const int TVM_SETITEMW = 0x1100 + 63;
 
         [StructLayout(LayoutKind.Sequential)]
         private struct TVITEM
@@ -36,7 +36,7 @@ namespace NeedfulThings
         [DllImport("user32.dll")]
         private static extern bool EnableMenuItem(IntPtr hMenu, uint uIDEnableItem, uint uEnable);
 
-        [DllImport("user32.dll")]
+        [DllImport("user32.dll", EntryPoint = "SendMessageW")]
         private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, ref TVITEM lParam);
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace NeedfulThings
             l_Item.state = 0;
             try
             {
-                SendMessage(param_TreeViewHandle, TVM_SETITEM, IntPtr.Zero, ref l_Item);
+                SendMessage(param_TreeViewHandle, TVM_SETITEMW, IntPtr.Zero, ref l_Item);
             }
             catch (DllNotFoundException) { }
             catch (EntryPointNotFoundException) { }

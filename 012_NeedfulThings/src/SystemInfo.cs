@@ -55,8 +55,7 @@ namespace NeedfulThings
         /// </summary>
         public static FileVersionInfo GetFileInfoFromMainProgramm()
         {
-            Assembly l_Assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-            return FileVersionInfo.GetVersionInfo(l_Assembly.Location);
+            return FileVersionInfo.GetVersionInfo(typeof(SystemInfo).Assembly.Location);
         }
 
         /// <summary>

@@ -40,6 +40,25 @@ namespace ProgrammGeruest.Tests
             m_Timer.Start();
         }
 
+        /// <summary>
+        /// Answers a file dialog (Mono's dialog form) with the given file, as a user types it and
+        /// presses Save or Open.
+        /// </summary>
+        public static void ChooseFile(Form param_Dialog, string param_File)
+        {
+            ComboBox l_FileName = All(param_Dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox));
+            l_FileName.Text = param_File;
+            ((Button)param_Dialog.AcceptButton).PerformClick();
+        }
+
+        public static IEnumerable<Control> All(Control param_Control)
+        {
+            yield return param_Control;
+            foreach (Control l_Child in param_Control.Controls)
+                foreach (Control l_Control in All(l_Child))
+                    yield return l_Control;
+        }
+
         public void Dispose()
         {
             m_Timer.Stop();
