@@ -19,11 +19,14 @@ namespace EASYBUSFunctions
         }
 
         /// <summary>
-        /// Umkehrung von GetIDNumberAsString.
+        /// Umkehrung von GetIDNumberAsString; ein Text ohne ID-Nummer (z.B. der eines Modul-Tags
+        /// beim Aktivieren einer Modulansicht) ergibt 0.
         /// </summary>
         public static int GetIDNumberFromString(string param_str_IDNumber)
         {
-            return Convert.ToInt32(param_str_IDNumber.Replace(" ", ""), 16);
+            int i32_IDNumber;
+            int.TryParse(param_str_IDNumber.Replace(" ", ""), System.Globalization.NumberStyles.HexNumber, null, out i32_IDNumber);
+            return i32_IDNumber;
         }
 
         /// <summary>
