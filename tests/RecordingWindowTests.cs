@@ -316,7 +316,7 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
-        public void ModuleOverviewShowsTheRecordedModulesWithTheirLastValues()
+        public void ModuleOverviewShowsTheRecordedModulesWithTheirLastValuesAndTilesWithTheViews()
         {
             Window(1, 3);
             Start();
@@ -328,6 +328,13 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(new[] { 1, 3 }, l_Table.Rows.Cast<DataRow>().Select(r => int.Parse((string)r[3])).ToArray());
             Assert.InRange(double.Parse((string)l_Table.Rows[0][5]), 15.0, 25.0);
             Assert.InRange(double.Parse((string)l_Table.Rows[1][5]), 1005.0, 1021.0);
+
+            // with a module view beside it, the window menu's "tile" puts them one under the other
+            MDIModulAnischt l_View = DoubleClick(Tree.Nodes.Find("COM1", true)[0].Nodes[0]);
+            MainWindow.Call(m_Form, "untereinanderToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(l_Overview.Width, l_View.Width);
+            Assert.NotEqual(l_Overview.Top, l_View.Top);
+            Assert.False(l_Overview.Bounds.IntersectsWith(l_View.Bounds));
         }
     }
 }
