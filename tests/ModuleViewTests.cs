@@ -190,6 +190,7 @@ namespace ProgrammGeruest.Tests
         private static void OpenContextMenu(C1Chart param_Chart, ContextMenuStrip param_Menu, Point param_pnt)
         {
             Cursor.Position = param_Chart.PointToScreen(param_pnt);
+            ProgramLoop.Run(100);
             param_Menu.Show(param_Chart, param_pnt);
             ProgramLoop.Run(200);
         }
@@ -216,9 +217,9 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(l_Times[1], (DateTime)l_Labels.Rows[0][0]);
             Assert.Contains("21.5", (string)l_Labels.Rows[0][1]);
 
-            // Right click into the label, then "remove"
+            // Right click into the label (the menu opens 8 pixels up and left of the mouse), then "remove"
             Point l_Label = l_Chart.ChartLabels[0].Location;
-            OpenContextMenu(l_Chart, l_Menu, new Point(l_Label.X + 10, l_Label.Y + 5));
+            OpenContextMenu(l_Chart, l_Menu, new Point(l_Label.X + 15, l_Label.Y + 12));
             Field<ToolStripMenuItem>(l_Graph, "tsmi_DropDownMenuItem_DataLabel_Remove").PerformClick();
             Assert.Equal(0, l_Chart.ChartLabels.LabelsCollection.Count);
             Assert.Empty(DataBaseTests.Query(l_File, "SELECT Zeit FROM Messwerten WHERE DataLabel != '';").Rows);
