@@ -479,23 +479,25 @@ namespace MIDModulChild
                      */
 
                     var pageSettings = e.PageSettings;
+                    // Mono leaves PrintableArea empty; there the whole page is the printable area.
+                    RectangleF printableArea = pageSettings.PrintableArea.IsEmpty ? (RectangleF)e.PageBounds : pageSettings.PrintableArea;
                     // Geometry is taken once per pass from the first page's settings.
                     // PrintableArea's Right − Width equals its Left and Bottom − Height equals its
                     // Top, so each side margin equals the left or top offset.
                     if (PageNumber == 0)
                     {
-                        _i32_RechterRand = (int) (pageSettings.PrintableArea.Right -
-                                                  pageSettings.PrintableArea.Width);
-                        _i32_LinkerRand = (int) pageSettings.PrintableArea.Left;
-                        _i32_ObererRand = (int) pageSettings.PrintableArea.Top;
-                        _i32_UntererRand = (int) (pageSettings.PrintableArea.Bottom -
-                                                  pageSettings.PrintableArea.Height);
-                        _i32_Width = (int) (pageSettings.PrintableArea.Width -
+                        _i32_RechterRand = (int) (printableArea.Right -
+                                                  printableArea.Width);
+                        _i32_LinkerRand = (int) printableArea.Left;
+                        _i32_ObererRand = (int) printableArea.Top;
+                        _i32_UntererRand = (int) (printableArea.Bottom -
+                                                  printableArea.Height);
+                        _i32_Width = (int) (printableArea.Width -
                                             _i32_RechterRand - _i32_LinkerRand);
-                        _i32_Height = (int) (pageSettings.PrintableArea.Height -
+                        _i32_Height = (int) (printableArea.Height -
                                              _i32_ObererRand - _i32_UntererRand);
-                        _i32_Left = (int) pageSettings.PrintableArea.Left;
-                        _i32_Top = (int) pageSettings.PrintableArea.Top +
+                        _i32_Left = (int) printableArea.Left;
+                        _i32_Top = (int) printableArea.Top +
                                    _i32_ObererRand;
                         _i32_Right = _i32_Width + _i32_LinkerRand;
                         _i32_Bottom = _i32_Height + _i32_ObererRand - _i32_UntererRand;
