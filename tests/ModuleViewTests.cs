@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
@@ -196,7 +197,7 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
-        public void DataLabelOnAPointGoesIntoTheRecordingDataBaseAndIsRemovedAgain()
+        public void DataLabelOnAPointIsAddedRenamedAndRemovedInTheRecordingDataBase()
         {
             string l_File = Path.Combine(Path.GetTempPath(), "messung-" + Guid.NewGuid().ToString("N") + ".db3");
             DateTime[] l_Times = Times(3);
@@ -217,8 +218,18 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(l_Times[1], (DateTime)l_Labels.Rows[0][0]);
             Assert.Contains("21.5", (string)l_Labels.Rows[0][1]);
 
-            // Right click into the label (the menu opens 8 pixels up and left of the mouse), then "remove"
+            // Right click into the label (the menu opens 8 pixels up and left of the mouse), "rename",
+            // new text typed into the box that opens, focus leaves it
             Point l_Label = l_Chart.ChartLabels[0].Location;
+            OpenContextMenu(l_Chart, l_Menu, new Point(l_Label.X + 15, l_Label.Y + 12));
+            Field<ToolStripMenuItem>(l_Graph, "tsmi_DropDownMenuItem_DataLabel_Rename").PerformClick();
+            RichTextBox l_Box = l_Chart.Controls.OfType<RichTextBox>().Single();
+            l_Box.Text = "Kessel gereinigt";
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Box, new object[] { EventArgs.Empty });
+            Assert.Equal("Kessel gereinigt", DataBaseTests.Query(l_File, "SELECT DataLabel FROM Messwerten WHERE DataLabel != '';").Rows[0][0]);
+
+            // Right click into the (now narrower) label, "remove"
+            l_Label = l_Chart.ChartLabels[0].Location;
             OpenContextMenu(l_Chart, l_Menu, new Point(l_Label.X + 15, l_Label.Y + 12));
             Field<ToolStripMenuItem>(l_Graph, "tsmi_DropDownMenuItem_DataLabel_Remove").PerformClick();
             Assert.Equal(0, l_Chart.ChartLabels.LabelsCollection.Count);

@@ -2073,6 +2073,9 @@ namespace cl_ModulAnsicht
             // The edit box is disposed as soon as focus leaves. Leave and LostFocus can both
             // arrive, and the Tag is cleared so that only the first one writes the text back.
             rtb.Tag = null;
+            // Mono raises LostFocus again while the focused box is disposed, so the handlers go first.
+            rtb.Leave -= new EventHandler(this._rtb_LabelText_Leave);
+            rtb.LostFocus -= new EventHandler(this._rtb_LabelText_LostFocus);
             rtb.Dispose();
             this.AllowUpdating = true;
         }
