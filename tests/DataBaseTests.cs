@@ -36,19 +36,8 @@ namespace ProgrammGeruest.Tests
             return l_Table;
         }
 
-        internal static void WaitFor(Func<bool> param_Done)
-        {
-            DateTime l_End = DateTime.Now.AddSeconds(20);
-            while (!param_Done() && DateTime.Now < l_End)
-            {
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
-            Assert.True(param_Done());
-        }
-
         // A recording of one module as the recording engine makes it: register, start a set, store, stop
-        private static cl_Tag Record(DataCollector.DataBase param_DataBase, int param_ID, short param_Address, params double[] param_Values)
+        internal static cl_Tag Record(DataCollector.DataBase param_DataBase, int param_ID, short param_Address, DateTime param_Start, params double[] param_Values)
         {
             cl_Tag l_Tag = new cl_Tag();
             cl_Tag.cl_ModuleProperties l_Modul = l_Tag.ModuleProperties;
@@ -58,16 +47,16 @@ namespace ProgrammGeruest.Tests
             param_DataBase.AddModuleToDatabase(param_ID, param_Address, 1, 1, 1, 0.0, 1.0);
             l_Modul.ModuleIndexInDatabase = param_DataBase.GetModuleIndexFromDatabase(param_ID, param_Address, 1, 1, 1);
             l_Modul.AufzeichnungsIndexInDatabase = param_DataBase.GetActualRecordIndexFromDatabase(l_Modul.ModuleIndexInDatabase);
-            param_DataBase.StartNewRecordSet(l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase, s_Start, l_Modul.ModuleName, 1, 40.0, 10.0, 3, 1000);
+            param_DataBase.StartNewRecordSet(l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase, param_Start, l_Modul.ModuleName, 1, 40.0, 10.0, 3, 1000);
             for (int i = 0; i < param_Values.Length; i++)
             {
                 cl_Measurment l_Messung = new cl_Measurment(param_ID, param_Address, 1);
-                l_Messung.StoreMeasuringResult(0, 0, param_Values[i], 0, s_Start.AddSeconds(i));
+                l_Messung.StoreMeasuringResult(0, 0, param_Values[i], 0, param_Start.AddSeconds(i));
                 param_DataBase.StoreValuesOfArrayInDataBase(l_Messung, l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase);
             }
-            WaitFor(() => !param_DataBase.StoreValuesAsBackgroundTask.IsBusy);
+            ProgramLoop.WaitFor(() => !param_DataBase.StoreValuesAsBackgroundTask.IsBusy);
             param_DataBase.StoreQueuedCommandsInDataBase();
-            param_DataBase.StopMeasuringInDataBase(l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase, s_Start.AddSeconds(param_Values.Length));
+            param_DataBase.StopMeasuringInDataBase(l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase, param_Start.AddSeconds(param_Values.Length));
             return l_Tag;
         }
 
@@ -90,7 +79,7 @@ namespace ProgrammGeruest.Tests
         {
             string l_File;
             DataCollector.DataBase l_DataBase = NewDataBase(out l_File);
-            cl_Tag l_Tag = Record(l_DataBase, 0x212345, 1, 21.5, 22.0, 22.5);
+            cl_Tag l_Tag = Record(l_DataBase, 0x212345, 1, s_Start, 21.5, 22.0, 22.5);
             Assert.Equal(1, l_Tag.ModuleProperties.ModuleIndexInDatabase);
             Assert.Equal(1, l_Tag.ModuleProperties.AufzeichnungsIndexInDatabase);
             Assert.Equal(2, l_DataBase.GetActualRecordIndexFromDatabase(1));
@@ -114,8 +103,8 @@ namespace ProgrammGeruest.Tests
         {
             string l_File;
             DataCollector.DataBase l_DataBase = NewDataBase(out l_File);
-            Record(l_DataBase, 0x212345, 1, 21.5, 22.0);
-            Record(l_DataBase, 0x2012346, 2, 55.0);
+            Record(l_DataBase, 0x212345, 1, s_Start, 21.5, 22.0);
+            Record(l_DataBase, 0x2012346, 2, s_Start, 55.0);
 
             string[] l_Sensors;
             Assert.Equal(2, l_DataBase.GetSensorNames(out l_Sensors));
@@ -140,14 +129,14 @@ namespace ProgrammGeruest.Tests
         {
             string l_File;
             DataCollector.DataBase l_DataBase = NewDataBase(out l_File);
-            cl_Tag l_Tag = Record(l_DataBase, 0x212345, 1, 21.5, 22.0, 22.5);
+            cl_Tag l_Tag = Record(l_DataBase, 0x212345, 1, s_Start, 21.5, 22.0, 22.5);
             cl_Tag l_Updated = null;
             object[] l_Result = null;
             l_DataBase.evh_UpdateModuleTag += (sender, e) => l_Updated = (cl_Tag)((object[])sender)[0];
             l_DataBase.evh_GotDataSet += (sender, e) => l_Result = (object[])sender;
 
             l_DataBase.GetSQLiteDataInBackground(new[] { l_Tag });
-            WaitFor(() => l_Result != null);
+            ProgramLoop.WaitFor(() => l_Result != null);
             Assert.Equal("Modul 1", l_Updated.ModuleProperties.ModuleName);
             DataTable l_Chart = ((DataSet)l_Result[2]).Tables[0];
             Assert.Contains(22.5, Array.ConvertAll(l_Chart.Select(), r => r["Messwert"]));
@@ -158,13 +147,13 @@ namespace ProgrammGeruest.Tests
         {
             string l_File;
             DataCollector.DataBase l_DataBase = NewDataBase(out l_File);
-            Record(l_DataBase, 0x212345, 1, 21.5, 22.0);
-            Record(l_DataBase, 0x2012346, 2, 55.0, 56.0);
+            Record(l_DataBase, 0x212345, 1, s_Start, 21.5, 22.0);
+            Record(l_DataBase, 0x2012346, 2, s_Start, 55.0, 56.0);
             object[] l_Result = null;
             l_DataBase.evh_GotSQLiteCSVExportDataSet += (sender, e) => l_Result = (object[])sender;
 
             l_DataBase.GetExportDataSetInBackground(new long[] { 1, 2 }, new long[] { 1, 1 }, Sprache.Deutsch, false, false);
-            WaitFor(() => l_Result != null);
+            ProgramLoop.WaitFor(() => l_Result != null);
             DataTable l_Export = ((DataSet)l_Result[0]).Tables[0];
             Assert.Equal(2, l_Export.Rows.Count);
             Assert.Equal(5, l_Export.Columns.Count);

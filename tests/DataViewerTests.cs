@@ -47,16 +47,6 @@ namespace ProgrammGeruest.Tests
             }
         }
 
-        private static void WaitFor(Func<bool> param_Done)
-        {
-            DateTime l_End = DateTime.Now.AddSeconds(20);
-            while (!param_Done() && DateTime.Now < l_End)
-            {
-                ProgramLoop.Run(50);
-            }
-            Assert.True(param_Done());
-        }
-
         [Fact]
         public void ViewerShowsTheRecordedModulesInTreeChartAndTableAndExportsThem()
         {
@@ -95,7 +85,7 @@ namespace ProgrammGeruest.Tests
 
                     TabControl l_Tabs = Field<TabControl>(l_Viewer, "tabControl1");
                     l_Tabs.SelectedTab = Field<TabPage>(l_Viewer, "tp_KurveErzeugen");
-                    WaitFor(() => l_Tabs.TabPages.Contains(Field<TabPage>(l_Viewer, "tp_TabelleErzeugen")));
+                    ProgramLoop.WaitFor(() => l_Tabs.TabPages.Contains(Field<TabPage>(l_Viewer, "tp_TabelleErzeugen")));
                     C1Chart l_Chart = Field<C1Chart>(Field<GraphAnzeige>(l_Viewer, "graphAnzeige1"), "c1c_Graph");
                     Assert.Equal(2, l_Chart.ChartGroups[0].ChartData.SeriesList.Count);
                     foreach (ChartDataSeries l_Series in l_Chart.ChartGroups[0].ChartData.SeriesList)
@@ -166,8 +156,9 @@ namespace ProgrammGeruest.Tests
             DateTime[] l_Times;
             cl_Tag[] l_Tags;
             string l_File = RecordTwoModules(out l_Times, out l_Tags);
-            l_Tags[1].ModuleProperties.Last_dbl_MeasuringValue = 23.5;
-            l_Tags[1].ModuleProperties.Last_dt_TimeOfValue = l_Times[3];
+            // the current values the recording leaves at the modules: one does not answer
+            l_Tags[0].ModuleProperties.ErrorCode = -23;
+            l_Tags[1].ModuleProperties.FloatValue = 23.5;
 
             // As HM_AnsichtTabellenAnsicht_Click opens the overview
             ModulÜbersicht2 l_Overview = new ModulÜbersicht2();
@@ -177,7 +168,7 @@ namespace ProgrammGeruest.Tests
             l_Overview.MyTag = l_Tags;
             l_Overview.Show();
             DataGridView l_Rows = Field<DataGridView>(l_Overview, "dgv_Module");
-            Assert.Equal(new object[] { "Kessel 5", "", "Kessel 6", "23,5" }, new object[] { l_Rows.Rows[0].Cells[0].Value, l_Rows.Rows[0].Cells[5].Value, l_Rows.Rows[1].Cells[0].Value, l_Rows.Rows[1].Cells[5].Value.ToString().Replace(".", ",") });
+            Assert.Equal(new object[] { "Modul 5", "", "Modul 6", "23,5" }, new object[] { l_Rows.Rows[0].Cells[0].Value, l_Rows.Rows[0].Cells[5].Value, l_Rows.Rows[1].Cells[0].Value, l_Rows.Rows[1].Cells[5].Value.ToString().Replace(".", ",") });
             l_Overview.Close();
 
             // As HM_DateiInformationen_Click opens the database information

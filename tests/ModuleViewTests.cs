@@ -25,7 +25,7 @@ namespace ProgrammGeruest.Tests
     {
         internal static T Field<T>(object param_o_Object, string param_str_Name)
         {
-            return (T)param_o_Object.GetType().GetField(param_str_Name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(param_o_Object);
+            return (T)MainWindow.Get(param_o_Object, param_str_Name);
         }
 
         internal static string XMLPathAndFileName
@@ -56,26 +56,12 @@ namespace ProgrammGeruest.Tests
         {
             DataCollector.DataBase l_DataBase = new DataCollector.DataBase(DataBaseType.SQLite, param_str_File);
             l_DataBase.EstablishAllNeededTables();
-            cl_Tag l_Tag = new cl_Tag();
-            cl_Tag.cl_ModuleProperties l_Modul = l_Tag.ModuleProperties;
-            l_Modul.IDNumber = param_i32_ID;
-            l_Modul.Address = param_i16_Address;
-            l_Modul.ModuleName = "Kessel " + param_i16_Address;
-            l_Modul.CycleTime = 1000;
-            l_Modul.AnzeigeDecimalPointPosition = 1;
-            l_DataBase.AddModuleToDatabase(param_i32_ID, param_i16_Address, 1, 1, 1, 0.0, 1.0);
-            l_Modul.ModuleIndexInDatabase = l_DataBase.GetModuleIndexFromDatabase(param_i32_ID, param_i16_Address, 1, 1, 1);
-            l_Modul.AufzeichnungsIndexInDatabase = l_DataBase.GetActualRecordIndexFromDatabase(l_Modul.ModuleIndexInDatabase);
-            l_DataBase.StartNewRecordSet(l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase, param_Times[0], l_Modul.ModuleName, 1, 40.0, 10.0, 3, 1000);
-            for (int i = 0; i < param_Times.Length; i++)
-            {
-                cl_Measurment l_Messung = new cl_Measurment(param_i32_ID, param_i16_Address, 1);
-                l_Messung.StoreMeasuringResult(0, 0, 20.5 + i, 0, param_Times[i]);
-                l_DataBase.StoreValuesOfArrayInDataBase(l_Messung, l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase);
-            }
-            DataBaseTests.WaitFor(() => !l_DataBase.StoreValuesAsBackgroundTask.IsBusy);
-            l_DataBase.StoreQueuedCommandsInDataBase();
-            l_DataBase.StopMeasuringInDataBase(l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase, param_Times[param_Times.Length - 1].AddSeconds(1));
+            double[] l_Values = new double[param_Times.Length];
+            for (int i = 0; i < l_Values.Length; i++)
+                l_Values[i] = 20.5 + i;
+            cl_Tag l_Tag = DataBaseTests.Record(l_DataBase, param_i32_ID, param_i16_Address, param_Times[0], l_Values);
+            l_Tag.ModuleProperties.CycleTime = 1000;
+            l_Tag.ModuleProperties.AnzeigeDecimalPointPosition = 1;
             return l_Tag;
         }
 
@@ -169,7 +155,7 @@ namespace ProgrammGeruest.Tests
             l_Uc.GetDataSet(out l_DataSet);
             l_Export.StartProgressInBackground((DataSet)l_DataSet, l_Csv, l_View.Settings.CSV.SeperatorString, l_View.Settings.CSV.TextSeperator, l_View.Settings.CSV.DataReduction,
                 l_View.ModuleTag.ModuleProperties.AnzeigeDecimalPointPosition, l_View.SystemLanguage, l_View.ModuleTag, l_View.Settings.CSV.UseWindowsTimeFormat);
-            DataBaseTests.WaitFor(() => l_Export.ProcessFinished);
+            ProgramLoop.WaitFor(() => l_Export.ProcessFinished);
             string[] l_Lines = File.ReadAllLines(l_Csv);
             Assert.StartsWith("Zeit|", l_Lines[1]);
             Assert.Equal(l_Times[1].ToLocalTime().ToString(l_View.ModuleTag.ModuleProperties.ActualModuleDateTimeFormat) + "|21.5", l_Lines[l_Lines.Length - 1]);

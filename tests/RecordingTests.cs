@@ -68,7 +68,7 @@ namespace ProgrammGeruest.Tests
                     + l_Tag.ModuleProperties.ModuleIndexInDatabase + " AND Aufzeichnung = " + l_Tag.ModuleProperties.AufzeichnungsIndexInDatabase + " ORDER BY Zeit;");
                 Assert.InRange(l_Values.Rows.Count, 2, 10);
                 // the last value, still queued when the recording was closed, is in the table too
-                Assert.InRange(((DateTime)l_Values.Rows[l_Values.Rows.Count - 1][0] - l_Tag.ModuleProperties.Last_dt_TimeOfValue).TotalMilliseconds, -1, 1);
+                Assert.Equal(l_Tag.ModuleProperties.FloatValue, (double)l_Values.Rows[l_Values.Rows.Count - 1][1], 9);
                 foreach (DataRow l_Row in l_Values.Rows)
                 {
                     Assert.Equal(0L, l_Row[2]);

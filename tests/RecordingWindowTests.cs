@@ -47,14 +47,6 @@ namespace ProgrammGeruest.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_OldDataHome);
         }
 
-        private static void WaitFor(Func<bool> param_Condition, int param_i32_Seconds = 10)
-        {
-            DateTime l_End = DateTime.Now.AddSeconds(param_i32_Seconds);
-            while (!param_Condition() && DateTime.Now < l_End)
-                ProgramLoop.Run(50);
-            Assert.True(param_Condition());
-        }
-
         private SidePanel Panel
         {
             get { return (SidePanel)MainWindow.Get(m_Form, "sp_NavigationPanel"); }
@@ -99,7 +91,7 @@ namespace ProgrammGeruest.Tests
             Tree.SaveCOMPortContextMenuSettings(true, false, false, false, 5, (short)Pegelwandler.BUS_DAG2B0, "COM1", 4800);
             TreeNode l_Port = Tree.Nodes.Find("COM1", true)[0];
             MainWindow.Call(m_Form, "sp_NavigationPanel_evh_SearchModulesOnComPort", l_Port, EventArgs.Empty);
-            WaitFor(() => l_Port.Nodes.Count == 3);
+            ProgramLoop.WaitFor(() => l_Port.Nodes.Count == 3);
             foreach (short l_Address in param_Addresses)
             {
                 TreeNode l_Node = l_Port.Nodes.Cast<TreeNode>().First(n => ((cl_Tag)n.Tag).ModuleProperties.Address == l_Address);
@@ -170,7 +162,7 @@ namespace ProgrammGeruest.Tests
                 // the module parameters were read from the modules (the search does not read the display range)
                 Assert.Equal(new[] { -50.0, 150.0, 3.0 }, new[] { Module(1).ModuleProperties.MinDisplayRange, Module(1).ModuleProperties.MaxDisplayRange, Module(1).ModuleProperties.AlarmDelay });
                 Assert.Equal(new[] { 800.0, 1200.0, 5.0 }, new[] { Module(3).ModuleProperties.MinDisplayRange, Module(3).ModuleProperties.MaxDisplayRange, Module(3).ModuleProperties.AlarmDelay });
-                WaitFor(() => Rows(Module(1)) >= 2 && Rows(Module(3)) >= 2);
+                ProgramLoop.WaitFor(() => Rows(Module(1)) >= 2 && Rows(Module(3)) >= 2);
 
                 ((cl_EBS20MSettings)MainWindow.Get(m_Form, "Settings")).Security.UseAuthentification = true;
                 using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK, Login))
@@ -227,7 +219,7 @@ namespace ProgrammGeruest.Tests
         {
             Window(1);
             Start();
-            WaitFor(() => Rows(Module(1)) >= 2);
+            ProgramLoop.WaitFor(() => Rows(Module(1)) >= 2);
             // the program ends without stopping the recording: its polling ends, the flag stays set
             long l_Before = Rows(Module(1));
             Dispose();
@@ -246,7 +238,7 @@ namespace ProgrammGeruest.Tests
             Assert.True(BrokenFlag);
             // the same record set goes on after its two markers
             Assert.Equal(2L, Rows(Module(1), "FehlerCode <> 0"));
-            WaitFor(() => Rows(Module(1), "FehlerCode = 0") > l_Before);
+            ProgramLoop.WaitFor(() => Rows(Module(1), "FehlerCode = 0") > l_Before);
             Assert.Equal(1L, DataBaseTests.Query(DataBase, "SELECT COUNT(*) FROM Aufzeichnungen;").Rows[0][0]);
         }
 
@@ -275,7 +267,7 @@ namespace ProgrammGeruest.Tests
             // what the timer's reading brings to Form1.MeasuredValues goes to the open view, as the idle pass hands it on
             DataTable l_Table = ModuleViewTests.Field<DataTable>(ModuleViewTests.Field<TabellenAnzeige>(ModuleViewTests.Field<uc_ModulAnsicht>(l_View, "ma_ModulAnsicht"), "TabellenAnzeige"), "DataTable");
             System.Collections.Generic.List<cl_MeasuredValues> l_Handed = new System.Collections.Generic.List<cl_MeasuredValues>();
-            WaitFor(() =>
+            ProgramLoop.WaitFor(() =>
             {
                 cl_MeasuredValues[] l_Values = (cl_MeasuredValues[])MainWindow.Get(m_Form, "MeasuredValues");
                 if (l_Values != null)
@@ -284,7 +276,8 @@ namespace ProgrammGeruest.Tests
                     {
                         foreach (cl_MeasuredValues l_Value in l_Values)
                             foreach (Form l_Child in m_Form.MdiChildren)
-                                if (l_Child is MDIModulAnischt && l_Value.ModulIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.ModuleIndexInDatabase)
+                                if (l_Child is MDIModulAnischt && l_Value.ModulIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.ModuleIndexInDatabase
+                                    && l_Value.AufzeichnungsIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.AufzeichnungsIndexInDatabase)
                                 {
                                     ((MDIModulAnischt)l_Child).UpdateValues(l_Value);
                                     l_Handed.Add(l_Value);
@@ -320,7 +313,7 @@ namespace ProgrammGeruest.Tests
         {
             Window(1, 3);
             Start();
-            WaitFor(() => Rows(Module(1)) >= 1 && Rows(Module(3)) >= 1);
+            ProgramLoop.WaitFor(() => Rows(Module(1)) >= 1 && Rows(Module(3)) >= 1);
             ((ToolStripMenuItem)MainWindow.Get(m_Form, "HM_AnsichtTabellenAnsicht")).PerformClick();
 
             ModulÜbersicht2 l_Overview = m_Form.MdiChildren.OfType<ModulÜbersicht2>().Single();

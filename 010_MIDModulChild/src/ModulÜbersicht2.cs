@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using EASYBUSCommands;
 using static EBS20MGlobals.EASYBUSNavigationPanel;
-using NeedfulThings;
 using XML_Helper;
 
 namespace MIDModulChild
@@ -78,7 +77,7 @@ namespace MIDModulChild
         private void FillTable()
         {
             DataTable dt_Module = new DataTable();
-            foreach (string str_Key in new string[] { "ModulBezeichner", "IDNummer", "ModulTyp", "Adresse", "AnzeigeMessart", "Messwert", "Zeit", "Status" })
+            foreach (string str_Key in new string[] { "ModulBezeichner", "IDNummer", "ModulTyp", "Adresse", "AnzeigeMessart", "Messwert", "Status" })
             {
                 dt_Module.Columns.Add(this.GetLabel(str_Key));
             }
@@ -92,23 +91,18 @@ namespace MIDModulChild
                 string str_Messart = EASYBUSFunctions.Functions.GetMeasurmentString(mp.AnzeigeMessArt, this.priv_SystemLanguage);
                 string str_Einheit = EASYBUSFunctions.Functions.GetUnitString(mp.AnzeigeMessEinheit, this.priv_SystemLanguage);
                 string str_Wert = "";
-                string str_Zeit = "";
                 string str_Status = "";
-                // Ein Modul ohne Messwert (Zeit vom Jahr 1) bekommt leere Wert-Spalten.
-                if (mp.Last_dt_TimeOfValue.Year > 1)
+                // Der aktuelle Wert, den die Aufzeichnung am Modul ablegt
+                if (mp.ErrorCode != 0)
                 {
-                    str_Zeit = mp.Last_dt_TimeOfValue.ToLocalTime().ToString(SystemInfo.GetDateTimeFormat.Replace(".ffff", ""));
-                    if (mp.Last_i32_ErrorCode != 0)
+                    str_Status = ManagedEASYBus.EASYBusFehlerMeldungen.SprachAusgabe.Texte((ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen)mp.ErrorCode, mp.FloatValue);
+                }
+                else
+                {
+                    str_Wert = EASYBUSFunctions.Conversions.GetMeasuringValueAsString(mp.FloatValue, mp.AnzeigeDecimalPointPosition);
+                    if (mp.StatusCode != 0)
                     {
-                        str_Status = ManagedEASYBus.EASYBusFehlerMeldungen.SprachAusgabe.Texte((ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen)mp.Last_i32_ErrorCode, mp.Last_dbl_MeasuringValue);
-                    }
-                    else
-                    {
-                        str_Wert = EASYBUSFunctions.Conversions.GetMeasuringValueAsString(mp.Last_dbl_MeasuringValue, mp.AnzeigeDecimalPointPosition);
-                        if (mp.Last_i32_SystemStatus != 0)
-                        {
-                            str_Status = ManagedEASYBus.EASYBusStatusFlags.SprachAusgabe.Texte(mp.Last_i32_SystemStatus);
-                        }
+                        str_Status = ManagedEASYBus.EASYBusStatusFlags.SprachAusgabe.Texte(mp.StatusCode);
                     }
                 }
                 dt_Module.Rows.Add(mp.ModuleName,
@@ -117,7 +111,6 @@ namespace MIDModulChild
                                    mp.Address.ToString(),
                                    (str_Einheit != "") ? str_Messart + " [" + str_Einheit + "]" : str_Messart,
                                    str_Wert,
-                                   str_Zeit,
                                    str_Status);
             }
             this.dgv_Module.DataSource = dt_Module;

@@ -175,14 +175,11 @@ namespace ServiceTest
 
                 priv_DataBase.StoreValuesOfArrayInDataBase(l_Messung, l_Modul.ModuleIndexInDatabase, l_Modul.AufzeichnungsIndexInDatabase);
 
-                // letzter Wert am Modul (Alarm im Hauptfenster, Modulansichten)
+                // aktueller Wert am Modul (Alarm im Hauptfenster, Modulübersicht); die Modulansichten
+                // bekommen ihre Werte aus der Datenbank (Form1, _MeasuringTimer)
                 l_Modul.ErrorCode = l_Messung.ErrorCode;
                 l_Modul.FloatValue = l_Messung.FloatValue;
                 l_Modul.StatusCode = (Int16)l_Messung.StatusCode;
-                l_Modul.Last_dbl_MeasuringValue = l_Messung.FloatValue;
-                l_Modul.Last_i32_ErrorCode = l_Messung.ErrorCode;
-                l_Modul.Last_i32_SystemStatus = l_Messung.StatusCode;
-                l_Modul.Last_dt_TimeOfValue = l_Messung.QueryTime;
 
                 if (l_Messung.ErrorCode < 0)
                     NeedfulThings.Functions.RaiseEvent(evh_EASYBusErrorOccured, new object[] { l_Tag, l_Messung.ErrorCode, l_Messung.FloatValue, l_Messung.QueryTime });

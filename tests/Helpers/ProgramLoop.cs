@@ -26,5 +26,16 @@ namespace ProgrammGeruest.Tests
             }
             while (DateTime.Now < l_End);
         }
+
+        /// <summary>
+        /// Turns the message loop until the condition holds, at most the given seconds; then asserts it.
+        /// </summary>
+        public static void WaitFor(Func<bool> param_Done, int param_i32_Seconds = 20)
+        {
+            DateTime l_End = DateTime.Now.AddSeconds(param_i32_Seconds);
+            while (!param_Done() && DateTime.Now < l_End)
+                Run(50);
+            Xunit.Assert.True(param_Done());
+        }
     }
 }
