@@ -111,15 +111,44 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
-        public void ProgramSettingsDialogStoresTheChoicesOnOK()
+        public void ProgramSettingsDialogStoresTheChoicesOnOKAndAuthenticationNeedsTheAccount()
         {
-            using (new DialogAnswerer(DialogResult.OK, d =>
+            Environment.SetEnvironmentVariable("ADVAPI32_STUB_USER", "prüfer");
+            Environment.SetEnvironmentVariable("ADVAPI32_STUB_PASSWORD", "geheim");
+            bool l_Changed = false;
+            try
             {
-                ((CheckBox)MainWindow.Get(d, "cb_UseAlarmHorn")).Checked = true;
-                ((Button)MainWindow.Get(d, "b_OK")).PerformClick();
-            }))
-                MainWindow.Call(m_Form, "HM_EinstellungenProgramm_Click", null, EventArgs.Empty);
-            Assert.True(StoredSettings().GeneralSettings.UseAlarmHorn);
+                using (new DialogAnswerer(DialogResult.OK, d =>
+                {
+                    if (d is EBS20MPreRelease.PasswordCheck)
+                    {
+                        // the log-on that switching authentication on asks for
+                        ((TextBox)MainWindow.Get(d, "tb_UserName")).Text = "prüfer";
+                        ((TextBox)MainWindow.Get(d, "tb_Password")).Text = "geheim";
+                        ((Button)MainWindow.Get(d, "b_OK")).PerformClick();
+                    }
+                    else if (!l_Changed)
+                    {
+                        // as the user clicks, outside the answerer's tick, so the log-on dialog gets answered too
+                        l_Changed = true;
+                        d.BeginInvoke(new Action(() =>
+                        {
+                            ((CheckBox)MainWindow.Get(d, "cb_UseAlarmHorn")).Checked = true;
+                            ((CheckBox)MainWindow.Get(d, "cb_UseAuthentification")).Checked = true;
+                            ((Button)MainWindow.Get(d, "b_OK")).PerformClick();
+                        }));
+                    }
+                }))
+                    MainWindow.Call(m_Form, "HM_EinstellungenProgramm_Click", null, EventArgs.Empty);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ADVAPI32_STUB_USER", null);
+                Environment.SetEnvironmentVariable("ADVAPI32_STUB_PASSWORD", null);
+            }
+            cl_EBS20MSettings l_Stored = StoredSettings();
+            Assert.True(l_Stored.GeneralSettings.UseAlarmHorn);
+            Assert.True(l_Stored.Security.UseAuthentification);
         }
 
         [Fact]
