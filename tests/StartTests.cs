@@ -72,6 +72,30 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void ExpiredEvaluationRestartsNoInterruptedRecordingAndCloses()
+        {
+            string l_DataBase = Path.Combine(m_Dir, "Messungen.db3");
+            File.WriteAllBytes(l_DataBase, new byte[0]);
+            cl_EBS20MSettings l_Settings = new cl_EBS20MSettings();
+            l_Settings.GeneralSettings.DataBaseNameAndPath = l_DataBase;
+            l_Settings.StoreDataInXMLFile();
+            // left by a run that ended while recording, as Form1.5.cs writes it
+            File.WriteAllText(Globals.ApplicationPath + "ProgramSettings.XML",
+                              "<EBS_20_M_Programm_Settings_1><FirstStart>False</FirstStart><Broken>True</Broken></EBS_20_M_Programm_Settings_1>");
+
+            using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK))
+            {
+                Form1 l_Form = MainWindow.New();
+                MainWindow.Handler(l_Form, "Application_Idle")(null, EventArgs.Empty);
+
+                Assert.Equal(new[] { "Evaluation copy|The evaluation period has expired. The program closes." }, l_Answerer.Seen);
+                Assert.False((bool)MainWindow.Get(l_Form, "RecordIsRunning"));
+                Assert.True(l_Form.IsDisposed);
+                MainWindow.Close(l_Form);
+            }
+        }
+
+        [Fact]
         public void ModuleWindowLayoutIsWrittenAndReadBack()
         {
             Form1 l_Form = MainWindow.New();

@@ -259,7 +259,9 @@ partial class Form1 : Form {
                             // After an interrupted run, a null value is written for every used
                             // module before a new recording starts. This marks the gap in the
                             // data.
-                            if (IsBrokenFlagSetInXMLFile) {
+                            // An expired evaluation copy starts no recording: it could not be
+                            // closed while recording.
+                            if (IsBrokenFlagSetInXMLFile && !Expired) {
                                 #region Create a new database if the old one could not be found and add values.
                                 if (!System.IO.File.Exists(priv_str_DataBaseName)) {
                                     while (!System.IO.File.Exists(priv_str_DataBaseName))
