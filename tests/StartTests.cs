@@ -29,15 +29,21 @@ namespace ProgrammGeruest.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_OldDataHome);
         }
 
-        [Fact]
-        public void FirstIdlePassBuildsTheMainWindowAndTheExpiredEvaluationClosesIt()
+        // The database of the last run, as the settings name it
+        private string LastRunsDataBase()
         {
-            // The database of the last run, as the settings name it
             string l_DataBase = Path.Combine(m_Dir, "Messungen.db3");
             File.WriteAllBytes(l_DataBase, new byte[0]);
             cl_EBS20MSettings l_Settings = new cl_EBS20MSettings();
             l_Settings.GeneralSettings.DataBaseNameAndPath = l_DataBase;
             l_Settings.StoreDataInXMLFile();
+            return l_DataBase;
+        }
+
+        [Fact]
+        public void FirstIdlePassBuildsTheMainWindowAndTheExpiredEvaluationClosesIt()
+        {
+            string l_DataBase = LastRunsDataBase();
 
             using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK))
             {
@@ -74,11 +80,7 @@ namespace ProgrammGeruest.Tests
         [Fact]
         public void ExpiredEvaluationRestartsNoInterruptedRecordingAndCloses()
         {
-            string l_DataBase = Path.Combine(m_Dir, "Messungen.db3");
-            File.WriteAllBytes(l_DataBase, new byte[0]);
-            cl_EBS20MSettings l_Settings = new cl_EBS20MSettings();
-            l_Settings.GeneralSettings.DataBaseNameAndPath = l_DataBase;
-            l_Settings.StoreDataInXMLFile();
+            LastRunsDataBase();
             // left by a run that ended while recording, as Form1.5.cs writes it
             File.WriteAllText(Globals.ApplicationPath + "ProgramSettings.XML",
                               "<EBS_20_M_Programm_Settings_1><FirstStart>False</FirstStart><Broken>True</Broken></EBS_20_M_Programm_Settings_1>");
