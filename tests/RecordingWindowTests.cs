@@ -95,14 +95,24 @@ namespace ProgrammGeruest.Tests
             foreach (short l_Address in param_Addresses)
             {
                 TreeNode l_Node = l_Port.Nodes.Cast<TreeNode>().First(n => ((cl_Tag)n.Tag).ModuleProperties.Address == l_Address);
-                typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Tree,
-                    new object[] { new TreeNodeMouseClickEventArgs(l_Node, MouseButtons.Right, 1, l_Node.Bounds.X + 2, l_Node.Bounds.Y + 2) });
                 // the menu opens (its Opening sets the check of the node's state), then the click
-                typeof(ToolStripDropDown).GetMethod("OnOpening", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Node.ContextMenuStrip, new object[] { new System.ComponentModel.CancelEventArgs() });
-                ((ToolStripMenuItem)l_Node.ContextMenuStrip.Items["cms_UseInRecording"]).PerformClick();
+                ((ToolStripMenuItem)RightClick(l_Node).Items["cms_UseInRecording"]).PerformClick();
                 // the cycle time the user enters in the module's menu
                 ((cl_Tag)l_Node.Tag).ModuleProperties.CycleTime = 500;
             }
+        }
+
+        /// <summary>
+        /// A right-click on the node as the X server hands it to the tree (button down, then up);
+        /// returns the node's context menu, which it opens.
+        /// </summary>
+        private ContextMenuStrip RightClick(TreeNode param_Node)
+        {
+            MethodInfo l_WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            IntPtr l_Point = (IntPtr)(((param_Node.Bounds.Y + 2) << 16) | (param_Node.Bounds.X + 2));
+            foreach (int l_Message in new[] { 0x0204, 0x0205 }) // WM_RBUTTONDOWN, WM_RBUTTONUP
+                l_WndProc.Invoke(Tree, new object[] { Message.Create(Tree.Handle, l_Message, IntPtr.Zero, l_Point) });
+            return param_Node.ContextMenuStrip;
         }
 
         private void ToolbarClick(string param_str_Button)
@@ -328,6 +338,47 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(l_Overview.Width, l_View.Width);
             Assert.NotEqual(l_Overview.Top, l_View.Top);
             Assert.False(l_Overview.Bounds.IntersectsWith(l_View.Bounds));
+        }
+
+        [Fact]
+        public void PortMenuOpenedOverThePortWhileTheComputerIsSelectedLoadsThatPortsSettings()
+        {
+            Window();
+            Tree.SelectedNode = Tree.Nodes[0];
+            TreeNode l_Port = Tree.Nodes.Find("COM1", true)[0];
+            ContextMenuStrip l_Menu = RightClick(l_Port);
+            Assert.Same(l_Port, l_Menu.Tag);
+            Assert.True(((ToolStripMenuItem)l_Menu.Items["cms_chb_EASYBusGeräte"]).Checked);
+            Assert.Equal("5", ((EingabeFelder.ExtendedToolStripTextBox)((ToolStripMenuItem)l_Menu.Items["cms_BusUndSchnittstellenEinstellungen"]).DropDownItems[1]).Text);
+            l_Menu.Close();
+        }
+
+        [Fact]
+        public void ModuleMenuShowsTheCheckOfTheModuleUnderTheMouse()
+        {
+            Window(1);
+            TreeNode[] l_Modules = Tree.Nodes.Find("COM1", true)[0].Nodes.Cast<TreeNode>().ToArray();
+            Tree.SelectedNode = l_Modules.First(n => ((cl_Tag)n.Tag).ModuleProperties.Address == 1);
+            TreeNode l_Unmarked = l_Modules.First(n => ((cl_Tag)n.Tag).ModuleProperties.Address == 2);
+            ToolStripMenuItem l_UseInRecording = (ToolStripMenuItem)RightClick(l_Unmarked).Items["cms_UseInRecording"];
+            Assert.False(l_UseInRecording.Checked);
+            l_UseInRecording.PerformClick();
+            Assert.Equal(new short[] { 1, 2 }, Panel.GetUsedModuleTags().Select(t => t.ModuleProperties.Address).OrderBy(a => a));
+        }
+
+        [Fact]
+        public void NavigationPanelMenusTakeTheirCaptionsFromTheLabelFileInEachLanguage()
+        {
+            Window();
+            TreeNode l_Port = Tree.Nodes.Find("COM1", true)[0];
+            ContextMenuStrip[] l_Menus = { Tree.Nodes[0].ContextMenuStrip, l_Port.ContextMenuStrip, l_Port.Nodes[0].ContextMenuStrip };
+            foreach (Sprache l_Language in new[] { Sprache.Deutsch, Sprache.Englisch })
+            {
+                m_Form.SystemLanguage = l_Language;
+                string[] l_Captions = l_Menus.SelectMany(m => m.Items.OfType<ToolStripMenuItem>()).Select(i => i.Text).ToArray();
+                Assert.DoesNotContain(l_Captions, c => string.IsNullOrEmpty(c) || c.StartsWith("cms_"));
+                Assert.Contains(l_Language == Sprache.Deutsch ? "In der Aufzeichnung verwenden" : "Use in recording", l_Captions);
+            }
         }
     }
 }

@@ -340,6 +340,25 @@ namespace SideNavigationPanel
             }
         }
 
+        /// <summary>
+        /// Mono opens a node's context menu (WM_CONTEXTMENU, point in screen coordinates) before it
+        /// raises the node click; Windows clicks the node first. The node under the mouse is clicked
+        /// here first, so that the menus' Opening handlers work on it.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == 0x007B) // WM_CONTEXTMENU
+            {
+                Point pt = this.PointToClient(new Point(m.LParam.ToInt32()));
+                TreeNode tn = this.GetNodeAt(pt);
+                if (tn != null)
+                {
+                    this.OnNodeMouseClick(new TreeNodeMouseClickEventArgs(tn, MouseButtons.Right, 1, pt.X, pt.Y));
+                }
+            }
+            base.WndProc(ref m);
+        }
+
         // Use this function to call an event in EASYBUSNavigationPanel class
         public static void RaiseEvent(EventHandler e, Object o)
         {
