@@ -208,5 +208,28 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(m_DataBase, l_Settings.GeneralSettings.DataBaseNameAndPath);
             Assert.Contains("<COM_1>", File.ReadAllText(Path.Combine(Globals.ApplicationPath, "Modules.lst")));
         }
+
+        [Fact]
+        public void ModuleListWrittenUnderOneLanguageKeepsItsNumbersUnderTheOther()
+        {
+            SideNavigationPanel.SidePanel l_Panel = (SideNavigationPanel.SidePanel)MainWindow.Get(m_Form, "sp_NavigationPanel");
+            l_Panel.AddComPort("COM1");
+            l_Panel.AddModule("COM1", BusType.EASYbus, 0x2012346, 2, 14, 1, true, 10, 10);
+            // a display range the recording start could not read, a value it read
+            l_Panel.GetModuleTags("COM1")[0].ModuleProperties.MaxDisplayRange = -999999.999999;
+            l_Panel.GetModuleTags("COM1")[0].ModuleProperties.FloatValue = 22.0295;
+            Func<double[]> l_Read = () => new[] { l_Panel.GetModuleTags("COM1")[0].ModuleProperties.MaxDisplayRange, l_Panel.GetModuleTags("COM1")[0].ModuleProperties.FloatValue };
+
+            // written under Deutsch, read at the next start under English, and back
+            m_Form.SystemLanguage = Sprache.Deutsch;
+            l_Panel.SaveModuleTags();
+            m_Form.SystemLanguage = Sprache.Englisch;
+            MainWindow.Call(m_Form, "StartUp");
+            Assert.Equal(new[] { -999999.999999, 22.0295 }, l_Read());
+            l_Panel.SaveModuleTags();
+            m_Form.SystemLanguage = Sprache.Deutsch;
+            MainWindow.Call(m_Form, "StartUp");
+            Assert.Equal(new[] { -999999.999999, 22.0295 }, l_Read());
+        }
     }
 }

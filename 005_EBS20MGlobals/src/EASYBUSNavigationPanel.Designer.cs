@@ -143,9 +143,9 @@ namespace EBS20MGlobals
                     Tag.ModuleProperties.RisingIDNumbers = Convert.ToBoolean(param_XMLNode.SelectSingleNode("_b_RisingIDNumbers").InnerXml);
                     Tag.ModuleProperties.StatusCode = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_StatusCode").InnerXml);
                     Tag.ModuleProperties.ErrorCode = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_ErrorCode").InnerXml);
-                    Tag.ModuleProperties.FloatValue = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_FloatValue").InnerXml);
-                    Tag.ModuleProperties.MaxAlarm = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MaxAlarm").InnerXml);
-                    Tag.ModuleProperties.MinAlarm = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MinAlarm").InnerXml);
+                    Tag.ModuleProperties.FloatValue = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_FloatValue").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                    Tag.ModuleProperties.MaxAlarm = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MaxAlarm").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                    Tag.ModuleProperties.MinAlarm = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MinAlarm").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
                     Tag.ModuleProperties.AlarmDelay = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_AlarmDelay").InnerXml);
                     // Portname ist für GHM und EASYBus fix COM
                     if ((Tag.ModuleProperties.BusType != BusType.EASYbus) && (Tag.ModuleProperties.BusType != BusType.GMH))
@@ -155,19 +155,19 @@ namespace EBS20MGlobals
                     Tag.ModuleProperties.PortNumber = Convert.ToInt16(param_XMLNode.SelectSingleNode("_str_PortNumber").InnerXml);
                     Tag.ModuleProperties.ModuleIndexInDatabase = Convert.ToInt64(param_XMLNode.SelectSingleNode("_i64_ModuleIndexInDatabase").InnerXml);
                     Tag.ModuleProperties.AufzeichnungsIndexInDatabase = Convert.ToInt64(param_XMLNode.SelectSingleNode("_i64_AufzeichnungsIndexInDatabase").InnerXml);
-                    Tag.ModuleProperties._Offset = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_Offset").InnerXml);
-                    Tag.ModuleProperties._Scale = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_Scale").InnerXml);
-                    Tag.ModuleProperties.MinRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MinRange").InnerXml);
-                    Tag.ModuleProperties.MaxRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MaxRange").InnerXml);
+                    Tag.ModuleProperties._Offset = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_Offset").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                    Tag.ModuleProperties._Scale = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_Scale").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                    Tag.ModuleProperties.MinRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MinRange").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                    Tag.ModuleProperties.MaxRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_MaxRange").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
                     Tag.ModuleProperties.GeräteMessEinheit = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_DeviceUnit").InnerXml);
                     Tag.ModuleProperties.GeräteMessArt = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_DeviceKindOfMeasure").InnerXml);
-                    Tag.ModuleProperties.MinDisplayRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_DisplayMinRange").InnerXml);
-                    Tag.ModuleProperties.MaxDisplayRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_DisplayMaxRange").InnerXml);
+                    Tag.ModuleProperties.MinDisplayRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_DisplayMinRange").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
+                    Tag.ModuleProperties.MaxDisplayRange = Convert.ToDouble(param_XMLNode.SelectSingleNode("_dbl_DisplayMaxRange").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
                     Tag.ModuleProperties.AnzeigeDecimalPointPosition = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_DisplayDecimalPointPosition").InnerXml);
                     Tag.ModuleProperties.AnzeigeMessEinheit = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_DisplayUnit").InnerXml);
                     Tag.ModuleProperties.AnzeigeMessArt = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_DisplayKindOfMeasure").InnerXml);
                     Tag.ModuleProperties.UseModuleInRecording = Convert.ToBoolean(param_XMLNode.SelectSingleNode("priv_IncludeInRecord").InnerXml);
-                    Tag.ModuleProperties.CycleTime = Convert.ToDouble(param_XMLNode.SelectSingleNode("priv_CycleTime").InnerXml);
+                    Tag.ModuleProperties.CycleTime = Convert.ToDouble(param_XMLNode.SelectSingleNode("priv_CycleTime").InnerXml, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {

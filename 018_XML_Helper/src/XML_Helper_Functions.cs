@@ -29,7 +29,7 @@ namespace XML_Helper
 
             /// <summary>
             /// Ein Element mit dem Namen param_str_Name und dem Wert als Text (Zahlen in der
-            /// aktuellen Kultur, Aufzählungen mit ihrem Namen).
+            /// invarianten Kultur, Aufzählungen mit ihrem Namen).
             /// </summary>
             public static XmlNode GenerateXMLElement(string param_str_Name, object param_obj_Value)
             {
@@ -38,7 +38,7 @@ namespace XML_Helper
                     _XMLDoc = new XmlDocument();
                 }
                 XmlElement l_Element = _XMLDoc.CreateElement(param_str_Name);
-                l_Element.InnerText = Convert.ToString(param_obj_Value);
+                l_Element.InnerText = Convert.ToString(param_obj_Value, System.Globalization.CultureInfo.InvariantCulture);
                 return l_Element;
             }
         }
