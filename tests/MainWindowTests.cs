@@ -152,7 +152,7 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
-        public void LanguageMenuStoresTheLanguageForTheNextStart()
+        public void LanguageMenuStoresTheLanguageForTheNextStartAndProgramSettingsKeepIt()
         {
             using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK))
             {
@@ -161,6 +161,11 @@ namespace ProgrammGeruest.Tests
             }
             Assert.Equal(Sprache.Deutsch, StoredSettings().GeneralSettings.SystemLanguage);
             Assert.False(((ToolStripMenuItem)MainWindow.Get(m_Form, "HM_SpracheEnglisch")).Checked);
+
+            // the program settings' OK keeps it
+            using (new DialogAnswerer(DialogResult.OK, d => ((Button)MainWindow.Get(d, "b_OK")).PerformClick()))
+                MainWindow.Call(m_Form, "HM_EinstellungenProgramm_Click", null, EventArgs.Empty);
+            Assert.Equal(Sprache.Deutsch, StoredSettings().GeneralSettings.SystemLanguage);
         }
 
         [Fact]

@@ -751,14 +751,12 @@ namespace ProgrammGerüst
             PreReleaseProgrammSettings.Settings = Settings;
             // The dialog works directly on the shared Settings object, so changes it makes may
             // remain even when it is cancelled.
-            PreReleaseProgrammSettings.Settings.GeneralSettings.SystemLanguage = SystemLanguage;
             if (PreReleaseProgrammSettings.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 /*Sichern der Daten*/
                 Settings = PreReleaseProgrammSettings.Settings;
-                // The current system language is written back before storing, so the stored
-                // language always matches the one in use.
-                Settings.GeneralSettings.SystemLanguage = SystemLanguage;
+                // The stored language is kept as it is, so a language chosen in the Language menu
+                // for the next start is not replaced by the one in use.
                 Settings.StoreDataInXMLFile();
             }
         }
