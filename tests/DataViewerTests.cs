@@ -123,7 +123,7 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
-        public void PrintCommentRefusesKeysOnceTheHeaderHasMoreThan40Characters()
+        public void PrintCommentHeaderTakes40CharactersAndRefusesThe41st()
         {
             using (DialogAnswerer l_Answerer = new DialogAnswerer(DialogResult.OK))
             {
@@ -136,13 +136,13 @@ namespace ProgrammGeruest.Tests
                 RichTextBox l_Header = Field<RichTextBox>(l_Comment, "rtb_Header");
                 MethodInfo l_OnKeyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                l_Header.Text = new string('a', 40);
+                l_Header.Text = new string('a', 39);
                 KeyPressEventArgs l_Key = new KeyPressEventArgs('b');
                 l_OnKeyPress.Invoke(l_Header, new object[] { l_Key });
                 Assert.Equal('b', l_Key.KeyChar);
                 Assert.Empty(l_Answerer.Seen);
 
-                l_Header.Text = new string('a', 41);
+                l_Header.Text = new string('a', 40);
                 l_OnKeyPress.Invoke(l_Header, new object[] { l_Key });
                 Assert.Equal('\0', l_Key.KeyChar);
                 Assert.Contains("40", Assert.Single(l_Answerer.Seen));

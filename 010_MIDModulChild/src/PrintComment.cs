@@ -494,8 +494,8 @@ namespace MIDModulChild
         }
 
         /// <summary>
-        /// Caps typed header input. A key is refused by clearing KeyChar when the text is already
-        /// longer than the limit. Backspace gets one extra character of headroom: at 41 characters
+        /// Caps typed header input. A key is refused by clearing KeyChar when the text already
+        /// holds the limit. Backspace gets one extra character of headroom: at 40 characters
         /// a letter is refused but backspace still passes. Only keyboard input is checked; text set
         /// through Header is not limited.
         /// </summary>
@@ -507,7 +507,7 @@ namespace MIDModulChild
             {
                 tmpShort = 41;
             }
-            if (rtb.Text.Length >  tmpShort)
+            if (rtb.Text.Length >= tmpShort)
             {
                 ErrorReport.ShowMessageBox("TextLengthExceeded", new string[] { "40" });
                 e.KeyChar = '\0';
