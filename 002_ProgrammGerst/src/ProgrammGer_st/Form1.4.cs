@@ -308,7 +308,7 @@ namespace ProgrammGerüst
 
                                                             Int16 BufferLength = 20;
 
-                                                            string sData = "";
+                                                            string sData = new string('\0', BufferLength);
 
                                                             // The answer from this 20-byte string request is not
                                                             // used afterward. BufferLength and sData are only
