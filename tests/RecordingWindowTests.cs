@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -257,11 +258,7 @@ namespace ProgrammGeruest.Tests
         {
             Window(1);
             Start();
-            // the measuring timer as the first idle pass starts it
-            System.Windows.Forms.Timer l_Timer = (System.Windows.Forms.Timer)MainWindow.Get(m_Form, "_MeasuringTimer");
-            l_Timer.Interval = 1000;
-            l_Timer.Tick += MainWindow.Handler(m_Form, "_MeasuringTimer_Tick");
-            l_Timer.Start();
+            MeasuringTimer();
 
             // opened by a double-click, moved, turned to the table and closed; opened again
             MDIModulAnischt l_View = DoubleClick(Tree.Nodes.Find("COM1", true)[0].Nodes[0]);
@@ -276,28 +273,8 @@ namespace ProgrammGeruest.Tests
 
             // what the timer's reading brings to Form1.MeasuredValues goes to the open view, as the idle pass hands it on
             DataTable l_Table = ModuleViewTests.Field<DataTable>(ModuleViewTests.Field<TabellenAnzeige>(ModuleViewTests.Field<uc_ModulAnsicht>(l_View, "ma_ModulAnsicht"), "TabellenAnzeige"), "DataTable");
-            System.Collections.Generic.List<cl_MeasuredValues> l_Handed = new System.Collections.Generic.List<cl_MeasuredValues>();
-            ProgramLoop.WaitFor(() =>
-            {
-                cl_MeasuredValues[] l_Values = (cl_MeasuredValues[])MainWindow.Get(m_Form, "MeasuredValues");
-                if (l_Values != null)
-                {
-                    lock (l_Values)
-                    {
-                        foreach (cl_MeasuredValues l_Value in l_Values)
-                            foreach (Form l_Child in m_Form.MdiChildren)
-                                if (l_Child is MDIModulAnischt && l_Value.ModulIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.ModuleIndexInDatabase
-                                    && l_Value.AufzeichnungsIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.AufzeichnungsIndexInDatabase)
-                                {
-                                    ((MDIModulAnischt)l_Child).UpdateValues(l_Value);
-                                    l_Handed.Add(l_Value);
-                                }
-                        MainWindow.Set(m_Form, "MeasuredValues", null);
-                    }
-                }
-                ((EventWaitHandle)MainWindow.Get(m_Form, "wh_WaitUntilValuesAreUpdated")).Set();
-                return l_Handed.Count >= 3;
-            });
+            List<cl_MeasuredValues> l_Handed = new List<cl_MeasuredValues>();
+            ProgramLoop.WaitFor(() => { HandOn(l_Handed); return l_Handed.Count >= 3; });
             // the values handed on are the recorded ones, and the table shows the last of them
             DataTable l_Recorded = DataBaseTests.Query(DataBase, "SELECT Zeit, FloatValue FROM Messwerten;");
             foreach (cl_MeasuredValues l_Value in l_Handed)
@@ -306,6 +283,50 @@ namespace ProgrammGeruest.Tests
             DataRow l_Last = l_Table.Rows[l_Table.Rows.Count - 1];
             Assert.Equal(l_Handed[l_Handed.Count - 1].Time, (DateTime)l_Last[0]);
             Assert.Equal(l_Handed[l_Handed.Count - 1].FloatValue.ToString("F1"), l_Last[1]);
+        }
+
+        // The measuring timer as the first idle pass starts it
+        private void MeasuringTimer()
+        {
+            System.Windows.Forms.Timer l_Timer = (System.Windows.Forms.Timer)MainWindow.Get(m_Form, "_MeasuringTimer");
+            l_Timer.Interval = 1000;
+            l_Timer.Tick += MainWindow.Handler(m_Form, "_MeasuringTimer_Tick");
+            l_Timer.Start();
+        }
+
+        // What the timer's reading brought to Form1.MeasuredValues goes to the open views, as the
+        // idle pass hands it on; the values handed are added to the list
+        private void HandOn(List<cl_MeasuredValues> param_Handed)
+        {
+            cl_MeasuredValues[] l_Values = (cl_MeasuredValues[])MainWindow.Get(m_Form, "MeasuredValues");
+            if (l_Values != null)
+            {
+                lock (l_Values)
+                {
+                    foreach (cl_MeasuredValues l_Value in l_Values)
+                        foreach (Form l_Child in m_Form.MdiChildren)
+                            if (l_Child is MDIModulAnischt && l_Value.ModulIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.ModuleIndexInDatabase
+                                && l_Value.AufzeichnungsIndex == ((MDIModulAnischt)l_Child).ModuleTag.ModuleProperties.AufzeichnungsIndexInDatabase)
+                            {
+                                ((MDIModulAnischt)l_Child).UpdateValues(l_Value);
+                                param_Handed.Add(l_Value);
+                            }
+                    MainWindow.Set(m_Form, "MeasuredValues", null);
+                }
+            }
+            ((EventWaitHandle)MainWindow.Get(m_Form, "wh_WaitUntilValuesAreUpdated")).Set();
+        }
+
+        [Fact]
+        public void WithTwoModulesRecordedTheViewOfOneGetsEachOfItsRowsOnce()
+        {
+            Window(1, 3);
+            Start();
+            MeasuringTimer();
+            DoubleClick(Tree.Nodes.Find("COM1", true)[0].Nodes[0]);
+            List<cl_MeasuredValues> l_Handed = new List<cl_MeasuredValues>();
+            ProgramLoop.WaitFor(() => { HandOn(l_Handed); return l_Handed.Count >= 8; }, 30);
+            Assert.Equal(l_Handed.Count, l_Handed.Select(v => v.Time).Distinct().Count());
         }
 
         // A double-click on the module's node in the navigation panel; the module view it opens

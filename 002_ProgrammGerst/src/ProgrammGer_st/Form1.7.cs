@@ -175,11 +175,10 @@ namespace ProgrammGerüst
                               ref_MeasuredValuesToFill[i32_MeasuredValuesIndex].ErrorCode = dsReader.GetInt32(2);
                               ref_MeasuredValuesToFill[i32_MeasuredValuesIndex].SystemStatus = dsReader.GetInt32(3);
 
-                              // The last index keeps the Index of the last row read and is shared
-                              // across modules, so the next module's query still uses the value
-                              // bound at the start, but the value returned to the caller is that
-                              // of the last module that produced rows.
-                              ref_i64_LastIndex = dsReader.GetInt64(4);
+                              // The last index returned to the caller is the largest Index read
+                              // of all modules; each module's query still uses the value bound at
+                              // the start.
+                              ref_i64_LastIndex = Math.Max(ref_i64_LastIndex, dsReader.GetInt64(4));
 
                               i32_MeasuredValuesIndex++;
                             }
