@@ -329,6 +329,22 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(l_Handed.Count, l_Handed.Select(v => v.Time).Distinct().Count());
         }
 
+        [Fact]
+        public void ModuleToolbarsStandBesideTheMainToolbar()
+        {
+            Window(1);
+            Start();
+            MDIModulAnischt l_View = DoubleClick(Tree.Nodes.Find("COM1", true)[0].Nodes[0]);
+            Rectangle l_Main = ((ToolStrip)MainWindow.Get(m_Form, "ts_ToolBar")).Bounds;
+            Assert.False(ModuleViewTests.Field<ToolStrip>(l_View, "ts_MDIModulAnsichtToolBar").Bounds.IntersectsWith(l_Main));
+
+            // the chart page brings the chart toolbar (image, CSV, print, ...) into the main window's toolbar panel
+            ModuleViewTests.Field<ToolStripButton>(l_View, "tbb_DiagrammView").PerformClick();
+            ToolStrip l_Chart = ModuleViewTests.Field<ToolStrip>(l_View, "ts_GraphEdit");
+            Assert.Same(MainWindow.Get(m_Form, "toolStripPanel2"), l_Chart.Parent);
+            Assert.False(l_Chart.Bounds.IntersectsWith(l_Main));
+        }
+
         // A double-click on the module's node in the navigation panel; the module view it opens
         private MDIModulAnischt DoubleClick(TreeNode param_Node)
         {

@@ -257,7 +257,7 @@ namespace ProgrammGerüst
             int lastControl = this.toolStripPanel2.Controls.Count - 1;
             this.toolStripPanel2.Controls[lastControl].Dock = DockStyle.None;
             this.toolStripPanel2.Controls[lastControl].Visible = true;
-            this.toolStripPanel2.Controls[lastControl].Location = (Point)args[2];
+            if (!((Point)args[2]).IsEmpty) this.toolStripPanel2.Controls[lastControl].Location = (Point)args[2];
 
             // Only the first 9 characters of the tag text are passed on when the text is longer
             // than that.
@@ -296,7 +296,7 @@ namespace ProgrammGerüst
                 int lastControl = this.toolStripPanel2.Controls.Count - 1;
                 this.toolStripPanel2.Controls[lastControl].Dock = DockStyle.None;
                 this.toolStripPanel2.Controls[lastControl].Visible = true;
-                this.toolStripPanel2.Controls[lastControl].Location = (Point)args[2];
+                if (!((Point)args[2]).IsEmpty) this.toolStripPanel2.Controls[lastControl].Location = (Point)args[2];
             }
             catch (Exception ex)
             {
