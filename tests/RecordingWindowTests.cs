@@ -378,6 +378,20 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void ModuleOverviewShowsTheNewerValuesTheRecordingStores()
+        {
+            Window(1, 3);
+            Start();
+            MeasuringTimer();
+            ProgramLoop.WaitFor(() => Rows(Module(3)) >= 1);
+            ((ToolStripMenuItem)MainWindow.Get(m_Form, "HM_AnsichtTabellenAnsicht")).PerformClick();
+            DataGridView l_Grid = ModuleViewTests.Field<DataGridView>(m_Form.MdiChildren.OfType<ModulÜbersicht2>().Single(), "dgv_Module");
+            string l_First = (string)((DataTable)l_Grid.DataSource).Rows[1][5];
+            // the idle passes go on (the timer reads on after each), the pressure changes
+            ProgramLoop.WaitFor(() => { HandOn(new List<cl_MeasuredValues>()); return (string)((DataTable)l_Grid.DataSource).Rows[1][5] != l_First; });
+        }
+
+        [Fact]
         public void PortMenuOpenedOverThePortWhileTheComputerIsSelectedLoadsThatPortsSettings()
         {
             Window();

@@ -576,6 +576,10 @@ partial class Form1 : Form {
                             // LastMeasuredValue holds only the newest batch, while MeasuredValues
                             // holds every batch not yet drained.
                             LastMeasuredValue = RecData;
+
+                            // The open module overview shows the values the recording keeps at the modules
+                            if( ModulÜbersicht != null && ModulÜbersicht.Visible )
+                                ModulÜbersicht.MyTag = sp_NavigationPanel.GetUsedModuleTags( );
                         }
                 }
             }
