@@ -100,7 +100,7 @@ namespace ProgrammGeruest.Tests
             }
         }
 
-        private static GraphAnzeige Graph(MDIModulAnischt param_View)
+        internal static GraphAnzeige Graph(MDIModulAnischt param_View)
         {
             return Field<GraphAnzeige>(Field<uc_ModulAnsicht>(param_View, "ma_ModulAnsicht"), "GraphAnzeige");
         }

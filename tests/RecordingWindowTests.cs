@@ -345,6 +345,27 @@ namespace ProgrammGeruest.Tests
             Assert.False(l_Chart.Bounds.IntersectsWith(l_Main));
         }
 
+        [Fact]
+        public void YRangeFromTheScalingDialogIsKeptForTheNextOpening()
+        {
+            Window(1);
+            Start();
+            MDIModulAnischt l_View = DoubleClick(Tree.Nodes.Find("COM1", true)[0].Nodes[0]);
+            ModuleViewTests.Field<ToolStripButton>(l_View, "tbb_DiagrammView").PerformClick();
+            // the chart's "scale", 0 to 50 entered in the dialog, OK
+            using (new DialogAnswerer(DialogResult.OK, d =>
+            {
+                ModuleViewTests.Field<NumericUpDown>(d, "nud_MinY").Value = 0;
+                ModuleViewTests.Field<NumericUpDown>(d, "nud_MaxY").Value = 50;
+                ModuleViewTests.Field<Button>(d, "b_OK").PerformClick();
+            }))
+                ModuleViewTests.Field<ToolStripMenuItem>(ModuleViewTests.Graph(l_View), "tsmi_DropDownMenu_Scale").PerformClick();
+            l_View.Close();
+
+            C1.Win.C1Chart.Axis l_Y = ModuleViewTests.Field<C1.Win.C1Chart.C1Chart>(ModuleViewTests.Graph(DoubleClick(Tree.Nodes.Find("COM1", true)[0].Nodes[0])), "c1c_Graph").ChartArea.AxisY;
+            Assert.Equal(new[] { 0.0, 50.0 }, new[] { l_Y.Min, l_Y.Max });
+        }
+
         // A double-click on the module's node in the navigation panel; the module view it opens
         private MDIModulAnischt DoubleClick(TreeNode param_Node)
         {
