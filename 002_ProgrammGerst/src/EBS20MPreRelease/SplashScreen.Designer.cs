@@ -234,6 +234,7 @@ namespace EBS20MPreRelease
           System.Diagnostics.PerformanceCounterCategory m_PerformanceCounterCategory = new System.Diagnostics.PerformanceCounterCategory("Process");
           String[] sa_Instances = m_PerformanceCounterCategory.GetInstanceNames();
           String str_Result = "";
+          String str_WatcherKey = param_str_ProcessName;
           bool b_ValidToStart = false;
 
           foreach (var str_PerformanceCounterInstanceName in sa_Instances)
@@ -270,7 +271,7 @@ namespace EBS20MPreRelease
           w.Changed += new Watcher.ChangedEventHandler(this.OnCPULoadChanged);
           w.evh_CPULastÜberschritten += this.W_evh_CPULastÜberschritten;
           w.evh_CPUBlockiert += this.W_evh_CPUBlockiert;
-          this.WatcherCollection.Add(param_str_ProcessName, w);
+          this.WatcherCollection.Add(str_WatcherKey, w);
           w.Start();
         }
       }
@@ -428,7 +429,7 @@ namespace EBS20MPreRelease
           try
           {
             ushort u16_CPU = this.mCPU;
-            double dbl_CPU = this.PerfCounter.NextValue();
+            double dbl_CPU = this.PerfCounter.NextValue() / Environment.ProcessorCount;
             double dbl_AvailableMemory = this.MemoryPerformanceCounter.NextValue() / 1024 / 1024;
 
             this.CPULastWertHinzufügen(dbl_CPU);
@@ -481,7 +482,7 @@ namespace EBS20MPreRelease
             {
               ushort u16_CPU = this.mCPU;
 
-              double dbl_CPU = this.PerfCounter.NextValue();
+              double dbl_CPU = this.PerfCounter.NextValue() / Environment.ProcessorCount;
               double dbl_AvailableMemory = this.MemoryPerformanceCounter.NextValue() / 1024 / 1024;
 
               if (dbl_CPU <= 99)
