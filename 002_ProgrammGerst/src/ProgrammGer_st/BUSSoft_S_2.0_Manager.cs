@@ -27,6 +27,8 @@ namespace ProgrammGerüst
 {
     public partial class Form1 : Form
     {
+        private readonly object textMessagesLock = new object();
+
         #region Event functions
 
         void sp_NavigationPanel_evh_ModuleDoubleClicked(object sender, EventArgs e)
@@ -347,7 +349,7 @@ namespace ProgrammGerüst
                 
                 // Each message grows the array by one element under the lock, so callers on other
                 // threads append in turn.
-                lock (this.TextMessages)
+                lock (this.textMessagesLock)
                 {
                     Array.Resize<string>(ref this.TextMessages, this.TextMessages.Length + 1);
                     this.TextMessages[this.TextMessages.Length - 1] = newErrorMessage;
@@ -381,7 +383,7 @@ namespace ProgrammGerüst
                 
                 OldModulIDNr = args[0].ToString();
                 
-                lock (this.TextMessages)
+                lock (this.textMessagesLock)
                 {
 
                     {
@@ -439,7 +441,7 @@ namespace ProgrammGerüst
                 newLine = newLine.Replace("%/String7/%", Module_QueryTm.ToLocalTime().ToString(SystemInfo.GetDateTimeFormat.Replace(".ffff", "")));
 
                 newErrorMessage = newLine;
-                lock (this.TextMessages)
+                lock (this.textMessagesLock)
                 {
                     Array.Resize<string>(ref this.TextMessages, this.TextMessages.Length + 1);
                     this.TextMessages[this.TextMessages.Length - 1] = newErrorMessage;

@@ -405,7 +405,7 @@ partial class Form1 : Form {
                             // Messages are read and then replaced with an empty array under the
                             // same lock, so a producer cannot add a message between display and
                             // reset and have it lost.
-                            lock (this.TextMessages) {
+                            lock (this.textMessagesLock) {
                                 if (TextMessages.Length > 0) {
                                     foreach (string message in TextMessages) {
                                         try {
