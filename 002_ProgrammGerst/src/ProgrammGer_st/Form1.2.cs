@@ -9,6 +9,8 @@ using NeedfulThings;
 
 namespace ProgrammGerüst {
 partial class Form1 : Form {
+    private readonly object measuredValuesLock = new object();
+
     #region Idle methode
     /// <summary>
     /// Idle methode
@@ -39,8 +41,8 @@ partial class Form1 : Form {
                 #endregion Initialize Chart
 
                 // Set-up runs inside the Idle handler so the main window can appear before the
-                // slow work. The flag is set only at the end of the try block, so a failed set-up
-                // is attempted again on the next idle pass.
+                // slow work. A set-up that fails before the components are created is attempted
+                // again on the next idle pass; a later failure is not repeated.
                 if (Initialized == false) {
                     str_XMLPath = SystemInfo.CurrentDirectory + "\\XML\\";
                     str_XMLName = "HauptMenü.XML";
@@ -108,6 +110,7 @@ partial class Form1 : Form {
                         }
                     }
 
+                    bool componentsCreated = false;
                     try {
                         SoundAlarm = false;
                         ModuleTags = new EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag[0];
@@ -119,6 +122,7 @@ partial class Form1 : Form {
                         // Needed for designsupport in the IDE. Otherwise you'll get a message "... internal compiler error"
                         // Dont't remove it.
                         InitializeComponent();
+                        componentsCreated = true;
 
                         this.Text = Assembly.GetExecutingAssembly().GetName().Name;
                         this.Name = Assembly.GetExecutingAssembly().GetName().Name;
@@ -297,6 +301,8 @@ partial class Form1 : Form {
                         Initialized = true;
                     }
                     catch (Exception ex) {
+                        if (componentsCreated)
+                            Initialized = true;
                         StackTrace st = new StackTrace(true);
                         ErrorLogging.EventLogging.WriteEventLog("Function: " + st.GetFrame(0).GetMethod().ToString() + "in File: " + st.GetFrame(0).GetFileName() + " in Line: " + st.GetFrame(0).GetFileLineNumber().ToString() + " failed...\n", Assembly.GetExecutingAssembly(), ex);
                     }
@@ -363,7 +369,7 @@ partial class Form1 : Form {
                         _MeasuringTimer.Tick -= new EventHandler(_MeasuringTimer_Tick);
 
                         if (MeasuredValues != null) {
-                            lock (this.MeasuredValues) {
+                            lock (measuredValuesLock) {
                                 try {
                                     foreach (EBS20MGlobals.cl_MeasuredValues measuredValue in MeasuredValues) {
                                         if (MdiChildren.Length > 0) {
@@ -388,7 +394,7 @@ partial class Form1 : Form {
                                     StackTrace st = new StackTrace(true);
                                     ErrorLogging.EventLogging.WriteEventLog("Function: " + st.GetFrame(0).GetMethod().ToString() + "in File: " + st.GetFrame(0).GetFileName() + " in Line: " + st.GetFrame(0).GetFileLineNumber().ToString() + " failed...\n", Assembly.GetExecutingAssembly(), ex);
                                 }
-                                // The buffer is set to null inside its own lock. The background
+                                // The buffer is set to null inside the shared lock. The background
                                 // handler then allocates a fresh array on its next result instead
                                 // of appending to values already shown.
                                 MeasuredValues = null;
@@ -552,14 +558,14 @@ partial class Form1 : Form {
 
                             #region Multiple Datatransfer
 
-                            // The lock below needs a non-null object, so an empty array is created
-                            // first. If the idle loop nulls MeasuredValues between this check and
-                            // the lock, the append goes into the array read here.
-                            if(this.MeasuredValues == null)
-                                this.MeasuredValues = new EBS20MGlobals.cl_MeasuredValues[0];
+                            // An empty array is created under the lock when the idle loop has
+                            // drained the buffer.
                             
-                            lock(this.MeasuredValues)
+                            lock(measuredValuesLock)
                             {
+                                if(this.MeasuredValues == null)
+                                    this.MeasuredValues = new EBS20MGlobals.cl_MeasuredValues[0];
+
                                 ThreadSafeAccess.ThreadSafeAccess.ChangeChangeToolStripStatusLabelText(this.statusStrip1, this.tssl_DataBaseValues, string.Format("Received {0} values on {1}", RecData.Length, DateTime.UtcNow.ToString( NeedfulThings.SystemInfo.GetTimeFormat )));
 
                                 int OldLength = this.MeasuredValues.Length;
