@@ -19,11 +19,15 @@ namespace ProgrammGerüst
         private void NeueAufzeichnungStarten(bool AskStartQuestion)
         {
             string Text;
-            // Loops until a database file exists. The new-file handler is called again as long as
-            // it ends without creating one.
-            while (!File.Exists(DataBaseName))
+            // Without a database file the new-file handler is called once. If it ends without
+            // creating one, no recording is started.
+            if (!File.Exists(DataBaseName))
             {
                 HM_DateiNeu_Click(null, null);
+                if (!File.Exists(DataBaseName))
+                {
+                    return;
+                }
             }
 
             EventLogging.WriteEventLog(string.Format("Start new Recording\r\n{0}", DataBaseName),
@@ -34,20 +38,20 @@ namespace ProgrammGerüst
             // Wenn er True ist wird er vorher gefragt ob er eine neue Aufzeichnung starten will
             // der StartButton in der Toolbar und der im Menu müssen ohne Frage funktionieren
 
-            //Alle Variablenarrays leeren
-            DatenSammler = new DataCollector.DataBase(DatenSammler.DataBaseType, DataBaseName);
-            DatenDammlerDienst = new DataCollector.Service[0];
-            MeasuredValues = new cl_MeasuredValues[0];
-            LastMeasuredValue = new cl_MeasuredValues[0];
-
             bool AufzeichnungStarten = false;
 
             short Schnittstelloeffnen = 0;
 
-            // A second start while recording only shows a message. The state reset above has
-            // already happened at that point.
+            // A second start while recording only shows a message and leaves the running
+            // recording's state untouched.
             if (!RecordIsRunning)
             {
+                //Alle Variablenarrays leeren
+                DatenSammler = new DataCollector.DataBase(DatenSammler.DataBaseType, DataBaseName);
+                DatenDammlerDienst = new DataCollector.Service[0];
+                MeasuredValues = new cl_MeasuredValues[0];
+                LastMeasuredValue = new cl_MeasuredValues[0];
+
                 // Module tags are saved first, so the used-module check and GetUsedModuleTags see
                 // the current navigation panel state.
                 sp_NavigationPanel.SaveModuleTags();
@@ -475,28 +479,29 @@ namespace ProgrammGerüst
                             MesswertenTabellenIndex = 0L;
                             // The question flag is passed on to the service as its
                             // start-new-recording flag.
-                            GetModulesForNewRecording(AskStartQuestion);
-
-                            string RecordIsRunning;
-                            XML_Helper_Functions.GetLabelFromXMLFile(XMLPathAndFileName, "RecordIsRunning", SystemLanguage.ToString(), out RecordIsRunning);
-
-                            tssl_Info.Text = "";
-                            tssl_Info.Visible = false;
-                            tssl_DataBaseInfo.Text = DatenSammler.DataBaseType.ToString() + " " + DataBaseName + ": " + RecordIsRunning;
-                            // The flag is set while recording and cleared again when the recording
-                            // stops.
-                            SetBrokenFlagInXMLFile(true);
-
-                            //Messwerte an die Unterformen übergeben
-                            foreach (Form Unterformen in MdiChildren)
+                            if (GetModulesForNewRecording(AskStartQuestion))
                             {
-                                if (Unterformen is ModulÜbersicht2)
+                                string RecordIsRunning;
+                                XML_Helper_Functions.GetLabelFromXMLFile(XMLPathAndFileName, "RecordIsRunning", SystemLanguage.ToString(), out RecordIsRunning);
+
+                                tssl_Info.Text = "";
+                                tssl_Info.Visible = false;
+                                tssl_DataBaseInfo.Text = DatenSammler.DataBaseType.ToString() + " " + DataBaseName + ": " + RecordIsRunning;
+                                // The flag is set while recording and cleared again when the recording
+                                // stops.
+                                SetBrokenFlagInXMLFile(true);
+
+                                //Messwerte an die Unterformen übergeben
+                                foreach (Form Unterformen in MdiChildren)
                                 {
-                                    ModulÜbersicht2 modulÜbersicht2 = Unterformen as ModulÜbersicht2;
-                                    // Only the first module overview window gets the freshly read
-                                    // tags.
-                                    modulÜbersicht2.MyTag = sp_NavigationPanel.GetUsedModuleTags();
-                                    break;
+                                    if (Unterformen is ModulÜbersicht2)
+                                    {
+                                        ModulÜbersicht2 modulÜbersicht2 = Unterformen as ModulÜbersicht2;
+                                        // Only the first module overview window gets the freshly read
+                                        // tags.
+                                        modulÜbersicht2.MyTag = sp_NavigationPanel.GetUsedModuleTags();
+                                        break;
+                                    }
                                 }
                             }
 
@@ -606,8 +611,7 @@ namespace ProgrammGerüst
 
         /// <summary>
         /// Builds one module-tag entry per used COM port, in the same order as UsedComSettings, and
-        /// starts the collecting service. It always returns true, even when an exception was
-        /// logged.
+        /// starts the collecting service. It returns false when an exception was logged.
         /// </summary>
         private bool GetModulesForNewRecording(bool param_b_StartNewRecording)
         {
@@ -651,6 +655,7 @@ namespace ProgrammGerüst
                 string Fehlermeldung = "Function: " + stackTrace.GetFrame(0).GetMethod() + "in File: " + stackTrace.GetFrame(0).GetFileName() +
                                        " in Line: " + stackTrace.GetFrame(0).GetFileLineNumber();
                 EventLogging.WriteEventLog(Fehlermeldung + " failed...\n", Assembly.GetExecutingAssembly(), ex, EventLogEntryType.Error);
+                return false;
             }
             return true;
 
