@@ -600,8 +600,8 @@ namespace ProgrammGerüst
                     SQLiteDatenAnsicht.Show();
                     SQLiteDatenAnsicht.Focus();
                     priv_b_DataViewerIsOpen = true;
+                    SQLiteDatenAnsicht.FormClosed += (s, a) => priv_b_DataViewerIsOpen = false;
                 }
-                priv_b_DataViewerIsOpen = false;
             }
         }
 
