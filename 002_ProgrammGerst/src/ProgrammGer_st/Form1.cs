@@ -554,8 +554,8 @@ namespace ProgrammGerüst
                         r_DataViewer.SystemLanguage = SystemLanguage;
                         r_DataViewer.Settings = Settings;
                     }
-                    UniversalDataBaseConnection.UniversalDataBaseConnection.XMLPathAndFileName = XMLPathAndFileName;
                 }
+                UniversalDataBaseConnection.UniversalDataBaseConnection.XMLPathAndFileName = XMLPathAndFileName;
             }
         }
 
@@ -784,11 +784,11 @@ namespace ProgrammGerüst
                 if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds % 1 < 1
                     && ((TimeSpan)privtsMinimalCycleTime).TotalSeconds % 1 != 0)
                     dtTimeStamp = Conversions.RoundTo500MilliSecondsInterval(DateTime.UtcNow);
-                else if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds % 10 < 5)
+                else if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds < 5)
                     dtTimeStamp = Conversions.RoundToSecondsInterval(DateTime.UtcNow);
-                else if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds % 10 < 10)
+                else if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds < 10)
                     dtTimeStamp = Conversions.RoundToFiveSecondsInterval(DateTime.UtcNow);
-                else if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds % 60 < 5)
+                else if (((TimeSpan)privtsMinimalCycleTime).TotalSeconds < 60)
                     dtTimeStamp = Conversions.RoundTo10SecondsInterval(DateTime.UtcNow);
                 else
                     dtTimeStamp = Conversions.RoundToMinutesInterval(DateTime.UtcNow);
