@@ -216,8 +216,18 @@ namespace DataCollector
 
         private string priv_str_DatenBankName;
 
+        private void StoreValuesAsBackgroundTask_evh_ProcessFinished(object sender, EventArgs e)
+        {
+            if (priv_str_CommandTexts.Length > 0 && !StoreValuesAsBackgroundTask.IsBusy)
+            {
+                StoreValuesAsBackgroundTask.StartProcessInBackground(priv_str_CommandTexts);
+                priv_str_CommandTexts = new string[0];
+            }
+        }
+
         private void InitializeDatabase(DataBaseType DataBaseType, string DataBaseName)
         {
+            StoreValuesAsBackgroundTask.evh_ProcessFinished += new EventHandler(StoreValuesAsBackgroundTask_evh_ProcessFinished);
             //TDB
             switch (DataBaseType)
             {
@@ -472,8 +482,7 @@ namespace DataCollector
 
             // Statements are handed over only while the worker is idle. If the worker is busy, the
             // statement stays queued and leaves with the batch at the next store call that finds
-            // it idle. Nothing is sent when a run ends, so the last queued statements wait until
-            // another store call arrives.
+            // it idle, or when the running batch ends.
             if (!StoreValuesAsBackgroundTask.IsBusy)
             {
                 StoreValuesAsBackgroundTask.StartProcessInBackground(priv_str_CommandTexts);
