@@ -256,8 +256,8 @@ namespace DataCollector
         }
 
         /// <summary>
-        /// The list is built from ValuesRowNames, not ActionRowNames, so it produces the six
-        /// value-table column names.
+        /// The list is built from ActionRowNames, so it produces the four
+        /// action-table column names.
         /// </summary>
         public static String ActionRow
         {
@@ -265,7 +265,7 @@ namespace DataCollector
             {
                 String buf = "";
 
-                foreach (string sr in ValuesRowNames)
+                foreach (string sr in ActionRowNames)
                 {
                     buf = buf + "\"" + sr + "\"" + ", ";
                 }
@@ -318,7 +318,7 @@ namespace DataCollector
         }
 
         /// <summary>
-        /// The list is built from ValuesRowNames, not AcknowledgementRowNames.
+        /// The list is built from AcknowledgementRowNames.
         /// </summary>
         public static String AcknowledgementRow
         {
@@ -326,7 +326,7 @@ namespace DataCollector
             {
                 String buf = "";
 
-                foreach (string sr in ValuesRowNames)
+                foreach (string sr in AcknowledgementRowNames)
                 {
                     buf = buf + "\"" + sr + "\"" + ", ";
                 }
@@ -376,7 +376,7 @@ namespace DataCollector
         }
 
         /// <summary>
-        /// The list is built from ValuesRowNames, not UserRowNames.
+        /// The list is built from UserRowNames.
         /// </summary>
         public static String UserRow
         {
@@ -384,7 +384,7 @@ namespace DataCollector
             {
                 String buf = "";
 
-                foreach (string sr in ValuesRowNames)
+                foreach (string sr in UserRowNames)
                 {
                     buf = buf + "\"" + sr + "\"" + ", ";
                 }
