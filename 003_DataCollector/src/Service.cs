@@ -295,11 +295,10 @@ namespace DataCollector
 
                             if (priv_b_Handmessgerät == true)
                             {
-                                // The check is on the public ErrorCode field, not on the code just
-                                // returned by Transmit. On -34 the port is closed, reopened with
-                                // the stored baud rate and converter, and the query is sent again
-                                // once.
-                                if (this.ErrorCode == -34)
+                                // The check is on the code just returned by Transmit. On -34 the
+                                // port is closed, reopened with the stored baud rate and converter,
+                                // and the query is sent again once.
+                                if (i16_ErrorCode == -34)
                                 {
                                     i16_ErrorCode = EASYBUSFunctions.Functions.CloseCom(priv_i16_ComPort);
                                     i16_ErrorCode = EASYBUSFunctions.Functions.OpenCom(priv_i16_ComPort,
@@ -309,7 +308,7 @@ namespace DataCollector
                                         ref i32_FuncState);
                                 }
                                 else
-                                    if (this.ErrorCode == 0)
+                                    if (i16_ErrorCode == 0)
                                     {
                                         // After a successful exchange, the stored settings are
                                         // changed to the hand-held values (3840 baud, converter
@@ -493,7 +492,7 @@ namespace DataCollector
             }
 
             // The port is closed a second time here, and the result overwrites the public
-            // ErrorCode that the hand-held branch in the tick handler reads.
+            // ErrorCode.
             ErrorCode = EASYBUSFunctions.Functions.CloseCom(priv_i16_ComPort);
 
         }
@@ -566,6 +565,7 @@ namespace DataCollector
                 _b_ProcessRunning = true;
                 _b_ProcessFinished = false;
 
+                _tmr_Mearuring.Tick -= new System.EventHandler(this._tmr_Mearuring_Tick);
                 _tmr_Mearuring.Tick += new System.EventHandler(this._tmr_Mearuring_Tick);
 
                 // Polls every 10 ms. The due time of each module is tracked separately in its
