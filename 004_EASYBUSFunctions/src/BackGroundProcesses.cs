@@ -1055,7 +1055,10 @@ namespace EASYBUSFunctions
                 }
 
                 // Abfrage wurde abgeschlossen
-                i16_Error = Convert.ToInt16(e.Result);
+                if (e.Error != null)
+                    ErrorLogging.ErrorLogging.ExceptionRaised(e.Error);
+                else
+                    i16_Error = Convert.ToInt16(e.Result);
                 this._b_ProcessRunning = false;
                 this._b_ProcessFinished = true;
             }
@@ -1128,9 +1131,9 @@ namespace EASYBUSFunctions
                 ,short param_i16_Pegelwandler
                 ,short param_i16_Address)
             {
-                // ProcessFinished is not reset here, so after a first run it stays true while a
-                // second run is busy.
+                // ProcessFinished is reset here, so it stays false while a run is busy.
                 this._b_ProcessRunning = true;
+                this._b_ProcessFinished = false;
                 object[] param = new object[4];
                 param[0] = param_i16_ComPortNumber;
                 param[1] = param_i16_Baudrate;
@@ -1223,6 +1226,7 @@ namespace EASYBUSFunctions
                 // The parameters are packed the same way as in QueryModule, but this DoWork never
                 // reads them.
                 this._b_ProcessRunning = true;
+                this._b_ProcessFinished = false;
                 object[] param = new object[4];
                 param[0] = param_i16_ComPortNumber;
                 param[1] = param_i16_Baudrate;
