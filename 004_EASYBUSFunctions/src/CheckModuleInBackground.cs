@@ -83,10 +83,12 @@ namespace EASYBUSFunctions
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             short i16_ErrorCode = 0;
+            Boolean b_PortOpened = false;
             _dt_ZeitpunktStart = DateTime.UtcNow;
             try
             {
                 i16_ErrorCode = EASYBUSFunctions.Functions.OpenCom(_i16_ComPort, _i16_BaudRate, _i16_PegelWandler);
+                b_PortOpened = i16_ErrorCode >= 0;
                 if (i16_ErrorCode >= 0)
                 {
                     // The serial number is sent in the integer slot, and the module's address
@@ -112,9 +114,9 @@ namespace EASYBUSFunctions
                                 _dbl_FloatValue = 0;
                                 _i32_IntegerValue = 0;
 
-                                // The status result goes straight to the field, so a later
-                                // successful close overwrites it.
-                                _i16_ErrorCode = EASYBUSFunctions.Functions.Transmit(_i16_Adresse, EASYBUSCommands.EBTransmitFunktion.READ_STATUS_CODE, ref _i16_Priority, ref _dbl_FloatValue, ref _i32_StatusCode);
+                                // The status result goes to the local code, so a failure is
+                                // restored after the close.
+                                i16_ErrorCode = EASYBUSFunctions.Functions.Transmit(_i16_Adresse, EASYBUSCommands.EBTransmitFunktion.READ_STATUS_CODE, ref _i16_Priority, ref _dbl_FloatValue, ref _i32_StatusCode);
                             }
                         }
                     }
@@ -135,6 +137,10 @@ namespace EASYBUSFunctions
             catch
             {
                 // Any exception, including one from the open or close call, is reported as -67.
+                if (b_PortOpened)
+                {
+                    EASYBUSFunctions.Functions.CloseCom(_i16_ComPort);
+                }
                 _i16_ErrorCode = -67;
 
                 e.Result = _i16_ErrorCode;
