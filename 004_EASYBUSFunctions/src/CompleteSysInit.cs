@@ -487,6 +487,7 @@ namespace EASYBUSFunctions
                 // Exceptions are caught here without being rethrown; the start time is kept in
                 // Time.
                 i16_RetVal = (Int16)(-47);
+                e.Result = i16_RetVal;
 
                 this.priv_dt_Time = dt_Start;
             }
@@ -533,6 +534,8 @@ namespace EASYBUSFunctions
                 priv_b_ProcessRunning = true;
                 priv_b_ProcessFinished = false;
                 ErrorCode = 0;
+
+                IsProcessStillRunning.Reset();
 
                 // BackgroundWorker throws InvalidOperationException if it is called while an
                 // earlier run is still busy.
