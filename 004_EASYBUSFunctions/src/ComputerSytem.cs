@@ -80,12 +80,19 @@ namespace EASYBUSFunctions
 			// The bus driver library is read from system32 under the SystemRoot folder, not from
 			// the program folder.
 			str_FileNamePath = Environment.GetEnvironmentVariable("SystemRoot") + @"\system32\";
-			fileVersionInfo = FileVersionInfo.GetVersionInfo(str_FileNamePath + "EASYB32E.dll");
 			Array.Resize<string>(ref return_text, return_text.Length + 1);
-			return_text[return_text.Length - 1] = fileVersionInfo.OriginalFilename.ToString() + "\tVersion: " + fileVersionInfo.ProductMajorPart.ToString() + "." +
-																fileVersionInfo.ProductMinorPart.ToString() + "." +
-																fileVersionInfo.ProductBuildPart.ToString() + "." +
-																fileVersionInfo.ProductPrivatePart.ToString() + "\r\n";
+			if (System.IO.File.Exists(str_FileNamePath + "EASYB32E.dll"))
+			{
+				fileVersionInfo = FileVersionInfo.GetVersionInfo(str_FileNamePath + "EASYB32E.dll");
+				return_text[return_text.Length - 1] = fileVersionInfo.OriginalFilename.ToString() + "\tVersion: " + fileVersionInfo.ProductMajorPart.ToString() + "." +
+																	fileVersionInfo.ProductMinorPart.ToString() + "." +
+																	fileVersionInfo.ProductBuildPart.ToString() + "." +
+																	fileVersionInfo.ProductPrivatePart.ToString() + "\r\n";
+			}
+			else
+			{
+				return_text[return_text.Length - 1] = "EASYB32E.dll\tnot found\r\n";
+			}
 
 			return return_text;
 		}
@@ -97,10 +104,14 @@ namespace EASYBUSFunctions
 			string str_FileNamePath = Environment.GetEnvironmentVariable("SystemRoot") + @"\system32\";
 
 			//Prüfe Dlls 
+			if (!System.IO.File.Exists(str_FileNamePath + "EASYB32E.dll"))
+			{
+				return new string[] { "EASYB32E.dll not found !" };
+			}
 			FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(str_FileNamePath + "EASYB32E.dll");
-			// Each version part is tested against its own bound, and one part below its bound is
-			// enough to report the library.
-			if (fileVersionInfo.FileMajorPart < 1 || fileVersionInfo.FileMinorPart < 6 || fileVersionInfo.FileBuildPart < 3 || fileVersionInfo.FilePrivatePart < 0)
+			// The version parts are compared in order against the bound, and a version below the
+			// bound is enough to report the library.
+			if (new Version(fileVersionInfo.FileMajorPart, fileVersionInfo.FileMinorPart, fileVersionInfo.FileBuildPart, fileVersionInfo.FilePrivatePart) < new Version(1, 6, 3, 0))
 			{
 				Array.Resize<string>(ref return_text, return_text.Length + 1);
 				return_text[return_text.Length - 1] = fileVersionInfo.OriginalFilename + " Version: " + fileVersionInfo.FileVersion.ToString() + " < 1.6.5.0 !";
