@@ -335,6 +335,8 @@ namespace EASYBUSFunctions
         {
             DateTime _dt_Now = DateTime.UtcNow;
             bool _b_SocketErrorOccured = false;
+            short _i16_StoredBaudRate = this._i16_BaudRate;
+            short _i16_StoredPegelWandler = this._i16_PegelWandler;
 
             // Gelöst, ich verwende hier keinen absoluten Pfad mehr
             // um die Version der Anwendung auszulesen, sondern suche in dieser Anwendung (DoWork)
@@ -717,6 +719,8 @@ namespace EASYBUSFunctions
                 this._dt_Time = _dt_Now;
                 e.Result = this.ErrorCode;
             }
+            this._i16_BaudRate = _i16_StoredBaudRate;
+            this._i16_PegelWandler = _i16_StoredPegelWandler;
 
             // A -23 becomes success only if at least one module answered before.
             // _b_SocketErrorOccured is set as soon as an ID number was read. So "no further
@@ -744,7 +748,7 @@ namespace EASYBUSFunctions
             this.bgw.ReportProgress(100, new object[] { this._i16_ComPort, (short)(ModuleCounter - 2), ErrorCode, _ts_TotalTime });
 
             // The event is set at the end of every run that reaches this line and is never reset
-            // here. Waiting on it after the first run returns at once.
+            // here. StartProcessInBackground resets it before each start.
             this.IsProcessStillRunning.Set();
         }
 
@@ -797,6 +801,7 @@ namespace EASYBUSFunctions
 
                 // The worker is created once in the constructor. Starting while it is still busy
                 // throws InvalidOperationException from BackgroundWorker.
+                this.IsProcessStillRunning.Reset();
                 this.bgw.RunWorkerAsync();
                 return ErrorReport.ProgrammErrors.OK;
             }
