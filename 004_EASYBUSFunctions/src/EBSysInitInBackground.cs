@@ -142,8 +142,8 @@ namespace EASYBUSFunctions
             // Measured from the start of DoWork, so the total time includes opening the port and
             // any failed attempt.
             _ts_TotalTime = DateTime.UtcNow - dt_Timeout;
-            // The event is set on every path and never reset here, so after the first run a wait
-            // on it returns at once.
+            // The event is set on every path and never reset here; it is reset when the next run
+            // is started.
             IsProcessStillRunning.Set();
 
         }  // ende DoWork
@@ -273,6 +273,7 @@ namespace EASYBUSFunctions
                 _b_ProcessRunning = true;
                 _b_ProcessFinished = false;
                 ErrorCode = 0;
+                IsProcessStillRunning.Reset();
                 // Throws InvalidOperationException if the worker is still busy from an earlier
                 // call.
                 bgw.RunWorkerAsync();
