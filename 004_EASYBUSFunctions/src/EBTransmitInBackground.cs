@@ -67,8 +67,8 @@ namespace EASYBUSFunctions
         private BackgroundWorker bgw = null;
 
         /// <summary>
-        /// Set at the end of DoWork and never reset here, so after the first run it stays
-        /// signalled; waiting on it only tells that some run has finished.
+        /// Set at the end of DoWork and reset when a run is started, so waiting on it tells that
+        /// the current run has finished.
         /// </summary>
         public ManualResetEvent IsProcessStillRunning = new ManualResetEvent(false);
 
@@ -189,10 +189,12 @@ namespace EASYBUSFunctions
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             DateTime dt_EBOpenCom = DateTime.UtcNow;
+            Boolean b_PortOpened = false;
 
             try
             {
                 ErrorCode = EBOpenCom(_i16_ComPort, _i16_BaudRate, _i16_PegelWandler);
+                b_PortOpened = ErrorCode >= 0;
 
                 if (ErrorCode >= 0)
                 {
@@ -282,6 +284,10 @@ namespace EASYBUSFunctions
             {
                 // Any managed exception, including from conversions or ReportProgress, is reported
                 // as -67 so callers always see a negative code instead of an exception.
+                if (b_PortOpened)
+                {
+                    EBCloseCom();
+                }
                 ErrorCode = -67;
                 _dt_Time = dt_EBOpenCom;
                 e.Result = ErrorCode;
@@ -399,6 +405,7 @@ namespace EASYBUSFunctions
 
                 ErrorCode = 0;
 
+                IsProcessStillRunning.Reset();
                 bgw.RunWorkerAsync();
 
                 return ErrorReport.ProgrammErrors.OK;
