@@ -108,9 +108,8 @@ namespace EASYBUSFunctions
                 {
                     Time = System.DateTime.UtcNow;
                     //Telegramm senden
-                    Functions.TransmitString(_i16_Address, _EBTC_TransmitCode, ref Priority, ref StringToTransmit, ref StringLength);
-                    // ErrorCode still holds the OpenCom result here, because the return value of
-                    // TransmitString is not stored, so this branch is always taken.
+                    ErrorCode = Functions.TransmitString(_i16_Address, _EBTC_TransmitCode, ref Priority, ref StringToTransmit, ref StringLength);
+                    // ErrorCode holds the result of TransmitString here.
                     if (ErrorCode >= 0)
                     {
                         //ComPort schließen
