@@ -61,6 +61,13 @@ namespace EASYBUSFunctions
         /// <returns> void </returns>
         delegate void FoundModuleOnNodeWhileSysinitCallback(UInt32 NodeIDNumber, UInt16 NodeAddress, UInt32 ModuleIDNumber, UInt16 ModuleAddress);
 
+        // Keeps the delegates registered with the DLL reachable while the DLL may still call them.
+        private static FoundModuleWhileSysinitCallback s_callback_ModuleFound;
+        private static FoundNodeWhileSysinitCallback s_callback_NodeFound;
+        private static FoundModuleOnNodeWhileSysinitCallback s_callback_ModuleOnNodeFound;
+        private static DLLProgressCallback s_callback_DLLProgress;
+        private static SetAdresseGeaendertCallback s_callback_AdresseGeaendert;
+
         /// <summary>
         /// Enum für die Systemlogging-Aktivierung 
         /// </summary>
@@ -140,6 +147,12 @@ namespace EASYBUSFunctions
                 SetAdresseGeaendertCallback _callback_AdresseGeaendert;
                 _callback_AdresseGeaendert = AdresseGeaendertCallbackFunction;
                 SetAdresseGeaendertEventCallback(_callback_AdresseGeaendert);
+
+                s_callback_ModuleFound = _callback_FormWhileSysinit;
+                s_callback_NodeFound = _callback_FormWhileNodeSearch;
+                s_callback_ModuleOnNodeFound = _callback_FormWhileModuleOnNodeSearch;
+                s_callback_DLLProgress = _callback_DLLProgress;
+                s_callback_AdresseGeaendert = _callback_AdresseGeaendert;
 
                 return Functions.CompleteSystemInitialisation();
             }
@@ -982,7 +995,7 @@ namespace EASYBUSFunctions
             if (NeedfulThings.Conversions.IsBitSet(SystemStatus, (UInt16)Systemstatus.Display_OFF))
             {
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.Display_OFF, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.Display_OFF - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -991,7 +1004,7 @@ namespace EASYBUSFunctions
             {
                 ValidDisplayValue = true;
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.PC_Control, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.PC_Control - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1000,7 +1013,7 @@ namespace EASYBUSFunctions
             {
                 ValidDisplayValue = true;
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.LocalControl, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.LocalControl - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1009,7 +1022,7 @@ namespace EASYBUSFunctions
             {
                 ValidDisplayValue = true;
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.ChannelTime_OFF, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.ChannelTime_OFF - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1018,7 +1031,7 @@ namespace EASYBUSFunctions
             {
                 ValidDisplayValue = true;
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.LookMode, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.LookMode - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1027,7 +1040,7 @@ namespace EASYBUSFunctions
             {
                 ValidDisplayValue = true;
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.MeasureMode, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.MeasureMode - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1035,7 +1048,7 @@ namespace EASYBUSFunctions
             if (NeedfulThings.Conversions.IsBitSet(SystemStatus, (UInt16)Systemstatus.Counter_Reaches_Final_Value))
             {
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.Counter_Reaches_Final_Value, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.Counter_Reaches_Final_Value - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1043,7 +1056,7 @@ namespace EASYBUSFunctions
             if (NeedfulThings.Conversions.IsBitSet(SystemStatus, (UInt16)Systemstatus.Counter_EQ_0))
             {
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.Counter_EQ_0, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.Counter_EQ_0 - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1051,7 +1064,7 @@ namespace EASYBUSFunctions
             if (NeedfulThings.Conversions.IsBitSet(SystemStatus, (UInt16)Systemstatus.Counter_UnterLauf))
             {
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)Systemstatus.Counter_UnterLauf, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << ((UInt16)Systemstatus.Counter_UnterLauf - 1)), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1059,7 +1072,7 @@ namespace EASYBUSFunctions
             if (NeedfulThings.Conversions.IsBitSet(SystemStatus, (UInt16)11))
             {
                 string _tmp_Message = "";
-                if (GetStatusMessage((UInt16)11, (Int16)SystemLanguage, out _tmp_Message) >= 0)
+                if (GetStatusMessage((UInt16)(1 << 10), (Int16)SystemLanguage, out _tmp_Message) >= 0)
                 {
                     _Message = _Message + _tmp_Message + "\r\n";
                 }
@@ -1266,6 +1279,7 @@ namespace EASYBUSFunctions
                 _callback_FormWhileSysinit = FoundModuleWhileSysinitCallbackFunction;
                 SetModuleFoundEventCallback(_callback_FormWhileSysinit);
 
+                s_callback_ModuleFound = _callback_FormWhileSysinit;
                 return EBSysinit(Index);
             }
             catch (Exception ex)
@@ -1291,6 +1305,7 @@ namespace EASYBUSFunctions
                 _callback_FormWhileSysinit = FoundModuleWhileSysinitCallbackFunction;
                 SetModuleFoundEventCallback(_callback_FormWhileSysinit);
 
+                s_callback_ModuleFound = _callback_FormWhileSysinit;
                 return EBNodeSysinit();
             }
             catch (Exception ex)
@@ -1425,7 +1440,7 @@ namespace EASYBUSFunctions
             // Wenn der Wert kleiner 0 ist, dann liegt ein Fehler vor
             if (i16_ReturnValue >= 0)
             {
-                param_str_DeviceDesignator = Str_ConvertAddressData;
+                param_str_DeviceDesignator = Str_ConvertAddressData?.TrimEnd('\0');
                 return i16_Calling;
             }
             else
