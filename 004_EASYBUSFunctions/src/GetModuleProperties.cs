@@ -30,8 +30,8 @@ namespace EASYBUSFunctions
         public event EventHandler evh_ProcessFinished;
 
         /// <summary>
-        /// Set at the end of DoWork on both the success and the error path; it is never reset here,
-        /// so after the first run it stays signalled.
+        /// Set at the end of DoWork on both the success and the error path; it is reset when a run
+        /// is started.
         /// </summary>
         public ManualResetEvent IsProcessStillRunning = new ManualResetEvent(false);
         private bool _b_ReadStatusCodeImmediately = false;
@@ -262,12 +262,16 @@ namespace EASYBUSFunctions
                 e.Result = ErrorCode;
             }
 
-            // A successful close replaces any negative code left by a failed read, so ErrorCode
-            // alone can hide a read failure; only e.Result keeps the close error.
-            ErrorCode = EBCloseCom();
-            if (ErrorCode < 0)
+            // A successful close keeps any negative code left by a failed open or read; a failed
+            // close is stored in ErrorCode and in e.Result.
+            short i16_CloseCode = EBCloseCom();
+            if (ErrorCode >= 0 || i16_CloseCode < 0)
             {
-                e.Result = ErrorCode;
+                ErrorCode = i16_CloseCode;
+            }
+            if (i16_CloseCode < 0)
+            {
+                e.Result = i16_CloseCode;
             }
 
             
@@ -357,6 +361,7 @@ namespace EASYBUSFunctions
                 _b_ProcessRunning = true;
                 _b_ProcessFinished = false;
                 ErrorCode = 0;
+                this.IsProcessStillRunning.Reset();
                 // RunWorkerAsync throws InvalidOperationException if the worker is still busy, so
                 // do not start again before the finished event.
                 bgw.RunWorkerAsync();
