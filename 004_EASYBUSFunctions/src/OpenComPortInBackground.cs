@@ -74,14 +74,16 @@ namespace EASYBUSFunctions
             {
             }
 
-            if (e.Result != null)
+            object o_Result = (e.Error == null && e.Cancelled == false) ? e.Result : null;
+
+            if (o_Result != null)
             {
             }
 
             _b_ProcessRunning = false;
             _b_ProcessFinished = true;
 
-            RaiseEvent(evh_ProcessFinished, e.Result);
+            RaiseEvent(evh_ProcessFinished, o_Result);
         }
         private void ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
