@@ -284,6 +284,11 @@ namespace EASYBUSFunctions
                 Commando = new cl_sub_Commando(param_i32_IDNumber, param_i16_Address, param_i16_VersionNumber, "MinAlarmGrenze");
             }
 
+            internal DisplayDecimalPointPosition(int param_i32_IDNumber, Int16 param_i16_Address, Int16 param_i16_VersionNumber, Int16 param_i16_ComPortNumber, Int16 param_i16_BaudRate, Int16 param_i16_Pegelwandler)
+            {
+                Commando = new cl_sub_Commando(param_i32_IDNumber, param_i16_Address, param_i16_VersionNumber, "MinAlarmGrenze", param_i16_ComPortNumber, param_i16_BaudRate, param_i16_Pegelwandler);
+            }
+
             private Int16 GetStandardFunction(out Int16 out_i16_DecimalPointPosition)
             {
                     out_i16_DecimalPointPosition = 0;
@@ -329,11 +334,11 @@ namespace EASYBUSFunctions
                 Commando.ShowErrorMessageBox = param_b_ShowErrorMessageBox;
                 out_i16_DecimalPointPosition = 0;
                 Int16 i16_result = -38;
-                // Only firmware type 0x7800000 uses the device-specific path, and only for the
+                // Only firmware type 0x7900000 uses the device-specific path, and only for the
                 // versions listed. Every other type uses the standard transmit function.
                 switch(Commando.FirmwareType)
                 {
-                    case 0x7800000:   // HART
+                    case 0x7900000:   // HART
                         {
                             switch (Commando.FirmwareVersion)
                             {
@@ -521,11 +526,7 @@ namespace EASYBUSFunctions
                     case 0x7900000:   // HART
                         {
                             // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
-                            while (ref_dbl_Offset.ToString().Contains(".")
-                                || ref_dbl_Offset.ToString().Contains(","))
-                            {
-                                ref_dbl_Offset = ref_dbl_Offset * 10.0;
-                            }
+                            ref_dbl_Offset = Math.Round(ref_dbl_Offset * Math.Pow(10.0, (double)1));
 
                             // The cast to Int16 truncates and wraps values outside -32768 to
                             // 32767, so large or over-scaled offsets arrive at the device as
@@ -628,7 +629,7 @@ namespace EASYBUSFunctions
             /// </summary>
             public MinAlarmGrenze(int param_i32_IDNumber, Int16 param_i16_Address, Int16 param_i16_VersionNumber, Int16 param_i16_ComPortNumber, Int16 param_i16_BaudRate, Int16 param_i16_Pegelwandler)
             {
-                DecimalPointPosition = new DisplayDecimalPointPosition(param_i32_IDNumber, param_i16_Address, param_i16_VersionNumber);
+                DecimalPointPosition = new DisplayDecimalPointPosition(param_i32_IDNumber, param_i16_Address, param_i16_VersionNumber, param_i16_ComPortNumber, param_i16_BaudRate, param_i16_Pegelwandler);
                 Commando = new cl_sub_Commando(param_i32_IDNumber, param_i16_Address, param_i16_VersionNumber, "MinAlarmGrenze", param_i16_ComPortNumber, param_i16_BaudRate, param_i16_Pegelwandler);
             }
 
@@ -696,12 +697,18 @@ namespace EASYBUSFunctions
                                 Int32 i32_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfReading.IntegerValue));
                                 Int16 i16_DecimalPointPosition = 0;
                                 cl_sub_Result sub_Result;
-                                // The decimal point position is a second, separate bus read. Its
-                                // error code is ignored, so if it fails the position comes back as
-                                // 0 or as the wrapped raw reply, and the limit is scaled with
-                                // that.
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                out_dbl_MinAlarmGrenze= (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                // The decimal point position is a second, separate bus read. If it
+                                // fails, its error code becomes the result of this read and the
+                                // limit is left at 0.0.
+                                i16_result = DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result, false);
+                                if (i16_result >= 0)
+                                {
+                                    out_dbl_MinAlarmGrenze= (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                }
+                                else
+                                {
+                                    Commando.Result.ResultOfReading.ErrorCode = i16_result;
+                                }
                             }
                             out_Ergebnis = Commando.Result.ResultOfReading;
                         }
@@ -746,11 +753,15 @@ namespace EASYBUSFunctions
                     case 0x7900000:   // HART
                         {
                             // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
-                            while (ref_dbl_MinAlarmGrenze.ToString().Contains(".")
-                                || ref_dbl_MinAlarmGrenze.ToString().Contains(","))
+                            Int16 i16_SetDecimalPointPosition = 0;
+                            cl_sub_Result sub_SetResult;
+                            i16_result = DecimalPointPosition.Get(out i16_SetDecimalPointPosition, out sub_SetResult, param_b_ShowErrorMessageBox);
+                            if (i16_result < 0)
                             {
-                                ref_dbl_MinAlarmGrenze = ref_dbl_MinAlarmGrenze * 10.0;
+                                out_Ergebnis = sub_SetResult;
+                                break;
                             }
+                            ref_dbl_MinAlarmGrenze = Math.Round(ref_dbl_MinAlarmGrenze * Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
 
                             Int32 i32_Channel = 0xF;
                             switch (param_i16_ChannelNumber)
@@ -778,10 +789,7 @@ namespace EASYBUSFunctions
                                 // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
                                 // Deshalb müssen wir hier an der Schnittstelle die Anzahl der DecimalPointPosition zurückrechnen!
                                 f_i16_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfWriting.IntegerValue));
-                                Int16 i16_DecimalPointPosition = 0;
-                                cl_sub_Result sub_Result;
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                ref_dbl_MinAlarmGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                ref_dbl_MinAlarmGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
                             }
                             out_Ergebnis = Commando.Result.ResultOfWriting;
                         }
@@ -919,8 +927,15 @@ namespace EASYBUSFunctions
                                 Int32 i32_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfReading.IntegerValue));
                                 Int16 i16_DecimalPointPosition = 0;
                                 cl_sub_Result sub_Result;
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                out_dbl_MaxAlarmGrenze = (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                i16_result = DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result, false);
+                                if (i16_result >= 0)
+                                {
+                                    out_dbl_MaxAlarmGrenze = (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                }
+                                else
+                                {
+                                    Commando.Result.ResultOfReading.ErrorCode = i16_result;
+                                }
                             }
                             out_Ergebnis = Commando.Result.ResultOfReading;
                         }
@@ -950,11 +965,15 @@ namespace EASYBUSFunctions
                     case 0x7900000:   // HART
                         {
                             // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
-                            while (ref_dbl_MaxAlarmGrenze.ToString().Contains(".")
-                                || ref_dbl_MaxAlarmGrenze.ToString().Contains(","))
+                            Int16 i16_SetDecimalPointPosition = 0;
+                            cl_sub_Result sub_SetResult;
+                            i16_result = DecimalPointPosition.Get(out i16_SetDecimalPointPosition, out sub_SetResult, param_b_ShowErrorMessageBox);
+                            if (i16_result < 0)
                             {
-                                ref_dbl_MaxAlarmGrenze = ref_dbl_MaxAlarmGrenze * 10.0;
+                                out_Ergebnis = sub_SetResult;
+                                break;
                             }
+                            ref_dbl_MaxAlarmGrenze = Math.Round(ref_dbl_MaxAlarmGrenze * Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
 
                             Int32 i32_Channel = 0x10;
                             switch (param_i16_ChannelNumber)
@@ -980,10 +999,7 @@ namespace EASYBUSFunctions
                                 // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
                                 // Deshalb müssen wir hier an der Schnittstelle die Anzahl der DecimalPointPosition zurückrechnen!
                                 f_i16_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfWriting.IntegerValue));
-                                Int16 i16_DecimalPointPosition = 0;
-                                cl_sub_Result sub_Result;
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                ref_dbl_MaxAlarmGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                ref_dbl_MaxAlarmGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
                             }
                             out_Ergebnis = Commando.Result.ResultOfWriting;
                         }
@@ -1108,8 +1124,15 @@ namespace EASYBUSFunctions
                                 cl_sub_Result sub_Result;
                                 // The raw value is interpreted with the current display decimal
                                 // position, which is read again from the device on every call.
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                out_dbl_MinAnzeigeBereichsGrenze = (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                i16_result = DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result, false);
+                                if (i16_result >= 0)
+                                {
+                                    out_dbl_MinAnzeigeBereichsGrenze = (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                }
+                                else
+                                {
+                                    Commando.Result.ResultOfReading.ErrorCode = i16_result;
+                                }
                             }
                             out_Ergebnis = Commando.Result.ResultOfReading;
                         }
@@ -1139,11 +1162,15 @@ namespace EASYBUSFunctions
                     case 0x7900000:   // HART
                         {
                             // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
-                            while (ref_dbl_MinAnzeigeBereichsGrenze.ToString().Contains(".")
-                                || ref_dbl_MinAnzeigeBereichsGrenze.ToString().Contains(","))
+                            Int16 i16_SetDecimalPointPosition = 0;
+                            cl_sub_Result sub_SetResult;
+                            i16_result = DecimalPointPosition.Get(out i16_SetDecimalPointPosition, out sub_SetResult, param_b_ShowErrorMessageBox);
+                            if (i16_result < 0)
                             {
-                                ref_dbl_MinAnzeigeBereichsGrenze = ref_dbl_MinAnzeigeBereichsGrenze * 10.0;
+                                out_Ergebnis = sub_SetResult;
+                                break;
                             }
+                            ref_dbl_MinAnzeigeBereichsGrenze = Math.Round(ref_dbl_MinAnzeigeBereichsGrenze * Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
 
                             Int32 i32_Channel = 0x6;
 
@@ -1156,10 +1183,7 @@ namespace EASYBUSFunctions
                                 // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
                                 // Deshalb müssen wir hier an der Schnittstelle die Anzahl der DecimalPointPosition zurückrechnen!
                                 f_i16_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfWriting.IntegerValue));
-                                Int16 i16_DecimalPointPosition = 0;
-                                cl_sub_Result sub_Result;
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                ref_dbl_MinAnzeigeBereichsGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                ref_dbl_MinAnzeigeBereichsGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
                             }
                             out_Ergebnis = Commando.Result.ResultOfWriting;
                         }
@@ -1277,8 +1301,15 @@ namespace EASYBUSFunctions
                                 Int32 i32_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfReading.IntegerValue));
                                 Int16 i16_DecimalPointPosition = 0;
                                 cl_sub_Result sub_Result;
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                out_dbl_MaxAnzeigeBereichsGrenze = (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                i16_result = DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result, false);
+                                if (i16_result >= 0)
+                                {
+                                    out_dbl_MaxAnzeigeBereichsGrenze = (i32_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                }
+                                else
+                                {
+                                    Commando.Result.ResultOfReading.ErrorCode = i16_result;
+                                }
                             }
                             out_Ergebnis = Commando.Result.ResultOfReading;
                         }
@@ -1308,11 +1339,15 @@ namespace EASYBUSFunctions
                     case 0x7900000:   // HART
                         {
                             // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
-                            while (ref_dbl_MaxAnzeigeBereichsGrenze.ToString().Contains(".")
-                                || ref_dbl_MaxAnzeigeBereichsGrenze.ToString().Contains(","))
+                            Int16 i16_SetDecimalPointPosition = 0;
+                            cl_sub_Result sub_SetResult;
+                            i16_result = DecimalPointPosition.Get(out i16_SetDecimalPointPosition, out sub_SetResult, param_b_ShowErrorMessageBox);
+                            if (i16_result < 0)
                             {
-                                ref_dbl_MaxAnzeigeBereichsGrenze = ref_dbl_MaxAnzeigeBereichsGrenze * 10.0;
+                                out_Ergebnis = sub_SetResult;
+                                break;
                             }
+                            ref_dbl_MaxAnzeigeBereichsGrenze = Math.Round(ref_dbl_MaxAnzeigeBereichsGrenze * Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
 
                             Int32 i32_Channel = 0x7;
 
@@ -1325,12 +1360,7 @@ namespace EASYBUSFunctions
                                 // Darstellung dieses Wertes ist wie die Anzeige auf der LCD-Anzeige-Einheit...
                                 // Deshalb müssen wir hier an der Schnittstelle die Anzahl der DecimalPointPosition zurückrechnen!
                                 f_i16_Value = Conversions.ConvertFromUInt16((UInt16)(Commando.Result.ResultOfWriting.IntegerValue));
-                                Int16 i16_DecimalPointPosition = 0;
-                                cl_sub_Result sub_Result;
-                                // If this nested read fails, the value sent back is still scaled,
-                                // using position 0 or whatever the failed reply left behind.
-                                DecimalPointPosition.Get(out i16_DecimalPointPosition, out sub_Result);
-                                ref_dbl_MaxAnzeigeBereichsGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_DecimalPointPosition));
+                                ref_dbl_MaxAnzeigeBereichsGrenze = (f_i16_Value / Math.Pow(10.0, (double)i16_SetDecimalPointPosition));
                             }
                             out_Ergebnis = Commando.Result.ResultOfWriting;
                         }
@@ -1649,7 +1679,20 @@ namespace EASYBUSFunctions
                 CommandoResult.ResultOfWriting.WasExecuted = true;
 
                 // schreiben
+                CommandoResult.ResultOfWriting.ErrorCode = 0;
+                if (UseComPort)
+                {
+                    CommandoResult.ResultOfWriting.ErrorCode = Functions.OpenCom(COMSchnittstelle, BaudRate, PegelWandlerType);
+                }
+                if (CommandoResult.ResultOfWriting.ErrorCode < 0)
+                {
+                    return CommandoResult.ResultOfWriting.ErrorCode;
+                }
                 CommandoResult.ResultOfWriting.ErrorCode = Functions.Transmit(Address, param_TransmitCode, ref CommandoResult.ResultOfWriting.Priority, ref CommandoResult.ResultOfWriting.FloatValue, ref CommandoResult.ResultOfWriting.IntegerValue);
+                if (UseComPort)
+                {
+                    Functions.CloseCom(COMSchnittstelle);
+                }
                 if (CommandoResult.ResultOfWriting.ErrorCode >= 0)
                 {
                     ref_dbl_FloatValue = CommandoResult.ResultOfWriting.FloatValue;
