@@ -67,7 +67,9 @@ namespace EASYBUSFunctions
             {
             }
 
-            if (e.Result != null)
+            Object o_Result = (e.Error == null && !e.Cancelled) ? e.Result : null;
+
+            if (o_Result != null)
             {
             }
 
@@ -75,7 +77,7 @@ namespace EASYBUSFunctions
             _b_ProcessFinished = true;
 
             // Sender of the event is the Int16 port array or null, not this object.
-            RaiseEvent(evh_ProcessFinished, e.Result);
+            RaiseEvent(evh_ProcessFinished, o_Result);
         }
         private void ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
@@ -101,7 +103,7 @@ namespace EASYBUSFunctions
                 EventLogging.WriteEventLog(s_ExceptionText + " failed...\n", Assembly.GetExecutingAssembly(), e1, EventLogEntryType.Error);
 
                 // Rethrowing inside DoWork makes the BackgroundWorker put the exception in e.Error
-                // of RunWorkerCompleted, where it is not examined; Result is then unusable.
+                // of RunWorkerCompleted, which then passes null as the result.
                 throw new Exception(s_ExceptionText + " failed...\n" + Assembly.GetExecutingAssembly().FullName.ToString(), e1);
             }
         }
