@@ -155,11 +155,11 @@ namespace EASYBUSFunctions
                 {
                     if (XML_File.HasAttributes)
                     {
+						ContainsItems = false;
 						if(XML_File.GetAttribute("Input")== "Static")
 						{
-                            // The Static flag is never cleared for main items. Once one MainItem
-                            // has Input="Static", later main items are also treated as having box
-                            // entries, until a SubItem resets the flag.
+                            // The Static flag is set anew for every main item, so only a MainItem
+                            // with Input="Static" is treated as having box entries.
                             ContainsItems = true;
 						}
 						if (XML_File.GetAttribute("Name") == param_str_MenuItem)
@@ -815,6 +815,7 @@ namespace EASYBUSFunctions
             }
             // The system32 bus DLL is always checked last. Here a missing entry is reported as an
             // error, unlike in the loop above. The slot in DLLFiles is reused for its path.
+            Array.Resize(ref DLLFiles, Math.Max(DLLFiles.Length, 1));
             DLLFiles[0] = Environment.GetEnvironmentVariable("SystemRoot") + "\\system32\\EASYB32E.dll";
             ErrorReport.ProgrammErrors PEH = GetMinimumDLLVersion(EASYBUSCommands.SystemInformation.XML_Path, DLLFiles[0], out VGLwert1, out VGLwert2);
             if (PEH != ErrorReport.ProgrammErrors.OK)
