@@ -137,7 +137,7 @@ namespace EBS20MGlobals
                     Tag.ModuleProperties.Address = Convert.ToInt16(param_XMLNode.SelectSingleNode("Address").InnerXml);
                     Tag.ModuleProperties.IDNumber = Convert.ToInt64(param_XMLNode.SelectSingleNode("_i64_ModuleIDNumber").InnerXml.ToString());
                     Tag.ModuleProperties.VersionNumber = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_VersionNumber").InnerXml);
-                    Tag.ModuleProperties.ModuleName = Convert.ToString(param_XMLNode.SelectSingleNode("_str_ModuleName").InnerXml);
+                    Tag.ModuleProperties.ModuleName = Convert.ToString(param_XMLNode.SelectSingleNode("_str_ModuleName").InnerText);
                     Tag.ModuleProperties.ChannelNumber = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_ChannelNumber").InnerXml);
                     Tag.ModuleProperties.ChannelCount = Convert.ToInt16(param_XMLNode.SelectSingleNode("_i16_ChannelCount").InnerXml);
                     Tag.ModuleProperties.RisingIDNumbers = Convert.ToBoolean(param_XMLNode.SelectSingleNode("_b_RisingIDNumbers").InnerXml);
@@ -1205,6 +1205,19 @@ namespace EBS20MGlobals
                         Last_i32_SystemStatus = info.GetInt32("LastSystemStatus");
                         Last_i32_ErrorCode = info.GetInt32("LastErrorCode");
 
+                        try
+                        {
+                            BusType = (EASYBUSCommands.BusType)info.GetValue("BusType", typeof(EASYBUSCommands.BusType));
+                            _i16_ChannelCount = info.GetInt16("ChannelCount");
+                            _b_RisingIDNumbers = info.GetBoolean("RisingIDNumbers");
+                            _dbl_Offset = info.GetDouble("OffsetValue");
+                            _i16_DisplayDecimalPointPosition = info.GetInt16("AnzeigeDecimalPointPosition");
+                        }
+                        catch (SerializationException)
+                        {
+                            // ältere Daten enthalten diese Werte nicht
+                        }
+
                     }
                     catch (System.Exception ex)
                     {
@@ -1263,6 +1276,11 @@ namespace EBS20MGlobals
                         info.AddValue("LastMeasuringValue", (double)Last_dbl_MeasuringValue);
                         info.AddValue("LastSystemStatus", (Int32)Last_i32_SystemStatus);
                         info.AddValue("LastErrorCode", (Int32)Last_i32_ErrorCode);
+                        info.AddValue("BusType", BusType, typeof(EASYBUSCommands.BusType));
+                        info.AddValue("ChannelCount", (Int16)_i16_ChannelCount);
+                        info.AddValue("RisingIDNumbers", (bool)_b_RisingIDNumbers);
+                        info.AddValue("OffsetValue", (double)_dbl_Offset);
+                        info.AddValue("AnzeigeDecimalPointPosition", (Int16)_i16_DisplayDecimalPointPosition);
                       
                     }
                     catch (System.Exception ex)
