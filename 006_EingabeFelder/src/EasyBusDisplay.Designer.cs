@@ -63,7 +63,7 @@ namespace EingabeFelder {
                         else {
                             if ((int_SaveSelectionStart == int_DecimalPointPosition) && (!this.Text.Contains(DecimalPointSeperatorString))) {
                                 this.Text = Text + DecimalPointSeperatorString;
-                                this.SelectionStart = int_SaveSelectionStart + 1;
+                                this.SelectionStart = int_SaveSelectionStart + (this.Text.Contains("-") ? 2 : 1);
                             }
                         }
                     }
@@ -142,10 +142,11 @@ namespace EingabeFelder {
             SetNachkomma();
 
             string str_Vorkomma = "0000";
-            str_Vorkomma = int_Vorkomma.ToString();
+            str_Vorkomma = ((int_Vorkomma == 0) && (int_Nachkomma != 0) && this.Text.StartsWith("-")) ? "-0" : int_Vorkomma.ToString();
             int int_LenNachkomma = 0;
             int_LenNachkomma = int_Digits - int_DecimalPointPosition;
-            string str_Nachkomma = int_Nachkomma.ToString();
+            int int_PosSeparator = this.Text.IndexOf(DecimalPointSeperatorString);
+            string str_Nachkomma = (int_PosSeparator >= 0) ? this.Text.Substring(int_PosSeparator + 1) : int_Nachkomma.ToString();
             if (int_LenNachkomma < 4) {
                 while (str_Nachkomma.Length < int_LenNachkomma) {
                     str_Nachkomma += "0";
@@ -181,7 +182,7 @@ namespace EingabeFelder {
                 short s_LenDecimalPointSeperator = (short)str_Text.IndexOf(DecimalPointSeperatorString);
                 if (s_LenDecimalPointSeperator >= 0) {
                     str_Text = str_Text.Remove(s_LenDecimalPointSeperator, (str_Text.Length - s_LenDecimalPointSeperator));
-                    if (str_Text != "") {
+                    if (str_Text != "" && str_Text != "-") {
                         int_Vorkomma = Convert.ToInt32(str_Text);
                     }
                     else {
@@ -189,7 +190,7 @@ namespace EingabeFelder {
                     }
                 }
                 else {
-                    int_Vorkomma = Convert.ToInt32(str_Text);
+                    int_Vorkomma = (str_Text != "-") ? Convert.ToInt32(str_Text) : 0;
                 }
             }
             else {
@@ -235,11 +236,11 @@ namespace EingabeFelder {
         public string GetDecimalPointMask() {
             string str_DecimalPointMask;
             switch (this.int_DecimalPointPosition) {
-                case 1: str_DecimalPointMask = "###.#";
+                case 1: str_DecimalPointMask = "#.###";
                     break;
                 case 2: str_DecimalPointMask = "##.##";
                     break;
-                case 3: str_DecimalPointMask = "#.###";
+                case 3: str_DecimalPointMask = "###.#";
                     break;
                 default: str_DecimalPointMask = "####";
                     break;
