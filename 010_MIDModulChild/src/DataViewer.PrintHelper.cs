@@ -972,7 +972,7 @@ namespace MIDModulChild
                                                         e.Graphics.MeasureString
                                                             (
                                                                 priv_ValueDataGridView.
-                                                                    Columns[_x].
+                                                                    Columns[0].
                                                                     HeaderText,
                                                                 priv_ValueDataGridView.
                                                                     Font).Width)
@@ -981,7 +981,7 @@ namespace MIDModulChild
                                                             e.Graphics.
                                                               MeasureString
                                                                (priv_ValueDataGridView.
-                                                                   Columns[_x].
+                                                                   Columns[0].
                                                                    HeaderText,
                                                                 priv_ValueDataGridView.
                                                                     Font).Width +
@@ -1039,7 +1039,21 @@ namespace MIDModulChild
                                                  */
                                                 int _i32_ValueColumnWidth =
                                                     priv_ValueDataGridView.
-                                                        Columns[_x].Width;
+                                                        Columns[_x].Width + priv_ValueDataGridView.Margin.Left;
+                                                if (_i32_ValueColumnWidth <
+                                                    (int)
+                                                    e.Graphics.MeasureString
+                                                        (priv_ValueDataGridView.Columns[_x].HeaderText,
+                                                         priv_ValueDataGridView.Font).Width)
+                                                {
+                                                    _i32_ValueColumnWidth =
+                                                        (int)
+                                                        e.Graphics.MeasureString
+                                                            (priv_ValueDataGridView.Columns[_x].HeaderText,
+                                                             priv_ValueDataGridView.Font).Width +
+                                                        priv_ValueDataGridView.Margin.Left +
+                                                        priv_ValueDataGridView.Margin.Right;
+                                                }
                                                 String _strValue =
                                                     priv_ValueDataGridView.
                                                         Rows[_i].Cells[_x].Value.
@@ -1114,15 +1128,15 @@ namespace MIDModulChild
                                                           priv_i32_ModuleTagTopPosition));
 
                                             // Page break once the position passes 100 units above
-                                            // the bottom edge. The row index is kept in
+                                            // the bottom edge. The index of the next row is kept in
                                             // priv_i32_ActualValueRow, and the next page continues
                                             // from there.
                                             if (priv_i32_ModuleTagTopPosition >
                                                 _i32_Bottom - 100
-                                                && priv_ValueDataGridView.Rows.Count > _i)
+                                                && priv_ValueDataGridView.Rows.Count > _i + 1)
                                             {
                                                 priv_i32_ModuleTagTopPosition = 0;
-                                                priv_i32_ActualValueRow = _i;
+                                                priv_i32_ActualValueRow = _i + 1;
                                                 e.HasMorePages = true;
                                                 break;
                                             }
@@ -1273,7 +1287,7 @@ namespace MIDModulChild
                                          * fügt die Reihen im DataGrid in das Dokument
                                          */
 
-                                        for (int i = 0;
+                                        for (int i = priv_i32_ModuleTagCounter;
                                              i < priv_RecordDataGridView.Rows.Count;
                                              i++)
                                         {
@@ -1352,6 +1366,7 @@ namespace MIDModulChild
                                                 _i32_Bottom - 100)
                                             {
                                                 priv_i32_ModuleTagTopPosition = 0;
+                                                priv_i32_ModuleTagCounter = i + 1;
                                                 e.HasMorePages = true;
                                                 break;
                                             }
