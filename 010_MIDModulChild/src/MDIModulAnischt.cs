@@ -684,9 +684,9 @@ namespace MIDModulChild
         {
             try
             {
-                // Cancel is set first and cleared only for a user close. Closing for any other
-                // reason, such as the MDI parent or the application closing, is refused here.
-                e.Cancel = true;
+                // Cancel is cleared for every close reason, so the MDI parent and the application
+                // can close. The toolbars and the control are released here only for a user close.
+                e.Cancel = false;
                 if (e.CloseReason == CloseReason.UserClosing)
                 {
                     e.Cancel = false;
@@ -902,9 +902,13 @@ namespace MIDModulChild
             writerSettings.IndentChars = "\t";
             writerSettings.Indent = true;
             writerSettings.Encoding = System.Text.Encoding.UTF8;
-            // The workbook is always written to the same fixed file on drive C, replacing any
-            // earlier export.
-            XmlTextWriter XMLFile = new XmlTextWriter(@"C:\Ecxel2003.XML", System.Text.Encoding.UTF8);
+            // The workbook is written to the file the user chooses in the save dialog.
+            SaveFileDialog.Filter = "XML-Datei (*.XML)|*.XML";
+            SaveFileDialog.FilterIndex = 1;
+            SaveFileDialog.FileName = Name.ToString();
+            if (SaveFileDialog.ShowDialog() != DialogResult.OK)
+                return;
+            XmlTextWriter XMLFile = new XmlTextWriter(SaveFileDialog.FileName, System.Text.Encoding.UTF8);
             XMLFile.Formatting = System.Xml.Formatting.Indented;
             XMLFile.Indentation = 1;
             XMLFile.IndentChar = '\t';
@@ -1139,8 +1143,8 @@ namespace MIDModulChild
                 XMLFile.WriteAttributeString("ss", "Height", null, "13");
                 foreach (DataColumn Spalte in Tabelle.Columns)
                 {
-                    // Only DateTime and Double values produce a cell. Any other value, including
-                    // DBNull, writes no Cell, so the next written cell moves into that column.
+                    // Only DateTime and Double values produce a cell with data. Any other value,
+                    // including DBNull, writes an empty Cell, so later cells keep their columns.
                     if (Zeile[Spalte.ColumnName.ToString()].GetType().FullName == "System.DateTime")
                     {
                         DateTime dt_Datum = (DateTime)Zeile[Spalte.ColumnName];
@@ -1183,6 +1187,11 @@ namespace MIDModulChild
 
 
                         XMLFile.WriteEndElement();
+                        XMLFile.WriteEndElement();
+                    }
+                    else
+                    {
+                        XMLFile.WriteStartElement("Cell");
                         XMLFile.WriteEndElement();
                     }
                 }
