@@ -245,15 +245,15 @@ namespace MIDModulChild
                                 {
                                     if (item.Name == "HeaderText")
                                     {
-                                        this.Header = Convert.ToString(item.InnerXml);
+                                        this.Header = Convert.ToString(item.InnerText);
                                     }
                                     else if (item.Name == "UserText")
                                     {
-                                        this.UserText = Convert.ToString(item.InnerXml);
+                                        this.UserText = Convert.ToString(item.InnerText);
                                     }
                                     else if (item.Name == "UserLogo")
                                     {
-                                        string strLogo = Convert.ToString(item.InnerXml);
+                                        string strLogo = Convert.ToString(item.InnerText);
                                         // The logo is applied only if the stored file still
                                         // exists. The image is cloned and the loaded copy
                                         // disposed, because Image.FromFile keeps the file locked
