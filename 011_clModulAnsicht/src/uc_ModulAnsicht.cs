@@ -173,8 +173,9 @@ using ModulAnsicht;
             }
             set
             {
-                // A null tag is ignored, so the current module stays in place.
-                if (value != null)
+                // A null tag, or one without module properties, is ignored, so the current module
+                // stays in place.
+                if (value != null && value.ModuleProperties != null)
                 {
                     try
                     {
