@@ -53,9 +53,9 @@ namespace NeedfulThings
                         tempImage.RotateFlip(RotationAngle);
 
                         tempImage.Save(picturePath + "rot.png");
-                        // FromHbitmap copies the pixels into a new image, but the GDI bitmap
-                        // handle from GetHbitmap is never released here.
-                        ImageToReturn = System.Drawing.Image.FromHbitmap(tempImage.GetHbitmap());
+                        // The rotated pixels are copied into a new image; no GDI bitmap handle
+                        // is made that would have to be released.
+                        ImageToReturn = new Bitmap(tempImage);
                         ImageToReturn.Save(picturePath + "_.png");
                         tempImage.Dispose();
                     }
