@@ -150,7 +150,7 @@ namespace NeedfulThings
                 // Only the first resolved address is used; it may be IPv6 or loopback, depending
                 // on the resolver's order.
                 IPHostEntry objIPHost = Dns.GetHostEntry(strMachineName);
-                strIPAddress = objIPHost.AddressList[0].ToString().Replace("{", "").Replace("}", "") + "\n";
+                strIPAddress = objIPHost.AddressList[0].ToString().Replace("{", "").Replace("}", "");
             }
             catch (System.Exception exc)
             {
