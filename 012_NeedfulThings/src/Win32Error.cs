@@ -25,7 +25,7 @@ namespace NeedfulThings
             System.ComponentModel.Win32Exception WinErr = new System.ComponentModel.Win32Exception(System.Runtime.InteropServices.Marshal.GetLastWin32Error());
             // ErrorCode is the HRESULT field, which for Win32Exception is a fixed E_FAIL value and
             // not the Win32 code; NativeErrorCode holds the Win32 code.
-            return WinErr.ErrorCode;
+            return WinErr.NativeErrorCode;
         }
         /// <summary>
         /// Returns the StackTrace
