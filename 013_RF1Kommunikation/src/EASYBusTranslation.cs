@@ -209,7 +209,7 @@ namespace RF1Kommunikation
                 && (priv_RF1Module != null)))
             {
                 //Inhalt vorhanden
-                if (priv_RF1Module.Length <= priv_i16_VorhandeneModule)
+                if ((param_i16_ModulNummer >= 0) && (param_i16_ModulNummer < priv_RF1Module.Length))
                 {
                     return priv_RF1Module[param_i16_ModulNummer].IDNummer;
                 }
@@ -381,6 +381,10 @@ namespace RF1Kommunikation
                                                 _XmlXMLReader.ReadEndElement();
                                             }
 
+                                        }
+                                        else
+                                        {
+                                            _XmlXMLReader.Skip();
                                         }
                                     }
                                     // Incremented only after all channels, so the Resize/index
