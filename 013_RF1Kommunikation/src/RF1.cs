@@ -25,6 +25,8 @@ namespace RF1Kommunikation
         private Timer priv_tmr_SendePauseBisZurNächstenÜbertragung;
         private RF1Message[] priv_NachrichtenEingangsPuffer;            // Messgeräte --> EASYLON
         private RF1Message[] priv_NachrichtenAusgangPuffer;             // EASYLON --> Messgeräte
+        private readonly object priv_obj_EingangsPufferSperre = new object();
+        private readonly object priv_obj_AusgangsPufferSperre = new object();
         private DateTime priv_dt_ZeitpunktLetzteNachrichtGesendet;
         private DateTime priv_dt_ZeitpunktLetzteNachrichtEmpfangen;
         #endregion
@@ -98,7 +100,7 @@ namespace RF1Kommunikation
                 message = null;
                 try
                 {
-                    lock (priv_NachrichtenAusgangPuffer)
+                    lock (priv_obj_AusgangsPufferSperre)
                     {
                         i32_Size = priv_NachrichtenAusgangPuffer.Length;
                         if (i32_Size > 0)
@@ -141,10 +143,9 @@ namespace RF1Kommunikation
             {
                 if (param_PufferTpy == PufferTyp.EingangsPuffer)
                 {                               // === Eingang ===
-                    // The lock is taken on the array object, but Array.Resize replaces that
-                    // object. Code arriving after a resize locks a different instance than the one
-                    // still held.
-                    lock (priv_NachrichtenEingangsPuffer)
+                    // The lock is taken on a separate object, because Array.Resize replaces the
+                    // array object.
+                    lock (priv_obj_EingangsPufferSperre)
                     {
                         try
                         {
@@ -174,7 +175,7 @@ namespace RF1Kommunikation
                                 // This lock is taken while the input-buffer lock is already held.
                                 // Any other code path that locks both buffers has to take them in
                                 // the same order.
-                                lock (priv_NachrichtenAusgangPuffer)
+                                lock (priv_obj_AusgangsPufferSperre)
                                 {
                                     // This calls the public overload, which takes the same
                                     // output-buffer lock again. Monitor locks are reentrant, so
@@ -194,7 +195,7 @@ namespace RF1Kommunikation
                 {
                     try
                     {                           // === Anfordern o d e r  Antwort auf Anforderung ===
-                        lock (priv_NachrichtenAusgangPuffer)
+                        lock (priv_obj_AusgangsPufferSperre)
                         {
                             NachrichtHinzufügen(ref priv_NachrichtenAusgangPuffer, param_RF1Nachricht);
                         }
@@ -255,7 +256,7 @@ namespace RF1Kommunikation
 
             if (param_PufferTpy == PufferTyp.EingangsPuffer)
             {                                   // === Eingang ===
-                lock (priv_NachrichtenEingangsPuffer)
+                lock (priv_obj_EingangsPufferSperre)
                 {
                     if (priv_NachrichtenEingangsPuffer.Length > 0)
                     {
@@ -265,7 +266,7 @@ namespace RF1Kommunikation
             }
             else
             {                                   // === Ausgang ===
-                lock (priv_NachrichtenAusgangPuffer)
+                lock (priv_obj_AusgangsPufferSperre)
                 {
                     if (priv_NachrichtenAusgangPuffer.Length > 0)
                     {
@@ -366,8 +367,7 @@ namespace RF1Kommunikation
             try
             {
                 // The handler detaches itself so that one take-and-send is finished before the
-                // next one starts. If sending throws, the catch skips the reattach and no further
-                // send notifications are delivered.
+                // next one starts. The handler is reattached in finally, even if sending throws.
                 priv_NachrichtenPuffer.evh_NachrichtStehtZumSendenBereit -= new EventHandler(priv_NachrichtenPuffer_evh_NachrichtStehtZumSendenBereit);
 
                 message = priv_NachrichtenPuffer.NachrichtAusPufferAbholen(RF1_NachrichtenPuffer.PufferTyp.AusgangsPuffer);
@@ -375,10 +375,12 @@ namespace RF1Kommunikation
                 {
                     message.NachrichtÜberSchnittstelleSenden(priv_ComPort);
                 }
-
-                priv_NachrichtenPuffer.evh_NachrichtStehtZumSendenBereit += new EventHandler(priv_NachrichtenPuffer_evh_NachrichtStehtZumSendenBereit);
             }
             catch (Exception) { }
+            finally
+            {
+                priv_NachrichtenPuffer.evh_NachrichtStehtZumSendenBereit += new EventHandler(priv_NachrichtenPuffer_evh_NachrichtStehtZumSendenBereit);
+            }
         }
 
         private void priv_NachrichtenPuffer_evh_NachrichtEmpfangen(object sender, System.EventArgs e)
