@@ -483,10 +483,9 @@ namespace RF1Kommunikation
                 if (i32_Size > 0)
                 {
                     RF1Message message = new RF1Message();
-                    message.NachrichtVonSchnittstelleAbholen(priv_ComPort);
-                    // A source address of 0 counts as an invalid or incomplete read, and that
-                    // message is dropped.
-                    if (message.QuellAdresse != 0)
+                    // A failed or incomplete read, or a source address of 0, drops the message.
+                    if (message.NachrichtVonSchnittstelleAbholen(priv_ComPort) == Fehlermeldungen.KeineMeldung
+                        && message.QuellAdresse != 0)
                         priv_NachrichtenPuffer.NachrichtHinzufügen(RF1_NachrichtenPuffer.PufferTyp.EingangsPuffer, message);
                 }
             } while (priv_ComPort.BytesToRead >= 20);

@@ -1165,6 +1165,7 @@ namespace RF1Kommunikation
                 int i32_BytesToRead = param_sp_SerielleSchnittstelle.BytesToRead;
                 ushort ui16_BytesRead = 0;
                 int intBytesGelesen = 0;
+                bool b_Fehler = false;
                 // Nothing is read, and nothing is waited for, when BytesToRead was 0 at entry.
                 try
                 {
@@ -1198,8 +1199,9 @@ namespace RF1Kommunikation
                                 // Addresses, payload and padding are filled in place, so their
                                 // sizes on the wire come from the array lengths (4, 4, 16, and the
                                 // payload size computed below). A timeout leaves a partly filled
-                                // frame and raises no error.
-                                ByteVonSchnittstelleEinlesen(ref priv_b_QuellAdresse, out ui16_BytesRead, param_sp_SerielleSchnittstelle);
+                                // frame and is reported as an error.
+                                if (!ByteVonSchnittstelleEinlesen(ref priv_b_QuellAdresse, out ui16_BytesRead, param_sp_SerielleSchnittstelle))
+                                    b_Fehler = true;
                                 intBytesGelesen += ui16_BytesRead;
                             }
                             catch (Exception) { }
@@ -1207,7 +1209,8 @@ namespace RF1Kommunikation
                             // Ziel einlesen
                             try
                             {
-                                ByteVonSchnittstelleEinlesen(ref priv_b_ZielAdresse, out ui16_BytesRead, param_sp_SerielleSchnittstelle);
+                                if (!ByteVonSchnittstelleEinlesen(ref priv_b_ZielAdresse, out ui16_BytesRead, param_sp_SerielleSchnittstelle))
+                                    b_Fehler = true;
                                 intBytesGelesen += ui16_BytesRead;
                             }
                             catch (Exception) { }
@@ -1217,7 +1220,8 @@ namespace RF1Kommunikation
                             {
                                 // Read into the field directly, so a received message holds the
                                 // raw length byte from the wire.
-                                ByteVonSchnittstelleEinlesen(ref priv_b_NutzDatenLänge, out ui16_BytesRead, param_sp_SerielleSchnittstelle);
+                                if (!ByteVonSchnittstelleEinlesen(ref priv_b_NutzDatenLänge, out ui16_BytesRead, param_sp_SerielleSchnittstelle))
+                                    b_Fehler = true;
                                 intBytesGelesen += ui16_BytesRead;
                             }
                             catch (Exception) { }
@@ -1238,7 +1242,8 @@ namespace RF1Kommunikation
                             
                             try
                             {
-                                ByteVonSchnittstelleEinlesen(ref priv_b_NutzDaten, out ui16_BytesRead, param_sp_SerielleSchnittstelle);
+                                if (!ByteVonSchnittstelleEinlesen(ref priv_b_NutzDaten, out ui16_BytesRead, param_sp_SerielleSchnittstelle))
+                                    b_Fehler = true;
                                 intBytesGelesen += ui16_BytesRead;
                             }
                             catch (Exception) { }
@@ -1249,7 +1254,8 @@ namespace RF1Kommunikation
                                 // Reading into the existing 16-byte array replaces the local
                                 // timestamp with the received one and fills in signal strength,
                                 // battery and temperature.
-                                ByteVonSchnittstelleEinlesen(ref priv_b_PaddingBytes, out ui16_BytesRead, param_sp_SerielleSchnittstelle);
+                                if (!ByteVonSchnittstelleEinlesen(ref priv_b_PaddingBytes, out ui16_BytesRead, param_sp_SerielleSchnittstelle))
+                                    b_Fehler = true;
                                 intBytesGelesen += ui16_BytesRead;
                             }
                             catch (Exception) { }
@@ -1257,14 +1263,17 @@ namespace RF1Kommunikation
                             // Prüfsumme einlesen
                             try
                             {
-                                ByteVonSchnittstelleEinlesen(ref priv_b_Prüfsumme, out ui16_BytesRead, param_sp_SerielleSchnittstelle);
+                                if (!ByteVonSchnittstelleEinlesen(ref priv_b_Prüfsumme, out ui16_BytesRead, param_sp_SerielleSchnittstelle))
+                                    b_Fehler = true;
                                 intBytesGelesen += ui16_BytesRead;
                             }
                             catch (Exception) { }
                         }
+                        else
+                            b_Fehler = true;
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { b_Fehler = true; }
                 finally
                 {
                     // Übertragungsende
@@ -1272,9 +1281,9 @@ namespace RF1Kommunikation
                 }
                 
     
-                // KeineMeldung is returned whenever the port is open, whether a complete frame, a
-                // partial frame or nothing was read.
-                return Fehlermeldungen.KeineMeldung;
+                // KeineMeldung is returned when nothing was waiting or a complete frame was read;
+                // otherwise Errorcode0xFD is returned.
+                return b_Fehler ? Fehlermeldungen.Errorcode0xFD : Fehlermeldungen.KeineMeldung;
             }
             // serielle Schnittstelle ist nicht offen_________________
             else
