@@ -127,13 +127,13 @@ namespace RF1Kommunikation
             }
 
             /// <summary>
-            /// Unlike the underrange check, this compares against AnzeigeMax, not MessbereichMax.
+            /// Like the underrange check, this compares against MessbereichMax, not AnzeigeMax.
             /// With AnzeigeMin &gt;= 0 the value can exceed AnzeigeMax only when the stored
             /// percentage is above 100.
             /// </summary>
             public bool MessbereichÜberschritten
             {
-                get { return (Math.Round(AnzeigeMax * (priv_dbl_MesswertInProzent / 100) - AnzeigeMin, 2) > priv_dbl_AnzeigeMax); }
+                get { return (Math.Round(AnzeigeMax * (priv_dbl_MesswertInProzent / 100) - AnzeigeMin, 2) > priv_dbl_MessbereichMax); }
             }
             public short MessbereichMessart
             {
