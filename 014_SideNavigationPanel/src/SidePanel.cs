@@ -428,7 +428,7 @@ namespace SideNavigationPanel
             if (this.InvokeRequired == true)
             {
                 AddModuleToNodeThreadHandleCallBack d = new AddModuleToNodeThreadHandleCallBack(AddModuleToNode);
-                this.Invoke(d, new object[] { param_str_ComPortNameAndNumber, param_bt_BusType, NodeID, NodeAddress, ModuleIDNumber, ModuleAddress });
+                i16Return = (Int16)this.Invoke(d, new object[] { param_str_ComPortNameAndNumber, param_bt_BusType, NodeID, NodeAddress, ModuleIDNumber, ModuleAddress });
             }
             #endregion ####################### Handle Cross Thread Exception ##############################
             else
@@ -1612,9 +1612,8 @@ namespace SideNavigationPanel
         {
             get
             {
-                // This needs a root node: on an empty tree the Nodes[0] indexer throws
-                // ArgumentOutOfRangeException.
-                if (easybusNavigationPanel1.Nodes[0] != null)
+                // An empty tree has no root node and gives the zero point.
+                if (easybusNavigationPanel1.Nodes.Count > 0)
                 {
                     return easybusNavigationPanel1.GetNodePosition(easybusNavigationPanel1.Nodes[0].Name);
                 }
