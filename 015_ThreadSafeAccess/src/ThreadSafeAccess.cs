@@ -352,7 +352,7 @@ namespace ThreadSafeAccess
         /// <param name="param_TextToAppend">Text to be added</param>
         public static void AppendText(RichTextBox param_RichTextBox, string param_TextToAppend)
         {
-            // Holds the index of the last line break while the box is trimmed from the end.
+            // Holds the index of the line break before the oldest line while the box is trimmed from the end.
             int i32_CaretIndex;
 
             try
@@ -382,10 +382,10 @@ namespace ThreadSafeAccess
                         // final length can exceed 7500 by up to the entry length plus one.
                         while (7500 < param_RichTextBox.Text.Length)
                         {
-                            // Trimming cuts the text just before the last line break, so each pass
-                            // removes the oldest line.
-                            i32_CaretIndex = param_RichTextBox.Text.LastIndexOf("\n");
-                            param_RichTextBox.Text = param_RichTextBox.Text.Remove(i32_CaretIndex - 1);
+                            // Trimming cuts the text just after the line break that precedes the
+                            // oldest line, so each pass removes the oldest line.
+                            i32_CaretIndex = param_RichTextBox.Text.LastIndexOf("\n", param_RichTextBox.Text.Length - 2);
+                            param_RichTextBox.Text = param_RichTextBox.Text.Remove(i32_CaretIndex + 1);
                         }
 
                         // Prepending puts the new entry first, followed by a line break and the
