@@ -108,6 +108,7 @@ namespace UniversalDataBaseConnection
                                 {
                                     DateTime timestart_GetdataSet_SQLite = DateTime.UtcNow;
                                     bool tabelle_existiert = false;
+                                    bool b_LesenErfolgreich = true;
                                     string _str_BufferString;
                                     try
                                     {
@@ -381,6 +382,7 @@ namespace UniversalDataBaseConnection
                                     }
                                     catch (Exception e)
                                     {
+                                        b_LesenErfolgreich = false;
                                         StackTrace l = new StackTrace(true);
                                         string FunktionsName = "Function: " + l.GetFrame(0).GetMethod().ToString() + "in File: " + l.GetFrame(0).GetFileName() + " in Line: " + l.GetFrame(0).GetFileLineNumber();
 
@@ -390,14 +392,14 @@ namespace UniversalDataBaseConnection
                                     }
 
                                     // The connection is closed after all pairs, even if an error
-                                    // in the inner block stopped the loop early; in that case true
-                                    // is still returned and the DataSet holds only the tables
+                                    // in the inner block stopped the loop early; in that case false
+                                    // is returned and the DataSet holds only the tables
                                     // finished so far.
                                     SQLiteConnection.Close();
 
                                     TimeSpan dbltime_GetdataSet_SQLite = DateTime.UtcNow - timestart_GetdataSet_SQLite;
 
-                                    return true;
+                                    return b_LesenErfolgreich;
                                 }
                                 catch (Exception e)
                                 {
