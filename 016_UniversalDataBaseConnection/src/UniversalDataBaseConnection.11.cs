@@ -213,6 +213,7 @@ namespace UniversalDataBaseConnection
                                         // read.
                                         try
                                         {
+                                            this.SQLiteConnection.Close();
                                             this.SQLiteConnection = new SQLiteConnection(this.ConnectionString.Replace("\t", " "));
                                             this.SQLiteConnection.Open();
 
@@ -274,6 +275,7 @@ namespace UniversalDataBaseConnection
                                                     }
                                                 }
                                                 this.SQLiteDataReader.Close();
+                                                this.SQLiteConnection.Close();
                                                 // This is the only path that returns true; reaching
                                                 // it needs the second connection to be open, even if
                                                 // no row matched or the field reads failed.
