@@ -37,6 +37,7 @@ namespace UniversalDataBaseConnection
 
 		public Boolean DeleteAllModuleValuesInDataBase(Int64 param_i64_ModulIndexInDatabase, Boolean param_b_MakeABackup)
 		{
+			Boolean b_Result = false;
 			if (param_b_MakeABackup == true)
 			{
 				//No Backup is made yet!
@@ -164,6 +165,7 @@ namespace UniversalDataBaseConnection
 											str_CmdString = "DELETE FROM Aufzeichnungen WHERE ( ModulIndex = " + param_i64_ModulIndexInDatabase.ToString() + " );" ;
 											SQLiteUpdateCommand.CommandText = str_CmdString;
 											SQLiteUpdateCommand.ExecuteNonQuery();
+											b_Result = true;
 										} //end if (SQLiteConnection.State == ConnectionState.Open)
 										//check if the connection is still open
 									}
@@ -205,7 +207,7 @@ namespace UniversalDataBaseConnection
 				MessageBox.Show(str_Error + "\n" + Assembly.GetExecutingAssembly().ToString() + "\n" + ex.Message + "\n" + ex.StackTrace, "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 
-			return false;
+			return b_Result;
 		} //end function DeleteAllModuleValuesInDataBase(Int64, Boolean)
 		//---------------------------------------------------------------------------------------
 		//
@@ -229,6 +231,7 @@ namespace UniversalDataBaseConnection
 
 		public Boolean DeleteRecordingFromDataBase(Int64 param_i64_ModulIndexInDatabase, Int64 param_i64_RecordIndexInDatabase, Boolean param_b_MakeABackup)
 		{
+			Boolean b_Result = false;
 			if (param_b_MakeABackup == true)
 			{
 				//No Backup is made yet!
@@ -337,6 +340,7 @@ namespace UniversalDataBaseConnection
 											str_CmdString = "DELETE FROM Aufzeichnungen WHERE ( ModulIndex = " + param_i64_ModulIndexInDatabase.ToString() + " AND Aufzeichnung = " + param_i64_RecordIndexInDatabase.ToString() + " );" ;
 											SQLiteUpdateCommand.CommandText = str_CmdString;
 											SQLiteUpdateCommand.ExecuteNonQuery();
+											b_Result = true;
 										} //end if (SQLiteConnection.State == ConnectionState.Open)
 										//check if the connection is still open
 									}
@@ -372,7 +376,7 @@ namespace UniversalDataBaseConnection
 				MessageBox.Show(str_Error + "\n" + Assembly.GetExecutingAssembly().ToString() + "\n" + ex.Message + "\n" + ex.StackTrace, "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 
-			return false;
+			return b_Result;
 		} //end function DeleteRecordingFromDataBase(Int64, Int64, Boolean)
 
 		//---------------------------------------------------------------------------------------
