@@ -710,13 +710,13 @@ namespace UniversalDataBaseConnection
                 this.priv_i64_ModuleIndexInDatabase = param_i64_ModuleIndexInDatabase;
                 this.priv_i64_RecordIndexInDataBase = param_i64_RecordIndexInDataBase;
                 _b_ProcessFinished = false;
-                _b_ProcessRunning = false;
+                _b_ProcessRunning = true;
 
                 this.bgw.RunWorkerAsync();
             }
 
             /// <summary>
-            /// Reports _b_ProcessRunning. The shown code only ever assigns false to it.
+            /// Reports _b_ProcessRunning. It is true from the start of a count until RunWorkerCompleted.
             /// </summary>
             public bool ProcessStillRunning
             {
