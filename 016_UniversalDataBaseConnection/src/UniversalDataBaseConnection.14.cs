@@ -98,9 +98,9 @@ namespace UniversalDataBaseConnection
                 priv_i64_ModuleIndexInDatabase  = param_i64_ModuleIndexInDatabase;
                 priv_i64_RecordIndexInDataBase  = param_i64_RecordIndexInDataBase;
                 _b_ProcessFinished              = false;
-                // Both flags are cleared before the worker starts, so ProcessStillRunning reads
-                // false while the run is in progress.
-                _b_ProcessRunning               = false;
+                // The finished flag is cleared and the running flag set before the worker starts,
+                // so ProcessStillRunning reads true while the run is in progress.
+                _b_ProcessRunning               = true;
                 // RunWorkerAsync throws InvalidOperationException if the worker is still busy;
                 // check IsBusy before calling again.
                 bgw.RunWorkerAsync();
