@@ -162,7 +162,7 @@ namespace UniversalDataBaseConnection
         	// Didn't cancel; show the result.
         }
 
-        if (e.Result != null)
+        if (!e.Cancelled && e.Error == null && e.Result != null)
         {
         	// Handle the result...
         }
