@@ -40,17 +40,25 @@ namespace UniversalDataBaseConnection
                                     // The transaction is begun before the command is built so that
                                     // it can be attached to the command before it runs.
                                     ODBCTransaction = ODBCConnection.BeginTransaction();
-                                    ODBCCommand = new OdbcCommand();
-                                    ODBCCommand.Transaction = ODBCTransaction;
-                                    ODBCCommand.Connection = ODBCConnection;
-                                    ODBCCommand.CommandText = param_str_CommandText;
-                                    // If the statement throws, Commit is never reached and the
-                                    // catch below handles the error. On this branch the method
-                                    // then still returns NoErrorOccured.
-                                    ODBCCommand.ExecuteNonQuery();
-                                    // Commit comes only after ExecuteNonQuery has succeeded, so a
-                                    // failed statement is never committed here.
-                                    ODBCTransaction.Commit();
+                                    try
+                                    {
+                                        ODBCCommand = new OdbcCommand();
+                                        ODBCCommand.Transaction = ODBCTransaction;
+                                        ODBCCommand.Connection = ODBCConnection;
+                                        ODBCCommand.CommandText = param_str_CommandText;
+                                        // If the statement throws, Commit is never reached and the
+                                        // catch below handles the error. On this branch the method
+                                        // then still returns NoErrorOccured.
+                                        ODBCCommand.ExecuteNonQuery();
+                                        // Commit comes only after ExecuteNonQuery has succeeded, so a
+                                        // failed statement is never committed here.
+                                        ODBCTransaction.Commit();
+                                    }
+                                    catch
+                                    {
+                                        ODBCTransaction.Rollback();
+                                        throw;
+                                    }
                                 }
                             }
                             catch (Exception e)
@@ -110,12 +118,21 @@ namespace UniversalDataBaseConnection
                                     // Each call starts and commits its own transaction, so two
                                     // calls are never grouped into one atomic unit.
                                     SQLiteTransaction = SQLiteConnection.BeginTransaction();
-                                    SQLiteCommand = new SQLiteCommand();
-                                    SQLiteCommand.Transaction = SQLiteTransaction;
-                                    SQLiteCommand.Connection = SQLiteConnection;
-                                    SQLiteCommand.CommandText = param_str_CommandText;
-                                    SQLiteCommand.ExecuteNonQuery();
-                                    SQLiteTransaction.Commit();
+                                    try
+                                    {
+                                        SQLiteCommand = new SQLiteCommand();
+                                        SQLiteCommand.Transaction = SQLiteTransaction;
+                                        SQLiteCommand.Connection = SQLiteConnection;
+                                        SQLiteCommand.CommandText = param_str_CommandText;
+                                        SQLiteCommand.ExecuteNonQuery();
+                                        SQLiteTransaction.Commit();
+                                    }
+                                    catch
+                                    {
+                                        SQLiteTransaction.Rollback();
+                                        SQLiteTransaction.Dispose();
+                                        throw;
+                                    }
                                 }
                             }
                             catch (Exception e)
@@ -451,6 +468,7 @@ namespace UniversalDataBaseConnection
                             ErrorLogging.EventLogging.WriteEventLog(str_FuncSig + " failed...\n", Assembly.GetExecutingAssembly(), e, EventLogEntryType.Error);
                             MessageBox.Show(str_FuncSig + "\n" + Assembly.GetExecutingAssembly().ToString() + "\n" + e.Message.ToString() + "\n" + e.StackTrace.ToString(), "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
+                        Error = CloseDataBase();
                     }
                 }
             }
