@@ -102,6 +102,7 @@ namespace UniversalDataBaseConnection
 												ErrorLogging.EventLogging.WriteEventLog(str_ErrorString + " failed...\n", Assembly.GetExecutingAssembly(), ex, EventLogEntryType.Error );
 											}
 										}
+										SQLiteDataReader.Close();
 									}
 									else
 									{
@@ -148,6 +149,7 @@ namespace UniversalDataBaseConnection
 												ErrorLogging.EventLogging.WriteEventLog(str_ErrorString + " failed...\n", Assembly.GetExecutingAssembly(), ex, EventLogEntryType.Error );
 											}
 										}
+										SQLiteDataReader.Close();
 										//Zeit des letzten Messwertes ermitteln
 										SQLiteCommand = new SQLiteCommand();
 										SQLiteCommand.Connection = SQLiteConnection;
@@ -184,6 +186,7 @@ namespace UniversalDataBaseConnection
 												ErrorLogging.EventLogging.WriteEventLog(str_ErrorString + " failed...\n", Assembly.GetExecutingAssembly(), ex, EventLogEntryType.Error );
 											}
 										}
+										SQLiteDataReader.Close();
 										//Zeit des ersten Messwertes ermitteln
 										SQLiteCommand = new SQLiteCommand();
 										SQLiteCommand.Connection = SQLiteConnection;
@@ -217,7 +220,8 @@ namespace UniversalDataBaseConnection
 											}
 										}
 									}
-									// Only the last reader opened is closed here. When the
+									// The last reader opened is closed here; the earlier ones
+									// are closed after their reads. When the
 									// recording count is taken from a record index, this reader is
 									// the one from the MIN query.
 									SQLiteDataReader.Close();
