@@ -154,14 +154,15 @@ namespace UniversalDataBaseConnection {
 								}
 								break;
 									#endregion
-							// Only the SQLite branch fills the outputs. It returns true once the
-							// connection block has run, even if a channel failed inside it and the
-							// error was only logged.
+							// Only the SQLite branch fills the outputs. It returns true only when the
+							// connection block has run without an error; if a channel failed inside it,
+							// the error is logged and false is returned.
 							case DataBaseType.SQLite:
 									#region Try-Catch Block
 								try {
 
 									bool deleted = false;
+									bool b_ReadFailed = false;
 									try {
 										#region ConnectionString erstellen
 										// Tab characters in the stored connection string are
@@ -670,12 +671,13 @@ namespace UniversalDataBaseConnection {
 																  "Error Message",
 																  MessageBoxButtons.OK,
 																  MessageBoxIcon.Exclamation);
+										b_ReadFailed = true;
 									}
 
 									// The connection is closed here on both the normal path and
 									// the logged-error path of the inner block.
 									SQLiteConnection.Close();
-									return true;
+									return !b_ReadFailed;
 								} catch (Exception ex) {
 									StackTrace lr_Stacktrace = new StackTrace(true);
 									string ls_Function = "Function: " +
