@@ -673,6 +673,8 @@ namespace UniversalDataBaseConnection
                             string string_ExceptionPlace = "Function: " + stack_trace.GetFrame(0).GetMethod().ToString() + "in File: " + stack_trace.GetFrame(0).GetFileName() + " in Line: " + stack_trace.GetFrame(0).GetFileLineNumber().ToString();
                             EventLogging.WriteEventLog(string_ExceptionPlace + " failed...\n", Assembly.GetExecutingAssembly(), x, EventLogEntryType.Error);
                             MessageBox.Show(string_ExceptionPlace + "\n" + Assembly.GetExecutingAssembly().ToString() + "\n" + x.Message.ToString() + "\n" + x.StackTrace.ToString(), "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            CloseDataBase();
+                            execption_report = ErrorReport.ProgrammErrors.GeneralDataBaseStoringIssue;
                         }
                     }
                     return execption_report;
