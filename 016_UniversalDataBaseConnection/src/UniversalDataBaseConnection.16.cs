@@ -361,7 +361,7 @@ namespace UniversalDataBaseConnection
                 this.b_ShowFullErrorInformation = param_b_ShowFullErrorInformation;
 
                 this._b_ProcessFinished = false;
-                this._b_ProcessRunning = false;
+                this._b_ProcessRunning = true;
                 // The flags are reset before the worker starts, so callers polling ProcessFinished
                 // do not see the result of an earlier run.
                 bgw.RunWorkerAsync();
