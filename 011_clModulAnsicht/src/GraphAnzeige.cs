@@ -4107,9 +4107,10 @@ namespace cl_ModulAnsicht
                 // export always runs to the end.
                 bool b_Canceled = e.Cancelled;
                 bool? b_Result = null;
-                if (e.Result != null)
+                Object o_Result = (e.Error == null && !e.Cancelled) ? e.Result : null;
+                if (o_Result != null)
                 {
-                    b_Result = (bool)e.Result;
+                    b_Result = (bool)o_Result;
                 }
 
                 this._b_ProcessRunning = false;
@@ -4117,7 +4118,7 @@ namespace cl_ModulAnsicht
 
                 // Completion is forwarded first as an internal event. Its handler then raises
                 // evh_ProcessFinished with this exporter and the total run time.
-                NeedfulThings.Functions.RaiseEvent(this.evh_ProcessHadBeenFinished, new object[] { e.Result });
+                NeedfulThings.Functions.RaiseEvent(this.evh_ProcessHadBeenFinished, new object[] { o_Result });
             }
 
             private void ProgressChanged(object sender, ProgressChangedEventArgs e)
