@@ -162,6 +162,35 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void ExportOfADataBaseWithoutTablesStillFinishes()
+        {
+            string l_File = Path.Combine(Path.GetTempPath(), "leer-" + Guid.NewGuid().ToString("N") + ".db3");
+            DataCollector.DataBase l_DataBase = new DataCollector.DataBase(DataBaseType.SQLite, l_File);
+            object[] l_Result = null;
+            l_DataBase.evh_GotSQLiteCSVExportDataSet += (sender, e) => l_Result = (object[])sender;
+
+            l_DataBase.GetExportDataSetInBackground(new long[] { 1 }, new long[] { 1 }, Sprache.Deutsch, false, false);
+            ProgramLoop.WaitFor(() => l_Result != null);
+            Assert.Empty(((DataSet)l_Result[0]).Tables);
+        }
+
+        [Fact]
+        public void ValueStoredWhileABatchIsRunningIsWrittenWhenTheBatchEnds()
+        {
+            string l_File;
+            DataCollector.DataBase l_DataBase = NewDataBase(out l_File);
+            l_DataBase.AddModuleToDatabase(0x212345, 1, 1, 1, 1, 0.0, 1.0);
+            long l_Modul = l_DataBase.GetModuleIndexFromDatabase(0x212345, 1, 1, 1, 1);
+            long l_Satz = l_DataBase.GetActualRecordIndexFromDatabase(l_Modul);
+            // the record set's insert runs in the background; the value comes while it runs
+            l_DataBase.StartNewRecordSet(l_Modul, l_Satz, s_Start, "Modul 1", 1, 40.0, 10.0, 3, 1000);
+            cl_Measurment l_Messung = new cl_Measurment(0x212345, 1, 1);
+            l_Messung.StoreMeasuringResult(0, 0, 21.5, 0, s_Start);
+            l_DataBase.StoreValuesOfArrayInDataBase(l_Messung, l_Modul, l_Satz);
+            ProgramLoop.WaitFor(() => (long)Query(l_File, "SELECT COUNT(*) FROM Messwerten;").Rows[0][0] == 1, 5);
+        }
+
+        [Fact]
         public void ModuleNotInTheDataBaseHasNoIndexAndIsRegisteredOnce()
         {
             string l_File;

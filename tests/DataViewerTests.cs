@@ -151,6 +151,63 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void PrintCommentKeepsAmpersandAndBracketsAfterOK()
+        {
+            EBS20MGlobals.Globals.CreateApplicationDirectory();
+            PrintComment l_Comment = new PrintComment();
+            l_Comment.SystemLanguage = Sprache.deutsch;
+            l_Comment.XMLPathAndFileName = ModuleViewTests.XMLPathAndFileName;
+            l_Comment.IconPath = NeedfulThings.SystemInfo.CurrentDirectory + "\\Icons";
+            l_Comment.Header = "Kessel & Pumpe <1>";
+            l_Comment.UserText = "a < b & c";
+            // OK stores the texts and reads them back for the print
+            typeof(PrintComment).GetMethod("b_OK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Comment, new object[] { null, EventArgs.Empty });
+            Assert.Equal("Kessel & Pumpe <1>", l_Comment.Header);
+            Assert.Equal("a < b & c", l_Comment.UserText);
+            l_Comment.Dispose();
+        }
+
+        [Fact]
+        public void PrintedRecordListLongerThanAPageEndsAfterItsLastRow()
+        {
+            DataGridView l_List = new DataGridView();
+            l_List.AllowUserToAddRows = false;
+            l_List.Columns.Add("Modul", "Modul");
+            for (int i = 0; i < 120; i++)
+                l_List.Rows.Add("Modul " + i);
+            // the fields that the print helper's constructor sets before its preview renders pages
+            Type l_Type = typeof(DataViewer.PrintHelper);
+            object l_Helper = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(l_Type);
+            Action<string, object> Set = (n, v) => l_Type.GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(l_Helper, v);
+            Set("priv_RecordDataGridView", l_List);
+            Set("priv_ValueDataGridView", new DataGridView());
+            Set("priv_PrintRecordList", true);
+            Set("ft_Font", l_List.Font);
+            Set("str_UserText", "");
+            Set("str_Header", "");
+            Set("priv_i32_ActualValueColumn", 1);
+            Set("UpdatePageCount", true);
+            Set("DocumentPage", Enum.ToObject(l_Type.GetNestedType("Page", BindingFlags.NonPublic), 2));
+            l_Type.GetMethod("PrintDocument_BeginPrint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Helper, new object[] { null, new System.Drawing.Printing.PrintEventArgs() });
+            MethodInfo l_PrintPage = l_Type.GetMethod("Document_PrintPage", BindingFlags.Instance | BindingFlags.NonPublic);
+            using (Bitmap l_Paper = new Bitmap(850, 1100))
+            using (Graphics l_Graphics = Graphics.FromImage(l_Paper))
+            {
+                System.Drawing.Printing.PrintPageEventArgs l_Page;
+                int l_Pages = 0;
+                do
+                {
+                    l_Page = new System.Drawing.Printing.PrintPageEventArgs(l_Graphics, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new System.Drawing.Printing.PageSettings());
+                    l_PrintPage.Invoke(l_Helper, new object[] { null, l_Page });
+                    l_Pages++;
+                } while (l_Page.HasMorePages && l_Pages < 20);
+                Assert.False(l_Page.Cancel);
+                Assert.False(l_Page.HasMorePages);
+                Assert.InRange(l_Pages, 2, 8);
+            }
+        }
+
+        [Fact]
         public void ModuleOverviewAndDatabaseInformationShowTheRecordedModules()
         {
             DateTime[] l_Times;

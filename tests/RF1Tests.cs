@@ -120,5 +120,31 @@ namespace ProgrammGeruest.Tests
                 File.Delete(l_Path);
             }
         }
+
+        [Fact]
+        public void ChannelWithoutAttributesIsSkippedAndSysinitEnds()
+        {
+            string l_Path = Path.Combine(Path.GetTempPath(), "RF1Tests_" + Guid.NewGuid().ToString("N") + ".XML");
+            File.WriteAllText(l_Path, c_SensorFile.Replace("<KANAL Nummer=\"1\">", "<KANAL></KANAL><KANAL Nummer=\"1\">"));
+            try
+            {
+                EASYBusTranslation l_Translation = new EASYBusTranslation();
+                l_Translation.VerzeichnisPfadUndDateiName = l_Path;
+                System.Threading.Thread l_Thread = new System.Threading.Thread(() => l_Translation.EBSysinit(255));
+                l_Thread.IsBackground = true;
+                l_Thread.Start();
+                Assert.True(l_Thread.Join(5000));
+                short l_Priority = 0;
+                double l_Float = 0;
+                int l_Integer = 0;
+                Assert.Equal(0, l_Translation.EBTransmit(11, EBTransmitFunktion.AlarmMinimum, ref l_Priority, ref l_Float, ref l_Integer));
+                Assert.Equal(-10.0, l_Float);
+                Assert.Equal(-47, l_Translation.EBReadID(5));
+            }
+            finally
+            {
+                File.Delete(l_Path);
+            }
+        }
     }
 }

@@ -226,6 +226,26 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void StartWithoutDatabaseFileWhoseDialogIsCancelledStartsNothing()
+        {
+            Window(1);
+            File.Delete(DataBase);
+            int l_FileDialogs = 0;
+            // Cancel the first time; should the dialog come back, a file ends its loop
+            using (new DialogAnswerer(DialogResult.Yes, d =>
+            {
+                if (++l_FileDialogs == 1)
+                    ((Button)d.CancelButton).PerformClick();
+                else
+                    DialogAnswerer.ChooseFile(d, DataBase);
+            }))
+                ToolbarClick("tbb_NeueAufzeichnungStarten");
+            Assert.Equal(1, l_FileDialogs);
+            Assert.False(RecordIsRunning);
+            Assert.False(BrokenFlag);
+        }
+
+        [Fact]
         public void InterruptedRecordingGetsTheNullMarkersAndGoesOnAtTheNextStart()
         {
             Window(1);
