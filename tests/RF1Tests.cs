@@ -44,7 +44,7 @@ namespace ProgrammGeruest.Tests
             "</RF1_MODUL>" +
             "</WELVETOR_RF1_MODULE>";
 
-        // What Form1's found-module handler does with a 14-element report (Form1.3.cs, case 14)
+        // What Form1's found-module handler does with a 14-element report (Form1.Initialization.cs, case 14)
         private static void AddFoundModule(SidePanel param_Panel, object[] param_Report)
         {
             string l_Port = "COM" + Convert.ToInt16(param_Report[0]);
@@ -59,7 +59,7 @@ namespace ProgrammGeruest.Tests
         }
 
         /// <summary>
-        /// As Form1.3.cs does for a port flagged RF1: open, close, then Sysinit reports each sensor
+        /// As Form1.Initialization.cs does for a port flagged RF1: open, close, then Sysinit reports each sensor
         /// channel from the sensor file, and the navigation panel adds them under the port; the
         /// receiver is not here, so EBTransmit gives -22 and the translation behind it answers the
         /// limits from the file.

@@ -32,7 +32,7 @@ namespace ProgrammGeruest.Tests
         // The report of one found module, as EBSearchModulesInBackground raises it for the stand-in's COM1
         private static readonly object[] s_FoundReport = { (short)1, (short)2, 0x2012346, "Lager", (short)1, true, (short)10, (short)10, (short)1, 65.0, 20.0, (short)14, 0.0, 1.0 };
 
-        // What Form1's found-module handler does with a 14-element report (Form1.3.cs, case 14)
+        // What Form1's found-module handler does with a 14-element report (Form1.Initialization.cs, case 14)
         private static void AddFoundModule(SidePanel param_Panel, object[] param_Report)
         {
             string l_Port = "COM" + param_Report[0];

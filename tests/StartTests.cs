@@ -81,7 +81,7 @@ namespace ProgrammGeruest.Tests
         public void ExpiredEvaluationRestartsNoInterruptedRecordingAndCloses()
         {
             LastRunsDataBase();
-            // left by a run that ended while recording, as Form1.5.cs writes it
+            // left by a run that ended while recording, as Form1.StartUp.cs writes it
             File.WriteAllText(Globals.ApplicationPath + "ProgramSettings.XML",
                               "<EBS_20_M_Programm_Settings_1><FirstStart>False</FirstStart><Broken>True</Broken></EBS_20_M_Programm_Settings_1>");
 

@@ -1,5 +1,5 @@
 // Stand-in for the chart control C1.Win.C1Chart, a commercial renderer that no registry here serves.
-// A plain WinForms control written from its callers (011 GraphAnzeige.cs, 002 Form1.7.cs): it draws the
+// A plain WinForms control written from its callers (cl_ModulAnsicht GraphAnzeige.cs, 002 Form1.LastMeasuringValues.cs): it draws the
 // series of chart group 0 (on AxisY) and group 1 (on AxisY2) as lines with System.Drawing, with holes as
 // gaps, alarm zones, grid, value labels, data labels, legend and header; renders into bitmaps for
 // GetImage/SaveImage/PrintChart; and answers the coordinate hit-tests with the same transform it draws with.
