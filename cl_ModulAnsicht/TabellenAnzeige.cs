@@ -263,15 +263,22 @@ namespace cl_ModulAnsicht
             if (priv_b_TableUpdateNeeded)
             {
                 // MemoryFailPoint takes its size in megabytes and throws
-                // InsufficientMemoryException when 15 MB are not expected to be available.
+                // InsufficientMemoryException when 15 MB are not expected to be available. The
+                // reservation is released at once; it only checks.
                 const int InsufficientMemoryExceptionMemorySize = 15;         // Security-Parameter
                 try
                 {
-                    new System.Runtime.MemoryFailPoint(InsufficientMemoryExceptionMemorySize);
+                    using (new System.Runtime.MemoryFailPoint(InsufficientMemoryExceptionMemorySize)) { }
                 }
                 catch (NotImplementedException)
                 {
                     // Mono kennt MemoryFailPoint nicht; dort entfällt die Prüfung.
+                }
+                catch (InsufficientMemoryException)
+                {
+                    // This tick adds no row; the flag stays set, so a later tick tries again.
+                    tmr_ValueUpdate.Tick += tmr_TableUpdate_Tick;
+                    return;
                 }
                 try
                 {
