@@ -397,7 +397,7 @@ namespace RF1Kommunikation
             get
             {
                 // Read only from the sensor's replies (0xC6, 0xC5). The setter writes only
-                // outgoing 0xB1 and 0xB2 payloads, so on a locally built message this getter
+                // outgoing 0xB1 payloads, so on a locally built message this getter
                 // returns false.
                 switch (Kommando)
                 {
@@ -421,7 +421,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
                         priv_b_NutzDaten[2] = 0x00;
                         if (value)
                             priv_b_NutzDaten[2] = 0x01;
@@ -471,7 +470,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
 
                         // Scaled by 100 and rounded by Convert.ToInt16 (ties to even), which
                         // absorbs binary error such as 23.45 * 100 = 2344.999... A scaled result
@@ -518,7 +516,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
                         priv_b_NutzDaten[7] = 0x00;
                         if (value)
                             priv_b_NutzDaten[7] = 0x01;
@@ -566,7 +563,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
 
                         // Same scaling and Int16 range as Alarm, written to bytes 5 and 6.
                         Int16 i16_TmpValue = Convert.ToInt16(value * 100);
@@ -626,7 +622,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
 
                         // Same scaling and Int16 range as Alarm, written to bytes 9 and 10.
                         Int16 i16_TmpValue = Convert.ToInt16(value * 100);
@@ -669,7 +664,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
                         priv_b_NutzDaten[8] = 0x00;
                         if (value)
                             priv_b_NutzDaten[8] = 0x01;
@@ -717,7 +711,6 @@ namespace RF1Kommunikation
                     // Q+A Paket des Messgrössen und Schaltparameter
                     // Q+A Paket des Messgrössen und Schaltparameter
                     case Kommando.MessUndSchaltParameterSchreiben:
-                    case Kommando.MessUndSchaltParameterLesen:
 
                         // Rounded to whole 200 ms units: 60 s gives 300, stored as 0x2C at index
                         // 11 and 0x01 at index 12. Beyond 32767 units (about 6553 s),

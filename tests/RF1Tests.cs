@@ -30,6 +30,20 @@ namespace ProgrammGeruest.Tests
             Assert.Equal(RF1Message.PrüfsummeBerechnen(l_Frame), l_Frame[l_Frame.Length - 1]);
             Assert.Equal(0, l_Frame.Sum(b => b) % 256);
         }
+        [Fact]
+        public void ParameterReadCarriesOnlyTheMeasurandAndTakesNoParameterValues()
+        {
+            RF1Message l_Message = new RF1Message();
+            l_Message.Kommando = Kommando.MessUndSchaltParameterLesen;
+            l_Message.MessgrössenNummer = 1;
+            l_Message.AlarmAktiv = true;
+            l_Message.MessZyklus = TimeSpan.FromMinutes(1);
+            byte[] l_Frame = l_Message.DatenByteBlock;
+
+            Assert.Equal(2 + 17, l_Frame[9]);
+            Assert.Equal(1, l_Frame[11]);
+        }
+
         private const string c_SensorFile =
             "<WELVETOR_RF1_MODULE>" +
             "<RF1_MODUL SerienNummer=\"305419896\" Kanahlzahl=\"2\">" +
