@@ -211,9 +211,8 @@ namespace EASYBUSFunctions
 
                 Int32[] i32a_NodeIDList = new Int32[0];
 
-                // Port 1 at 4800 with converter argument 6 is opened here; the settings stored by
-                // StartProcessInBackground are only passed on in the events.
-                i16_RetVal = Functions.OpenCom(1, 4800, 6);
+                // The port, baud rate and converter stored by StartProcessInBackground are opened.
+                i16_RetVal = Functions.OpenCom(priv_i16_ComPort, priv_i16_BaudRate, priv_i16_PegelWandler);
 
                 if (i16_RetVal >= 0)
                 {
@@ -336,14 +335,14 @@ namespace EASYBUSFunctions
                     // finally block will not close it again.
                     if (i32a_NodeIDList.Length > 0)
                     {
-                        i16_RetVal = Functions.CloseCom(1);
+                        i16_RetVal = Functions.CloseCom(priv_i16_ComPort);
 
                         if (i16_RetVal >= 0)
                         {
                             ComPortIsAlreadOpended = false;
                         }
 
-                        i16_RetVal = Functions.OpenCom(1, 4800, 1);
+                        i16_RetVal = Functions.OpenCom(priv_i16_ComPort, priv_i16_BaudRate, 1);
 
                         if (i16_RetVal >= 0)
                         {
@@ -497,7 +496,7 @@ namespace EASYBUSFunctions
                 // e.Result, so it hides any earlier code.
                 if (ComPortIsAlreadOpended)
                 {
-                    i16_RetVal = Functions.CloseCom(1);
+                    i16_RetVal = Functions.CloseCom(priv_i16_ComPort);
 
                     if (i16_RetVal >= 0)
                     {
