@@ -33,9 +33,10 @@ namespace NeedfulThings
         /// <returns>The StackTrace of the last Error</returns>
         public static string GetStackTrace()
         {
-            // The Win32Exception is never thrown, so its StackTrace is null.
+            // The Win32Exception is never thrown and has no StackTrace of its own, so the trace
+            // of the caller, where the error was read, is returned.
             System.ComponentModel.Win32Exception WinErr = new System.ComponentModel.Win32Exception(System.Runtime.InteropServices.Marshal.GetLastWin32Error());
-            return WinErr.StackTrace;
+            return new System.Diagnostics.StackTrace(1, true).ToString();
         }
         /// <summary>
         /// Returns the Exception

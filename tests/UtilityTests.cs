@@ -19,6 +19,12 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void StackTraceOfTheLastWin32ErrorNamesItsCaller()
+        {
+            Assert.Contains(nameof(StackTraceOfTheLastWin32ErrorNamesItsCaller), NeedfulThings.Win32Error.GetStackTrace());
+        }
+
+        [Fact]
         public void LabelTextIsSetFromAnotherThread()
         {
             using (Form l_Form = new Form())
