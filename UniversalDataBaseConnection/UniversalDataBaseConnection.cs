@@ -520,6 +520,8 @@ namespace UniversalDataBaseConnection
                             StackTrace stack_trace = new StackTrace(true);
                             string string_ExceptionPlace = "Function: " + stack_trace.GetFrame(0).GetMethod().ToString() + " in Line: " + stack_trace.GetFrame(0).GetFileLineNumber().ToString();
                             EventLogging.WriteEventLog(string_ExceptionPlace + " failed...\n", Assembly.GetExecutingAssembly(), x, EventLogEntryType.Error);
+                            out_DS_DataSet = DS_DataSet;
+                            return ErrorReport.ProgrammErrors.Error_DatabaseOperationFailed;
                         }
                         break;
 
@@ -527,8 +529,8 @@ namespace UniversalDataBaseConnection
                     default:
                         break;
                 }
-                // StateOK is returned even when the fill failed or the database type has no
-                // branch; in those cases the set holds no rows.
+                // StateOK is returned even when the database type has no branch; then the set
+                // holds no rows. A failed SQLite fill returns Error_DatabaseOperationFailed.
                 out_DS_DataSet = DS_DataSet;
                 return ErrorReport.ProgrammErrors.StateOK;
             }
@@ -585,6 +587,8 @@ namespace UniversalDataBaseConnection
                             StackTrace stack_trace = new StackTrace(true);
                             string string_ExceptionPlace = "Function: " + stack_trace.GetFrame(0).GetMethod().ToString() + " in Line: " + stack_trace.GetFrame(0).GetFileLineNumber().ToString();
                             EventLogging.WriteEventLog(string_ExceptionPlace + " failed...\n", Assembly.GetExecutingAssembly(), x, EventLogEntryType.Error);
+                            out_DT_DataTable = DT_DataTable;
+                            return ErrorReport.ProgrammErrors.Error_DatabaseOperationFailed;
                         }
                         break;
 

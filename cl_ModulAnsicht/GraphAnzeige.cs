@@ -952,6 +952,13 @@ namespace cl_ModulAnsicht
                     this.tmr_ValueUpdate.Dispose();
                 }
 
+                if (this.UpdateTimer != null)
+                {
+                    this.UpdateTimer.Stop();
+                    this.UpdateTimer.Tick -= new EventHandler(this.UpdateTimer_Tick);
+                    this.UpdateTimer.Dispose();
+                }
+
                 this.c1c_Graph.Dispose();
 
                 // The static Application.Idle event holds a reference to this control until it is
@@ -3276,29 +3283,29 @@ namespace cl_ModulAnsicht
                                     {
                                         maxY = ds.MaxY;
                                     }
-                                    // 5 % is added outside the data range. When a limit is 0, 5 %
-                                    // of the opposite limit is used instead. Example: MinY 0 and
-                                    // MaxY 200 give a lower limit of -10.
+                                    // 5 % is added outside the data range, also for negative
+                                    // limits. When a limit is 0, 5 % of the opposite limit is used
+                                    // instead. Example: MinY 0 and MaxY 200 give a lower limit of -10.
                                     if (minY >= ds.MinY)
                                     {
                                         if (ds.MinY != 0)
                                         {
-                                            minY = ds.MinY - (ds.MinY * 0.05F);
+                                            minY = ds.MinY - Math.Abs(ds.MinY * 0.05F);
                                         }
                                         else
                                         {
-                                            minY = ds.MinY - (maxY * 0.05F);
+                                            minY = ds.MinY - Math.Abs(maxY * 0.05F);
                                         }
                                     }
                                     if (maxY <= ds.MaxY)
                                     {
                                         if (ds.MaxY != 0)
                                         {
-                                            maxY = ds.MaxY + (ds.MaxY * 0.05F);
+                                            maxY = ds.MaxY + Math.Abs(ds.MaxY * 0.05F);
                                         }
                                         else
                                         {
-                                            maxY = ds.MaxY + (minY * 0.05F);
+                                            maxY = ds.MaxY + Math.Abs(minY * 0.05F);
                                         }
                                     }
 
@@ -3365,22 +3372,22 @@ namespace cl_ModulAnsicht
                                     {
                                         if (ds.MinY != 0)
                                         {
-                                            minY2 = ds.MinY - (ds.MinY * 0.05F);
+                                            minY2 = ds.MinY - Math.Abs(ds.MinY * 0.05F);
                                         }
                                         else
                                         {
-                                            minY2 = ds.MinY - (this.c1c_Graph.ChartArea.AxisY2.Max * 0.05F);
+                                            minY2 = ds.MinY - Math.Abs(this.c1c_Graph.ChartArea.AxisY2.Max * 0.05F);
                                         }
                                     }
                                     if (maxY2 < ds.MaxY)
                                     {
                                         if (ds.MaxY != 0)
                                         {
-                                            maxY2 = ds.MaxY + (ds.MaxY * 0.05F);
+                                            maxY2 = ds.MaxY + Math.Abs(ds.MaxY * 0.05F);
                                         }
                                         else
                                         {
-                                            maxY2 = ds.MaxY + (this.c1c_Graph.ChartArea.AxisY2.Min * 0.05F);
+                                            maxY2 = ds.MaxY + Math.Abs(this.c1c_Graph.ChartArea.AxisY2.Min * 0.05F);
                                         }
                                     }
                                 }

@@ -143,6 +143,39 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void ChartOfNegativeValuesShowsItsLowestAndHighestPoint()
+        {
+            string l_File;
+            DataCollector.DataBase l_DataBase = NewDataBase(out l_File);
+            cl_Tag l_Tag = Record(l_DataBase, 0x212345, 1, s_Start, -30.5, -25.0, -20.5);
+            object[] l_Result = null;
+            l_DataBase.evh_GotDataSet += (sender, e) => l_Result = (object[])sender;
+            l_DataBase.GetSQLiteDataInBackground(new[] { l_Tag });
+            ProgramLoop.WaitFor(() => l_Result != null);
+            using (Form l_Form = new Form())
+            {
+                cl_ModulAnsicht.GraphAnzeige l_Graph = new cl_ModulAnsicht.GraphAnzeige(l_File);
+                l_Graph.XMLPathAndFileName = ModuleViewTests.XMLPathAndFileName;
+                l_Form.Controls.Add(l_Graph);
+                l_Form.Show();
+                // as the data viewer hands the loaded values to its chart (DataViewer.cs)
+                l_Graph.AddDataSource((DataSet)l_Result[2], new[] { l_Tag }, new[] { l_Tag.ModuleProperties.AnzeigeMessEinheit.ToString() });
+
+                C1.Win.C1Chart.Axis l_Y = ((C1.Win.C1Chart.C1Chart)MainWindow.Get(l_Graph, "c1c_Graph")).ChartArea.AxisY;
+                Assert.True(l_Y.Min < -30.5 && l_Y.Max > -20.5, l_Y.Min + " .. " + l_Y.Max);
+            }
+        }
+
+        [Fact]
+        public void SelectThatFailsIsReportedAsFailed()
+        {
+            string l_File;
+            DataSet l_Set;
+            Assert.Equal(EASYBUSFunctions.ErrorReport.ProgrammErrors.Error_DatabaseOperationFailed,
+                         NewDataBase(out l_File).GetDataSourceFromDataBase("Liste", "SELECT * FROM Fehlt;", new string[0], out l_Set));
+        }
+
+        [Fact]
         public void ExportDataSetComesInTheBackground()
         {
             string l_File;
