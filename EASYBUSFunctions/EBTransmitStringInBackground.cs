@@ -75,7 +75,7 @@ namespace EASYBUSFunctions
             {
             }
 
-            // e.Result stays null when the port could not be opened or an exception was caught, so
+            // e.Result stays null when the port could not be opened, so
             // the cast is guarded.
             if (e.Result != null)
             {
@@ -98,8 +98,8 @@ namespace EASYBUSFunctions
         /// <param name="e"></param>
         private void DoWork(object sender, DoWorkEventArgs e)
         {
-            // Exceptions are swallowed without setting ErrorCode or e.Result, so a failed transfer
-            // looks the same as a port that could not be opened.
+            // An exception is reported as -67 in ErrorCode and e.Result, as EBTransmitInBackground
+            // does.
             try
             {
                 //ComPort öffnen
@@ -125,6 +125,8 @@ namespace EASYBUSFunctions
             }
             catch
             {
+                ErrorCode = -67;
+                e.Result = ErrorCode;
             }
         }
 

@@ -47,8 +47,7 @@ namespace UniversalDataBaseConnection
                                         ODBCCommand.Connection = ODBCConnection;
                                         ODBCCommand.CommandText = param_str_CommandText;
                                         // If the statement throws, Commit is never reached and the
-                                        // catch below handles the error. On this branch the method
-                                        // then still returns NoErrorOccured.
+                                        // catch below reports Error_SQLExecNonQueryFailed.
                                         ODBCCommand.ExecuteNonQuery();
                                         // Commit comes only after ExecuteNonQuery has succeeded, so a
                                         // failed statement is never committed here.
@@ -75,6 +74,7 @@ namespace UniversalDataBaseConnection
                                 // dismisses the dialog.
                                 ErrorLogging.EventLogging.WriteEventLog(str_FuncSig + " failed...\n", Assembly.GetExecutingAssembly(), e, EventLogEntryType.Error);
                                 MessageBox.Show(str_FuncSig + "\n" + Assembly.GetExecutingAssembly().ToString() + "\n" + e.Message.ToString() + "\n" + e.StackTrace.ToString(), "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                return EASYBUSFunctions.ErrorReport.ProgrammErrors.Error_SQLExecNonQueryFailed;
                             }
                             break;
 
@@ -141,14 +141,14 @@ namespace UniversalDataBaseConnection
                                 string str_FuncSig = "Function: " + currentStackTrace.GetFrame(0).GetMethod().ToString() + "in File: " + currentStackTrace.GetFrame(0).GetFileName() + " in Line: " + currentStackTrace.GetFrame(0).GetFileLineNumber().ToString();
                                 ErrorLogging.EventLogging.WriteEventLog(str_FuncSig + " failed...\n", Assembly.GetExecutingAssembly(), e, EventLogEntryType.Error);
                                 MessageBox.Show(str_FuncSig + "\n" + Assembly.GetExecutingAssembly().ToString() + "\n" + e.Message.ToString() + "\n" + e.StackTrace.ToString(), "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                // SQLite is the only branch that reports a failed statement to the
-                                // caller. Every other branch returns NoErrorOccured after logging.
+                                // As in the ODBC branch, a failed statement is reported to the
+                                // caller.
                                 return EASYBUSFunctions.ErrorReport.ProgrammErrors.Error_SQLExecNonQueryFailed;
                             }
                             break;
                     }
                     // Reached for every database type once the database was initialized, unless
-                    // the SQLite branch returned early.
+                    // the ODBC or SQLite branch returned early.
                     return EASYBUSFunctions.ErrorReport.ProgrammErrors.NoErrorOccured;
                 }
             }
