@@ -1186,8 +1186,10 @@ namespace SideNavigationPanel
                         ((Object[])nodetag.MenuSettings.Content)[0] = a;
                         t1[0].Tag = nodetag;
 
-                        // Saves from the controls, then loads back.
-                        this.SaveCOMPortContextMenuSettings(ref t1[0]);
+                        // The tag keeps the stored settings as given (the menu has no baud rate and
+                        // one entry for several converters); the tooltip follows them, then they
+                        // are loaded into the controls.
+                        this.UpdateToolTipForCOMPortContextMenuSettings(ref t1[0]);
                         this.LoadCOMPortContextMenuSettings(ref t1[0]);
                     }
                 }
@@ -1227,8 +1229,10 @@ namespace SideNavigationPanel
             a.TLogg = this.cms_chb_TLogg.Checked;
             a.RF1 = this.cms_chb_WelvetorRF1.Checked;
             a.ConverterType = GetConverterTypeFromSelectedIndex(this.cms_cb_BusUndSchnittstellenEinstellungen_Pegelwandler.SelectedIndex);
-            // Throws FormatException on an empty delay box.
-            a.AdditionalDelay = System.Convert.ToInt16(this.etstb_BusUndSchnittstellenEinstellungen_AdditionalDelay.Text);
+            // An empty box or a delay beyond Int16, such as 40000, gives 0, the box's default.
+            Int16 i16_AdditionalDelay;
+            Int16.TryParse(this.etstb_BusUndSchnittstellenEinstellungen_AdditionalDelay.Text, out i16_AdditionalDelay);
+            a.AdditionalDelay = i16_AdditionalDelay;
             
             EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag nodetag = (EBS20MGlobals.EASYBUSNavigationPanel.cl_Tag)ref_TreeNode.Tag;
             if (nodetag == null)
@@ -1609,14 +1613,17 @@ namespace SideNavigationPanel
                 {
                     multiplicator = 60000.0000;
                 }
-                else if (text.Contains("d") ||
+                // "Sekunde" and "second" hold a d, so their "ek"/"ec" keeps them from counting
+                // as days.
+                else if (!text.Contains("ek") && !text.Contains("ec") &&
+                         (text.Contains("d") ||
                          text.Contains("D") ||
                          text.Contains("t") ||
                          text.Contains("T") ||
                          text.Contains("Tag") ||
                          text.Contains("tag") ||
                          text.Contains("day") ||
-                         text.Contains("Day"))
+                         text.Contains("Day")))
                 {
                     multiplicator = 86400000.0000;
                 }
@@ -2203,6 +2210,7 @@ namespace SideNavigationPanel
             System.Diagnostics.StackTrace st = new System.Diagnostics.StackTrace(true);
             string text = "Function: " + st.GetFrame(0).GetMethod().ToString() + "in File: " + st.GetFrame(0).GetFileName() + " in Line: " + st.GetFrame(0).GetFileLineNumber().ToString();
             EventLogging.WriteEventLog(text + " failed...\n", System.Reflection.Assembly.GetExecutingAssembly(), ex, EventLogEntryType.Error);
+            throw (new Exception(text + " failed...\n" + System.Reflection.Assembly.GetExecutingAssembly().FullName.ToString(), ex));
         }
 
     }
@@ -4004,9 +4012,9 @@ namespace SideNavigationPanel
         {
             short[] UsedComPorts = new short[0];
 
-            if (this.Nodes[0] != null)
+            if (this.Nodes.Count > 0)
             {
-                if (this.Nodes.Count > 0)
+                if (this.Nodes[0] != null)
                 {
                     if (this.Nodes[0].Nodes != null)
                     {

@@ -1131,10 +1131,9 @@ namespace SideNavigationPanel
         /// <param name="XMLNodes"></param>
         public void ProcessNode(XmlNodeList XMLNodes)
         {
-            // Any exception ends the walk of this list and is swallowed here. Each recursive call
-            // has its own try, so a bad entry inside AttachedModules skips only the later modules
-            // of that port and the caller's loop carries on. A bad field in a COM_ element skips
-            // all later ports.
+            // Any exception ends the walk of this list and is passed on, through each recursive
+            // call, to LoadModuleTags, which logs it and reports it to its caller. The entries
+            // read before it stay in the tree.
             try
             {
                 bool b_UseComputerInRecording = true;
@@ -1153,7 +1152,7 @@ namespace SideNavigationPanel
                     {
                         #region ############## I see a COM-Port -> get all the needed data ##############
                         // The port number comes from the element name, e.g. "COM_12" → 12. A
-                        // non-numeric remainder throws FormatException and ends this list.
+                        // non-numeric remainder throws FormatException and ends the load.
                         i16Index = Convert.ToInt16(nd.Name.Replace("COM_", ""));
                         // Children are read by position, not by name: 0 computer flag, 1 port
                         // flag, 2 modules flag, 3 Einheitencode, 4 Messart, 5 the Int16 passed
@@ -1175,7 +1174,7 @@ namespace SideNavigationPanel
                         i16_Einheitencode = Convert.ToInt16(nd.ChildNodes[3].InnerText);
                         i16_Messart = Convert.ToInt16(nd.ChildNodes[4].InnerText);
                         // This is an Int16 parse, so a stored value above 32767, e.g. 38400,
-                        // throws OverflowException and ends processing of this list.
+                        // throws OverflowException and ends the load.
                         i16Integer = Convert.ToInt16(nd.ChildNodes[5].InnerText);
                         #endregion ############## I see a COM-Port -> get all the needed data ##############
 
@@ -1200,8 +1199,7 @@ namespace SideNavigationPanel
                         #region ################# We should have all ComPort data until here, now get the modules placed on the ComPort #################
                         // The scan starts at child 5, past the fixed fields read above, and tries
                         // indexes 5 to 50. An index past the last child makes the indexer return
-                        // null, and the Name access then throws; this method's catch swallows that
-                        // exception.
+                        // null, and the Name access then throws, which ends the load.
                         Int16 i16Element = 5;
                         i16Element = 5;
                         for (; i16Element < 51; i16Element++)
@@ -1218,8 +1216,7 @@ namespace SideNavigationPanel
                         }
                         else
                         {
-                            // This is thrown inside this method's own try. It ends the walk of
-                            // this list and never reaches the caller.
+                            // This ends the walk of this list and reaches LoadModuleTags' caller.
                             throw (new Exception("Modules.lst invalid!"));
                         }
                         #endregion ################# We should have all ComPort data until here, now get the modules placed on the ComPort #################
@@ -1269,6 +1266,7 @@ namespace SideNavigationPanel
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -1310,8 +1308,8 @@ namespace SideNavigationPanel
 
                 EventLogging.WriteEventLog(str + " failed...\n",
                                                 Assembly.GetExecutingAssembly(), er, EventLogEntryType.Error);
-                // ProcessNode swallows its own errors, so this catch is reached when the file
-                // cannot be read or parsed as XML. A partly processed file returns normally.
+                // Reached when the file cannot be read or parsed as XML, or when ProcessNode
+                // meets a bad entry; a partly processed file keeps the modules read before it.
                 throw (new Exception(str + " failed...\n" + Assembly.GetExecutingAssembly().FullName.ToString(), er));
             }
 

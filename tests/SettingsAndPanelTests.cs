@@ -79,6 +79,73 @@ namespace ProgrammGeruest.Tests
         }
 
         [Fact]
+        public void StoredPortSettingsAreRestoredAsStored()
+        {
+            using (Form l_Form = new Form())
+            {
+                SidePanel l_Panel = NewPanel(l_Form);
+                Tree(l_Panel).SaveCOMPortContextMenuSettings(false, false, false, true, 0, (short)Pegelwandler.Welvetor_RF1, "COM3", 9600);
+                Tree(l_Panel).SaveCOMPortContextMenuSettings(true, false, false, false, 5, (short)Pegelwandler.BUS_UNIV, "COM1", 4800);
+
+                Assert.Equal(9600, l_Panel.GetUsedComPortSettings(3).BaudRate);
+                Assert.Equal(Pegelwandler.BUS_UNIV, l_Panel.GetUsedComPortSettings(1).ConverterType);
+            }
+        }
+
+        [Fact]
+        public void PortDelayBeyondItsRangeIsTakenAsNoDelay()
+        {
+            using (Form l_Form = new Form())
+            {
+                SidePanel l_Panel = NewPanel(l_Form);
+                TreeNode l_Port = Tree(l_Panel).Nodes.Find("COM1", true)[0];
+                Tree(l_Panel).SelectedNode = l_Port;
+                l_Port.ContextMenuStrip.Show(Tree(l_Panel), System.Drawing.Point.Empty);
+                ((ToolStripMenuItem)l_Port.ContextMenuStrip.Items.Find("cms_BusUndSchnittstellenEinstellungen", true)[0]).ShowDropDown();
+                EingabeFelder.ExtendedToolStripTextBox l_Delay = (EingabeFelder.ExtendedToolStripTextBox)MainWindow.Get(Tree(l_Panel), "etstb_BusUndSchnittstellenEinstellungen_AdditionalDelay");
+                l_Delay.Text = "40000";
+                // the user leaves the box
+                l_Delay.GetType().GetMethod("TextBox_Leave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Delay, new object[] { MainWindow.Get(l_Delay, "TextBox"), EventArgs.Empty });
+
+                Assert.Equal(0, l_Panel.GetUsedComPortSettings(1).AdditionalDelay);
+            }
+        }
+
+        [Fact]
+        public void CycleTimeTypedInSecondsIsTakenAsSeconds()
+        {
+            using (Form l_Form = new Form())
+            {
+                SidePanel l_Panel = NewPanel(l_Form);
+                AddFoundModule(l_Panel, s_FoundReport);
+                EASYBUSNavigationPanel l_Tree = Tree(l_Panel);
+                TreeNode l_Node = l_Tree.Nodes.Find("COM1_" + 0x2012346, true)[0];
+                typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Tree,
+                    new object[] { new TreeNodeMouseClickEventArgs(l_Node, MouseButtons.Right, 1, l_Node.Bounds.X + 2, l_Node.Bounds.Y + 2) });
+                ToolStripTextBox l_Cycle = (ToolStripTextBox)l_Node.ContextMenuStrip.Items.Find("cmtb_ModuleCycleTime", true)[0];
+                l_Cycle.Text = "5 Sekunden";
+                typeof(ToolStripControlHost).GetMethod("OnLostFocus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_Cycle, new object[] { EventArgs.Empty });
+
+                Assert.Equal(5000.0, l_Panel.GetModuleTags("COM1")[0].ModuleProperties.CycleTime);
+            }
+        }
+
+        [Fact]
+        public void ModuleListWithABadFieldIsReportedAndLeavesATreeWithoutPorts()
+        {
+            using (Form l_Form = new Form())
+            {
+                SidePanel l_Panel = NewPanel(l_Form);
+                l_Panel.SaveModuleTags();
+                string l_List = EBS20MGlobals.Globals.ApplicationPath + "Modules.lst";
+                File.WriteAllText(l_List, File.ReadAllText(l_List).Replace("<EASYBus>True</EASYBus>", "<EASYBus>ja</EASYBus>"));
+
+                Assert.ThrowsAny<Exception>(() => l_Panel.LoadModuleTags());
+                Assert.Empty(l_Panel.GetUsedComPorts());
+            }
+        }
+
+        [Fact]
         public void SettingsAreStoredAndLoadedBack()
         {
             cl_EBS20MSettings l_Settings = new cl_EBS20MSettings();
