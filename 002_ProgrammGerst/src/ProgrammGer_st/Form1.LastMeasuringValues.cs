@@ -291,9 +291,8 @@ namespace ProgrammGerüst
           ref_i32_RowLimit = param_i32_RowLimit;
           DataBaseName = param_str_DataBaseName;
 
-          // The previously filled array is not cleared here, so a new run resizes and overwrites
-          // the old entries starting at index 0 and only keeps them when it returns fewer rows
-          // than before.
+          // The array is emptied, so a run that finds no new rows hands on none.
+          ref_MeasuredValuesToFill = new cl_MeasuredValues[0];
           this.bgw.RunWorkerAsync();
         }
         #region Properties
@@ -771,8 +770,7 @@ namespace ProgrammGerüst
 
           if (e.Result != null)
           {
-            // On success DoWork never sets a result, so the result stays null and bResult stays
-            // false; only the catch path sets it explicitly.
+            // DoWork sets true on success and false in its catch.
             bResult = (bool)e.Result;
             
           }
@@ -853,6 +851,7 @@ namespace ProgrammGerüst
           ErrorLogging.EventLogging.WriteEventLog(funcName, System.Reflection.Assembly.GetExecutingAssembly(), EventLogEntryType.SuccessAudit);
 
           #endregion
+          e.Result = true;
         }
         catch (Exception ex)
         {
