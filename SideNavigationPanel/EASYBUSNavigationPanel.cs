@@ -3957,7 +3957,7 @@ namespace SideNavigationPanel
             EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings[] ComPortSettings = new EBS20MGlobals.EASYBUSNavigationPanel.ComPortContextMenuSettings[0];
             out_ComPortSetting = null;
 
-            if (this.Nodes[0] != null)
+            if (this.Nodes.Count > 0 && this.Nodes[0] != null)
             {
                 if (this.Nodes[0].Nodes != null)
                 {

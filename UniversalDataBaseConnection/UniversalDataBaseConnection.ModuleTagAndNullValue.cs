@@ -275,6 +275,7 @@ namespace UniversalDataBaseConnection
                                                     }
                                                 }
                                                 this.SQLiteDataReader.Close();
+                                                this.SQLiteCommand.Dispose();
                                                 this.SQLiteConnection.Close();
                                                 // This is the only path that returns true; reaching
                                                 // it needs the second connection to be open, even if

@@ -142,6 +142,7 @@ namespace ProgrammGeruest.Tests
 
                 Assert.ThrowsAny<Exception>(() => l_Panel.LoadModuleTags());
                 Assert.Empty(l_Panel.GetUsedComPorts());
+                Assert.Empty(l_Panel.GetUsedComPortSettings());
             }
         }
 
