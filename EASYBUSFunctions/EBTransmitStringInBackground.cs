@@ -75,8 +75,7 @@ namespace EASYBUSFunctions
             {
             }
 
-            // e.Result stays null when the port could not be opened, so
-            // the cast is guarded.
+            // e.Result stays null when the port could not be opened, so the cast is guarded.
             if (e.Result != null)
             {
                 if ((Int16)e.Result < 0)

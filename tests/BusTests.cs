@@ -167,27 +167,24 @@ namespace ProgrammGeruest.Tests
         {
             List<uint> l_IDs = new List<uint>();
             object l_Result = null;
-            RunOnUIContext(done =>
+            Action<short> Scan = param_Port =>
             {
-                CompleteSysInit l_SysInit = new CompleteSysInit();
-                short l_Converter = 6;
-                l_SysInit.evh_FoundModule += (sender, e) => l_IDs.Add((uint)((object[])sender)[0]);
-                l_SysInit.evh_SysInitFinished += (sender, e) => { l_Result = ((object[])sender)[0]; done(); };
-                l_SysInit.StartProcessInBackground(1, 4800, ref l_Converter);
-            });
+                l_IDs.Clear();
+                RunOnUIContext(done =>
+                {
+                    CompleteSysInit l_SysInit = new CompleteSysInit();
+                    short l_Converter = 6;
+                    l_SysInit.evh_FoundModule += (sender, e) => l_IDs.Add((uint)((object[])sender)[0]);
+                    l_SysInit.evh_SysInitFinished += (sender, e) => { l_Result = ((object[])sender)[0]; done(); };
+                    l_SysInit.StartProcessInBackground(param_Port, 4800, ref l_Converter);
+                });
+            };
+            Scan(1);
             Assert.Equal(new uint[] { 0x212345, 0x2012346, 0x4112347 }, l_IDs);
             Assert.Equal((short)0, l_Result);
 
             // a port without the modules: the scan opens it, not COM1, and ends with "port not ready"
-            l_IDs.Clear();
-            RunOnUIContext(done =>
-            {
-                CompleteSysInit l_SysInit = new CompleteSysInit();
-                short l_Converter = 6;
-                l_SysInit.evh_FoundModule += (sender, e) => l_IDs.Add((uint)((object[])sender)[0]);
-                l_SysInit.evh_SysInitFinished += (sender, e) => { l_Result = ((object[])sender)[0]; done(); };
-                l_SysInit.StartProcessInBackground(2, 4800, ref l_Converter);
-            });
+            Scan(2);
             Assert.Empty(l_IDs);
             Assert.Equal((short)-3, l_Result);
         }
